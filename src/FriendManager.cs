@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using SimpleJSON;
 public delegate void ServiceConnectedCallback();
 public delegate void FilterUpdateCallbackDelegate();

@@ -1,8 +1,5 @@
-using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using NORRATRA_ScreenManager;
 /// <summary>
 /// Values are explicit. PROGRESS_BAR_OFFSET follows the last phase, numbered 9.
 /// </summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using SimpleJSON;
-using lib.utils.Common;
+using static lib.utils.Common;
 
 public class Settings
 {

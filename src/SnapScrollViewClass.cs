@@ -1,4 +1,4 @@
-using lib.utils.Common;
+using static lib.utils.Common;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using lib.utils.Common;
+using static lib.utils.Common;
 
 /// <summary>
 /// Draws a stat as two bars on a ten-step scale: CapBar shows the maximum, ValueBar the current

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using lib.utils;
-using lib.utils.Common;
+using static lib.utils.Common;
 
 /// <summary>
 /// Shows one message at a time rising and fading over 8 seconds; requests made while busy wait in a

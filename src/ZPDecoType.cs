@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Values are explicit, so reordering members keeps each number.
