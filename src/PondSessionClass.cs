@@ -285,7 +285,7 @@ public class PondSessionClass : ModelClass<PondSessionClass>
 		}
 
 		//Merge rapid crafts (within the same session)
-		if (lastAction != null && inAction.IndexOf("CRAFT|") == 0 && lastAction.IndexOf(inAction) == 0)
+		if (lastAction != null && inAction.IndexOf("CRAFT|") == 0 && (lastAction == inAction || lastAction.IndexOf(inAction + "^") == 0))
 		{
 			string[] split = lastAction.Split(new char[] { '^' }, 2);
 			if (split.Length == 1)

@@ -1,0 +1,180 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part of the game: creates the scene root, runs the player loop and reads one
+/// command a line (go, tap, type, call, wait, show, quit).
+/// </summary>
+public static class Program
+{
+	/// <summary>
+	/// Game time let pass after each action, as a player would between taps.
+	/// </summary>
+	private const float SETTLE_SECONDS = 0.5f;
+
+	public static int Main()
+	{
+		new GameObject("GameController").AddComponent<GameController>();
+		if (!EngineLoop.RunUntil(() => GameController.Obj.IsLoaded, 60f))
+		{
+			Console.WriteLine("The game did not load (is the CDN replacement running?)");
+			return 1;
+		}
+		Console.WriteLine("Loaded");
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+			{
+				continue;
+			}
+			string rest = words.Length > 1 ? words[1] : string.Empty;
+			Console.WriteLine("> " + line.Trim());
+			try
+			{
+				switch (words[0])
+				{
+					case "go": Go(rest); break;
+					case "tap": Tap(rest); break;
+					case "type": Type(rest); break;
+					case "call": Call(rest); break;
+					case "wait": EngineLoop.RunFor(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+					case "show": Show(GameObject.Find("Canvas").transform, "Canvas"); break;
+					case "quit": return 0;
+					default: Console.WriteLine("unknown command: " + words[0]); break;
+				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+			}
+		}
+		return 0;
+	}
+
+	private static Type GameType(string inName)
+	{
+		Type type = typeof(GameController).Assembly.GetType(inName);
+		if (type == null)
+		{
+			throw new ArgumentException("no class " + inName);
+		}
+		return type;
+	}
+
+	private static GameObject FindObject(string inPath)
+	{
+		GameObject found = GameObject.Find(inPath);
+		if (found == null)
+		{
+			throw new ArgumentException("no active object " + inPath);
+		}
+		return found;
+	}
+
+	private static void Go(string inScreenName)
+	{
+		GameController.Obj.screenNavigator.Push(GameType(inScreenName));
+		EngineLoop.RunFor(SETTLE_SECONDS);
+	}
+
+	/// <summary>
+	/// Waits out an input block, then presses the button or flips the toggle.
+	/// </summary>
+	private static void Tap(string inPath)
+	{
+		GameObject target = FindObject(inPath);
+		EngineLoop.RunUntil(() => GameController.Obj.InputEnabled);
+		Toggle toggle = target.GetComponent<Toggle>();
+		Button button = target.GetComponent<Button>();
+		if (toggle != null)
+		{
+			toggle.isOn = !toggle.isOn;
+		}
+		else if (button != null && button.interactable)
+		{
+			button.onClick.Invoke();
+		}
+		else
+		{
+			Console.WriteLine("nothing to tap at " + inPath);
+		}
+		EngineLoop.RunFor(SETTLE_SECONDS);
+	}
+
+	private static void Type(string inArguments)
+	{
+		string[] words = inArguments.Split(' ', 2);
+		FindObject(words[0]).GetComponent<InputField>().text = words.Length > 1 ? words[1] : string.Empty;
+		EngineLoop.RunFor(SETTLE_SECONDS);
+	}
+
+	/// <summary>
+	/// Calls Class.Method on the first such component under the canvas (hidden ones too), with int
+	/// or string arguments.
+	/// </summary>
+	private static void Call(string inArguments)
+	{
+		string[] words = inArguments.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		int dot = words[0].LastIndexOf('.');
+		Type type = GameType(words[0].Substring(0, dot));
+		Component target = Array.Find(GameObject.Find("Canvas").GetComponentsInChildren<Component>(true), type.IsInstanceOfType);
+		if (target == null)
+		{
+			target = (Component)UnityEngine.Object.FindObjectOfType(type);
+		}
+		object[] arguments = new object[words.Length - 1];
+		for (int i = 1; i < words.Length; i++)
+		{
+			int number;
+			arguments[i - 1] = int.TryParse(words[i], out number) ? (object)number : words[i];
+		}
+		object result = type.GetMethod(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+			.Invoke(target, arguments);
+		if (result != null)
+		{
+			Console.WriteLine(result);
+		}
+		EngineLoop.RunFor(SETTLE_SECONDS);
+	}
+
+	/// <summary>
+	/// Prints each active Text, Toggle, Button and InputField under inTransform with its path.
+	/// </summary>
+	private static void Show(Transform inTransform, string inPath)
+	{
+		Text text = inTransform.GetComponent<Text>();
+		if (text != null)
+		{
+			Console.WriteLine(inPath + ": \"" + text.text + "\"");
+		}
+		Toggle toggle = inTransform.GetComponent<Toggle>();
+		if (toggle != null)
+		{
+			Console.WriteLine(inPath + ": [toggle " + (toggle.isOn ? "on" : "off") + "]");
+		}
+		Button button = inTransform.GetComponent<Button>();
+		if (button != null)
+		{
+			Console.WriteLine(inPath + ": [button" + (button.interactable ? "" : ", disabled") + "]");
+		}
+		InputField input = inTransform.GetComponent<InputField>();
+		if (input != null)
+		{
+			Console.WriteLine(inPath + ": [input \"" + input.text + "\"]");
+		}
+		for (int i = 0; i < inTransform.childCount; i++)
+		{
+			Transform child = inTransform.GetChild(i);
+			if (child.gameObject.activeSelf)
+			{
+				Show(child, inPath + "/" + child.gameObject.name);
+			}
+		}
+	}
+}

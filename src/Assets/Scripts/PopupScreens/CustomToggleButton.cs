@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.PopupScreens
+{
+	/// <summary>
+	/// An On/Off switch over a Toggle: setting IsOn from code stays silent, a tap by the user raises
+	/// OnValueChangedByUser.
+	/// </summary>
+	public class CustomToggleButton : MonoBehaviour
+	{
+		[SerializeField] private Toggle _toggle;
+		[SerializeField] private Text _onText;
+		[SerializeField] private Text _offText;
+
+		private readonly UnityEvent<bool> _onValueChangedByUser = new UnityEvent<bool>();
+		private bool _settingFromCode;
+
+		public UnityEvent<bool> OnValueChangedByUser { get { return _onValueChangedByUser; } }
+
+		public bool IsOn
+		{
+			get { return _toggle.isOn; }
+			set
+			{
+				_settingFromCode = true;
+				_toggle.isOn = value;
+				_settingFromCode = false;
+			}
+		}
+
+		private void Awake()
+		{
+			_toggle.onValueChanged.AddListener( ToggleValueChangedHandler );
+		}
+
+		private void ToggleValueChangedHandler( bool inIsOn )
+		{
+			if( !_settingFromCode )
+				_onValueChangedByUser.Invoke( inIsOn );
+		}
+	}
+}

@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using SimpleJSON;
+
+/// <summary>
+/// The player's game state as the server sent it: profile, friends, fish, collections and zen
+/// pond decorations.
+/// </summary>
+public class GameDataClass
+{
+	private readonly Dictionary<int, int> _decorationsOwned = new Dictionary<int, int>();
+	private readonly List<int> _achievementsRecentlyUnlocked;
+
+	public UserProfileClass PlayerProfile { get; private set; }
+	public List<UserProfileClass> FriendsProfiles { get; private set; }
+	public List<GeneticsClass> FishList { get; private set; }
+	/// <summary>
+	/// Per pattern, a mask of the colours collected: bit base*8+spot.
+	/// </summary>
+	public uint[] FishCollection { get; private set; }
+	/// <summary>
+	/// Per pattern, a mask of the colours ascended to dragons: bit base*8+spot.
+	/// </summary>
+	public uint[] DragonCollection { get; private set; }
+	/// <summary>
+	/// Collections completed since last seen: pattern*2, +1 for the rare half.
+	/// </summary>
+	public List<int> CollectionsRecentlyCompleted { get; private set; }
+	public List<int> DragonCollectionsRecentlyCompleted { get; private set; }
+	public int Awakens { get; private set; }
+	public List<ZenPondDecorationDataClass> ZenPondDecorationPlacements { get; private set; }
+
+	public event FriendDataEvent EVENT_FRIEND_DATA_REMOVED;
+
+	public GameDataClass(JSONNode inData)
+	{
+		PlayerProfile = MakeProfile(inData["profile"]);
+		FriendsProfiles = new List<UserProfileClass>();
+		foreach (JSONNode friend in inData["friends"].AsArray)
+		{
+			FriendsProfiles.Add(MakeProfile(friend));
+		}
+
+		FishList = new List<GeneticsClass>();
+		foreach (JSONNode fish in inData["fish"].AsArray)
+		{
+			FishList.Add(new GeneticsClass(fish));
+		}
+
+		FishCollection = ReadMasks(inData["fishCollection"].AsArray);
+		DragonCollection = ReadMasks(inData["dragonCollection"].AsArray);
+		CollectionsRecentlyCompleted = ReadInts(inData["collectionsRecentlyCompleted"].AsArray);
+		DragonCollectionsRecentlyCompleted = ReadInts(inData["dragonCollectionsRecentlyCompleted"].AsArray);
+		_achievementsRecentlyUnlocked = ReadInts(inData["achievementsRecentlyUnlocked"].AsArray);
+		Awakens = inData["awakens"].AsInt;
+
+		JSONClass owned = inData["decorationsOwned"].AsObject;
+		foreach (string tid in owned.keys)
+		{
+			_decorationsOwned[int.Parse(tid)] = owned[tid].AsInt;
+		}
+
+		ZenPondDecorationPlacements = new List<ZenPondDecorationDataClass>();
+		foreach (JSONNode placed in inData["decorationsPlaced"].AsArray)
+		{
+			ZenPondDecorationDataClass data = new ZenPondDecorationDataClass(placed["tid"].AsInt);
+			data.x = placed["x"].AsFloat;
+			data.y = placed["y"].AsFloat;
+			data.z = placed["z"].AsInt;
+			data.scale = placed["scale"].AsFloat;
+			data.rotationInDegrees = placed["rotation"].AsFloat;
+			ZenPondDecorationPlacements.Add(data);
+		}
+	}
+
+	private static UserProfileClass MakeProfile(JSONNode inData)
+	{
+		return new UserProfileClass(inData["uid"].Value, inData["name"].Value);
+	}
+
+	private static uint[] ReadMasks(JSONArray inData)
+	{
+		uint[] masks = new uint[inData.Count];
+		for (int i = 0; i < masks.Length; i++)
+		{
+			masks[i] = uint.Parse(inData[i].Value);
+		}
+		return masks;
+	}
+
+	private static List<int> ReadInts(JSONArray inData)
+	{
+		List<int> values = new List<int>();
+		foreach (JSONNode value in inData)
+		{
+			values.Add(value.AsInt);
+		}
+		return values;
+	}
+
+	public UserProfileClass GetFriend(string inUid)
+	{
+		return FriendsProfiles.Find(friend => friend.Uid == inUid);
+	}
+
+	/// <summary>
+	/// Drops the friend from the friends and from the friends' ranking, then raises EVENT_FRIEND_DATA_REMOVED.
+	/// </summary>
+	public void RemoveFriend(string inUid)
+	{
+		UserProfileClass friend = GameClass.Obj.ServerFriendsData.Find(ranked => ranked.Uid == inUid) ?? GetFriend(inUid);
+		FriendsProfiles.RemoveAll(profile => profile.Uid == inUid);
+		GameClass.Obj.ServerFriendsData.RemoveAll(ranked => ranked.Uid == inUid);
+		if (friend != null && EVENT_FRIEND_DATA_REMOVED != null)
+		{
+			EVENT_FRIEND_DATA_REMOVED(new FriendDataEventArgs(friend));
+		}
+	}
+
+	public bool HasKoiPatternBeenAscendedToDragonBefore(int inPatternIndex, int inBaseColourIndex, int inSpotColourIndex)
+	{
+		return inPatternIndex < DragonCollection.Length &&
+			(DragonCollection[inPatternIndex] & (1u << (inBaseColourIndex * 8 + inSpotColourIndex))) != 0;
+	}
+
+	/// <summary>
+	/// True while more of this decoration are owned than are placed in the pond.
+	/// </summary>
+	public bool HasMoreDecorationOfType(int inTid)
+	{
+		int owned;
+		_decorationsOwned.TryGetValue(inTid, out owned);
+		return owned > ZenPondDecorationPlacements.FindAll(placed => placed.tid == inTid).Count;
+	}
+
+	public void IncrementDecorationOwned(int inTid)
+	{
+		int owned;
+		_decorationsOwned.TryGetValue(inTid, out owned);
+		_decorationsOwned[inTid] = owned + 1;
+	}
+
+	/// <summary>
+	/// Takes the placement out of the pond; the decoration stays owned.
+	/// </summary>
+	public void RemoveDecoration(ZenPondDecorationDataClass inData)
+	{
+		ZenPondDecorationPlacements.Remove(inData);
+	}
+
+	public void ResetAchievementsRecentlyUnlocked()
+	{
+		_achievementsRecentlyUnlocked.Clear();
+	}
+}

@@ -1,0 +1,67 @@
+using System.Text;
+using SimpleJSON;
+using UnityEngine;
+
+/// <summary>
+/// The awards list: one row per award of the game services data (the CDN file DATA_FILE), in its
+/// order.
+/// </summary>
+public class ListCollectionAchievementsClass : ListCollectionBaseClass
+{
+	public const string DATA_FILE = "gameservicesdata.json";
+
+	private static JSONArray _awards = new JSONArray();
+	private static GameObject _itemPrefab;
+
+	/// <summary>Takes the awards from the game services data file, {"achievements": [{"id", "name", "description"}, ...]}.</summary>
+	public static void SetGameServicesData(byte[] inBytes)
+	{
+		_awards = JSONNode.Parse(Encoding.UTF8.GetString(inBytes))["achievements"].AsArray;
+	}
+
+	/// <summary>Shows the award at inDisplayIndex in that row (made if needed); false when there is no such award.</summary>
+	public bool AddAchievementByDisplayIndex(int inDisplayIndex)
+	{
+		if (inDisplayIndex >= _awards.Count)
+		{
+			return false;
+		}
+
+		AwardData data = new AwardData(_awards[inDisplayIndex]);
+		if (inDisplayIndex < Count)
+		{
+			ReplaceData(inDisplayIndex, data);
+			ShowItem(inDisplayIndex);
+		}
+		else
+		{
+			if (_itemPrefab == null)
+			{
+				_itemPrefab = BlankPrefab.Make(typeof(ListItemBaseClass));
+			}
+			ListItemBaseClass item = Instantiate(_itemPrefab).GetComponent<ListItemBaseClass>();
+			item.transform.SetParent(transform, false);
+			item.Data = data;
+			AddItem(item);
+		}
+		return true;
+	}
+
+	private class AwardData : ListItemDataBaseClass
+	{
+		private readonly string _name;
+		private readonly string _description;
+
+		public AwardData(JSONNode inAward)
+		{
+			_name = lib.locale.Loc.T(inAward["name"].Value, inAward["id"].Value + "_NAME");
+			_description = lib.locale.Loc.T(inAward["description"].Value, inAward["id"].Value + "_DESCRIPTION");
+		}
+
+		/// <summary>For example "Clones: Clone a koi."</summary>
+		public override string ToString()
+		{
+			return _name + ": " + _description;
+		}
+	}
+}

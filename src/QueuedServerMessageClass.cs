@@ -1,0 +1,25 @@
+using System;
+using SimpleJSON;
+
+/// <summary>
+/// A message sent to the game server whose answer may come much later; when it comes,
+/// ServerResponseForQueuedMessage is raised with the message as sender.
+/// </summary>
+public class QueuedServerMessageClass
+{
+	public delegate void ServerResponseEventHandler(object sender, EventArgs e);
+
+	public event ServerResponseEventHandler ServerResponseForQueuedMessage;
+
+	/// <summary>The server's answer, once it came.</summary>
+	public JSONNode Response { get; private set; }
+
+	public void ResponseReceived(JSONNode inResponse)
+	{
+		Response = inResponse;
+		if (ServerResponseForQueuedMessage != null)
+		{
+			ServerResponseForQueuedMessage(this, EventArgs.Empty);
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace lib.utils
+{
+	/// <summary>A callback with no arguments.</summary>
+	public delegate void BasicCallback();
+}

@@ -1,0 +1,19 @@
+// Stand-in for the app store's in-app purchase service: the store is closed on this machine.
+
+/// <summary>
+/// The in-app purchase service; its products are never available here.
+/// </summary>
+public class IAP
+{
+	private static readonly IAP _obj = new IAP();
+
+	public static IAP Obj
+	{
+		get { return _obj; }
+	}
+
+	public bool StoreOpen
+	{
+		get { return false; }
+	}
+}

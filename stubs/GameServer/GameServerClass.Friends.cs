@@ -1,0 +1,89 @@
+// Stands in for the game server's friends and social-account calls (part of the game server stand-in).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SimpleJSON;
+using lib.utils;
+
+/// <summary>
+/// Friends calls, answered from the player's data: `friends` (the player's friends in the game),
+/// `players` (other players the server knows, by uid: name, fishCollection, socialIds) and the sign-in
+/// services' accounts (`facebook`, `gameServices`).
+/// </summary>
+public partial class GameServerClass
+{
+	/// <summary>
+	/// The player's friends, best first, each {uid, name, score}; the score is the number of koi colours
+	/// the friend has collected.
+	/// </summary>
+	public void GetRankedFriends( Action<JSONNode> inOnAnswer )
+	{
+		List<JSONClass> friends = new List<JSONClass>();
+		foreach( JSONNode friend in PlayerData["friends"].AsArray )
+		{
+			int score = 0;
+			foreach( JSONNode mask in PlayerData["players"][friend["uid"].Value]["fishCollection"].AsArray )
+				score += Common.NumberOfSetBits( uint.Parse( mask.Value ) );
+
+			JSONClass entry = new JSONClass();
+			entry.Add( "uid", friend["uid"].Value );
+			entry.Add( "name", friend["name"].Value );
+			entry.Add( "score", score );
+			friends.Add( entry );
+		}
+		JSONArray ranked = new JSONArray();
+		foreach( JSONClass entry in friends.OrderByDescending( f => f["score"].AsInt ) )
+			ranked.Add( entry );
+		Answer( inOnAnswer, ranked );
+	}
+
+	/// <summary>
+	/// Adds a known player to the player's friends and answers {uid, name}; an unknown uid answers {error}.
+	/// </summary>
+	public void AddFriend( string inUid, Action<JSONNode> inOnAnswer )
+	{
+		JSONClass answer = new JSONClass();
+		if( PlayerData["players"][inUid] == null )
+		{
+			answer.Add( "error", "unknown player" );
+		}
+		else
+		{
+			answer.Add( "uid", inUid );
+			answer.Add( "name", PlayerData["players"][inUid]["name"].Value );
+			PlayerData["friends"].Add( answer );
+		}
+		Answer( inOnAnswer, answer );
+	}
+
+	/// <summary>
+	/// The games ({uid, name}) linked to any of the given social account ids.
+	/// </summary>
+	public void GetGamesFromSocialIDs( string[] inSocialIds, Action<JSONNode> inOnAnswer )
+	{
+		JSONArray games = new JSONArray();
+		foreach( KeyValuePair<string, JSONNode> player in PlayerData["players"].AsObject )
+		{
+			foreach( JSONNode socialId in player.Value["socialIds"].AsArray )
+			{
+				if( Array.IndexOf( inSocialIds, socialId.Value ) >= 0 )
+				{
+					JSONClass game = new JSONClass();
+					game.Add( "uid", player.Key );
+					game.Add( "name", player.Value["name"].Value );
+					games.Add( game );
+					break;
+				}
+			}
+		}
+		Answer( inOnAnswer, games );
+	}
+
+	/// <summary>
+	/// The sign-in services' answer: the account section of the player's data (null when it has none).
+	/// </summary>
+	public void AnswerSignIn( string inAccountSection, Action<JSONNode> inOnAnswer )
+	{
+		Answer( inOnAnswer, PlayerData.ContainsKey( inAccountSection ) ? PlayerData[inAccountSection] : null );
+	}
+}

@@ -1,0 +1,72 @@
+// Stands in for the game server's shop calls: purchases paid with the player's essence.
+using System;
+using SimpleJSON;
+
+/// <summary>
+/// The shop's server calls. A purchase takes the price from the player's essence and delivers the
+/// item: a clone ("CLC"/"CLR", payload "|pattern|base|spot") to the inbox, a decoration ("DCO")
+/// to those owned. Offline, the request never arrives.
+/// </summary>
+public partial class GameServerClass
+{
+	/// <summary>Answers {"success", "essence", "inboxCount"}.</summary>
+	public void BuyItem(string inItemCode, string inPayload, int inPrice, Action<JSONNode> inOnAnswer)
+	{
+		if (!Online)
+		{
+			return;
+		}
+
+		JSONClass answer = new JSONClass();
+		bool paid = Pay(inPrice);
+		if (paid)
+		{
+			string[] parts = inPayload.Split('|');
+			JSONClass item = new JSONClass();
+			item.Add("item", inItemCode);
+			item.Add("pattern", int.Parse(parts[1]));
+			item.Add("base", int.Parse(parts[2]));
+			item.Add("spot", int.Parse(parts[3]));
+			PlayerData["inbox"].Add(item);
+		}
+		answer.Add("success", paid);
+		answer.Add("essence", PlayerData["essence"].AsInt);
+		answer.Add("inboxCount", PlayerData["inbox"].Count);
+		Answer(inOnAnswer, answer);
+	}
+
+	/// <summary>Answers {"success", "essence"}; inOnAnswer may be null.</summary>
+	public void BuyEssenceItem(string inItemCode, string inPayload, int inPrice, int inItemId, Action<JSONNode> inOnAnswer)
+	{
+		if (!Online)
+		{
+			return;
+		}
+
+		bool paid = Pay(inPrice);
+		if (paid && inItemCode == "DCO")
+		{
+			JSONNode owned = PlayerData["decorationsOwned"][inItemId.ToString()];
+			PlayerData["decorationsOwned"][inItemId.ToString()] = owned.AsInt + 1;
+		}
+
+		JSONClass answer = new JSONClass();
+		answer.Add("success", paid);
+		answer.Add("essence", PlayerData["essence"].AsInt);
+		if (inOnAnswer != null)
+		{
+			Answer(inOnAnswer, answer);
+		}
+	}
+
+	private bool Pay(int inPrice)
+	{
+		int essence = PlayerData["essence"].AsInt;
+		if (essence < inPrice)
+		{
+			return false;
+		}
+		PlayerData["essence"] = essence - inPrice;
+		return true;
+	}
+}

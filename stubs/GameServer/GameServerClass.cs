@@ -1,0 +1,119 @@
+// Stands in for the game's server: it answers the game's calls in process, from the player's data file (GAME_PLAYER_DATA).
+using System;
+using System.Collections;
+using System.IO;
+using System.Runtime.CompilerServices;
+using SimpleJSON;
+using UnityEngine;
+
+/// <summary>
+/// The game server stand-in. Answers come on a later frame, and never while offline. This part
+/// holds the data and the start's calls: the cache table, the player's data and the server time.
+/// </summary>
+public partial class GameServerClass : MonoBehaviour
+{
+	public static GameServerClass Obj { get; private set; }
+
+	/// <summary>
+	/// False: requests get no answer, as on a phone with no connection.
+	/// </summary>
+	public bool Online = true;
+	public JSONClass PlayerData;
+	/// <summary>
+	/// The content table: version -> androidPlatform / allPlatforms -> file name -> {hashValue, path}.
+	/// </summary>
+	public JSONNode CacheTable;
+
+	private int _serverTimeAtStart;
+	private float _gameTimeAtStart;
+
+	/// <summary>
+	/// Unix seconds now: the real clock at start, then advancing with game time.
+	/// </summary>
+	public int ServerTime
+	{
+		get { return _serverTimeAtStart + (int)(Time.time - _gameTimeAtStart); }
+	}
+
+	/// <summary>
+	/// The project's stubs folder, found upwards from the current folder, the program's folder or
+	/// the folder this file was built from.
+	/// </summary>
+	public static string StubsFolder
+	{
+		get
+		{
+			foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, BuiltFromFolder() })
+			{
+				for (DirectoryInfo folder = new DirectoryInfo(start); folder != null; folder = folder.Parent)
+				{
+					if (Directory.Exists(Path.Combine(folder.FullName, "stubs", "GameServer")))
+					{
+						return Path.Combine(folder.FullName, "stubs");
+					}
+				}
+			}
+			throw new DirectoryNotFoundException("stubs/GameServer not found above " + Directory.GetCurrentDirectory());
+		}
+	}
+
+	private static string BuiltFromFolder([CallerFilePath] string inPath = "")
+	{
+		return Path.GetDirectoryName(inPath);
+	}
+
+	private void Awake()
+	{
+		Obj = this;
+		string playerDataFile = Environment.GetEnvironmentVariable("GAME_PLAYER_DATA");
+		if (string.IsNullOrEmpty(playerDataFile))
+		{
+			playerDataFile = Path.Combine(StubsFolder, "GameServer", "player.json");
+		}
+		PlayerData = JSONNode.Parse(File.ReadAllText(playerDataFile)).AsObject;
+		CacheTable = JSONNode.Parse(File.ReadAllText(Path.Combine(StubsFolder, "GameServer", "cachetable.json")));
+		_serverTimeAtStart = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		_gameTimeAtStart = Time.time;
+	}
+
+	/// <summary>
+	/// Delivers the answer on a later frame, unless offline.
+	/// </summary>
+	protected void Answer(Action<JSONNode> inOnAnswer, JSONNode inAnswer)
+	{
+		if (Online)
+		{
+			StartCoroutine(AnswerLater(inOnAnswer, inAnswer));
+		}
+	}
+
+	private IEnumerator AnswerLater(Action<JSONNode> inOnAnswer, JSONNode inAnswer)
+	{
+		yield return null;
+		inOnAnswer(inAnswer);
+	}
+
+	/// <summary>
+	/// A copy, so the game never holds the server's own data.
+	/// </summary>
+	private static JSONNode Copy(JSONNode inNode)
+	{
+		return JSONNode.Parse(inNode.ToString());
+	}
+
+	public void GetCacheTable(Action<JSONNode> inOnAnswer)
+	{
+		Answer(inOnAnswer, Copy(CacheTable));
+	}
+
+	/// <summary>
+	/// Answers {"serverTime": unix seconds, "player": the player's data}.
+	/// </summary>
+	public void GetPlayerData(Action<JSONNode> inOnAnswer)
+	{
+		JSONClass answer = new JSONClass();
+		answer.Add("serverTime", ServerTime);
+		answer.Add("player", Copy(PlayerData));
+		Answer(inOnAnswer, answer);
+	}
+}

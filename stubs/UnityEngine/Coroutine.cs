@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.Coroutine: a running routine; another coroutine can yield it to wait for its end.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed partial class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour _owner;
+		internal IEnumerator _routine;
+
+		/// <summary>
+		/// The routine and the nested routines it is waiting on, innermost on top.
+		/// </summary>
+		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+
+		internal object _waitingOn;
+		internal int _waitFrame;
+		internal double _resumeTime;
+		internal bool _done;
+
+		internal Coroutine()
+		{
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.IEventSystemHandler: the base of the input event interfaces.
+namespace UnityEngine.EventSystems
+{
+	public partial interface IEventSystemHandler
+	{
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.EventSystems.PointerEventData: a pointer (touch) event; there is no pointer here.
+namespace UnityEngine.EventSystems
+{
+	public partial class PointerEventData
+	{
+		public Vector2 position { get; set; }
+		public Vector2 delta { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.WaitForSeconds: a coroutine waits that many seconds of game time.
+namespace UnityEngine
+{
+	public sealed partial class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float _seconds;
+
+		public WaitForSeconds(float inSeconds)
+		{
+			_seconds = inSeconds;
+		}
+	}
+}

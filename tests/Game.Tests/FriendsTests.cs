@@ -1,0 +1,255 @@
+using System.Linq;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Finding and pressing the parts of the friends screens.</summary>
+public static class Friends
+{
+	public static Transform Part(Component inRoot, string inName)
+	{
+		return inRoot.GetComponentsInChildren<Transform>(true).First(t => t.name == inName);
+	}
+
+	public static bool Shown(Component inRoot, string inName)
+	{
+		return Part(inRoot, inName).gameObject.activeInHierarchy;
+	}
+
+	public static string TextOf(Component inRoot, string inName)
+	{
+		return Part(inRoot, inName).GetComponent<Text>().text;
+	}
+
+	public static void Tap(Component inRoot, string inName)
+	{
+		Part(inRoot, inName).GetComponent<Button>().onClick.Invoke();
+		EngineLoop.RunFor(1f);
+	}
+
+	public static void Flip(Component inRoot, string inToggle)
+	{
+		Toggle toggle = Part(Part(inRoot, inToggle), "_toggle").GetComponent<Toggle>();
+		toggle.isOn = !toggle.isOn;
+	}
+
+	/// <summary>The texts of the alert on screen (title, message), or null.</summary>
+	public static string Alert()
+	{
+		AlertClass alert = Object.FindObjectOfType<AlertClass>();
+		return alert ? TextOf(alert, "_title") + "|" + TextOf(alert, "_message") : null;
+	}
+
+	public static void AnswerAlert(string inButton)
+	{
+		Tap(Object.FindObjectOfType<AlertClass>(), inButton);
+	}
+
+	public static string[] Rows(ScreenFriendsClass inScreen)
+	{
+		return inScreen.ListCollection.GetComponentsInChildren<ListItemBaseClass>().Select(r => TextOf(r, "_label")).ToArray();
+	}
+
+	public static void ConnectFacebook()
+	{
+		FacebookClass.Obj.Connect();
+		EngineLoop.RunFor(0.5f);
+	}
+}
+
+public class FriendsScreenTests
+{
+	private static ScreenFriendsClass Open()
+	{
+		GameController.Obj.screenNavigator.Push(typeof(ScreenFriendsClass));
+		EngineLoop.RunFor(1f);
+		return GameController.Obj.GetScreen<ScreenFriendsClass>();
+	}
+
+	[Fact]
+	public void ConnectButtonSignsInThenRankedFriendsAndCounterShow()
+	{
+		TestGame.Start();
+		ScreenFriendsClass screen = Open();
+		Assert.True(Friends.Shown(screen, "_connectFbButton") && Friends.Shown(screen, "_connectFbText"));
+		Assert.False(Friends.Shown(screen, "_headingLabel"));
+		Assert.Empty(Friends.Rows(screen));
+
+		Friends.Tap(screen, "_connectFbButton");
+
+		Assert.False(Friends.Shown(screen, "_connectFbButton"));
+		Assert.True(Friends.Shown(screen, "_headingLabel"));
+		Assert.Equal(new[] { "1. Tomas", "2. Aiko", "Add friends" }, Friends.Rows(screen));
+		Assert.Equal("2/20", Friends.TextOf(screen, "_friendsCounterText"));
+	}
+
+	[Fact]
+	public void RemovingAFriendMovesTheRowsBelowUpAndAt19TheAddRowComesBack()
+	{
+		TestGame.Start();
+		JSONClass server = GameServerClass.Obj.PlayerData;
+		for (int i = 3; i <= 20; i++)
+		{
+			server["friends"].Add(JSONNode.Parse("{\"uid\":\"f" + i + "\",\"name\":\"F" + i + "\"}"));
+			server["players"].Add("f" + i, JSONNode.Parse("{\"name\":\"F" + i + "\",\"fishCollection\":[" + ((1u << i) - 1) + "]}"));
+		}
+		Friends.ConnectFacebook();
+		ScreenFriendsClass screen = Open();
+		Assert.Equal(20, Friends.Rows(screen).Length);
+		Assert.Equal(new[] { "1. F20", "2. F19", "3. F18" }, Friends.Rows(screen).Take(3));
+		Assert.Equal("20. F3", Friends.Rows(screen).Last());
+		Assert.Equal("20/20", Friends.TextOf(screen, "_friendsCounterText"));
+
+		GameClass.Obj.GameData.RemoveFriend("f19");
+		EngineLoop.RunFor(0.1f);
+
+		string[] rows = Friends.Rows(screen);
+		Assert.Equal(new[] { "1. F20", "2. F18", "3. F17" }, rows.Take(3));
+		Assert.Equal(new[] { "19. F3", "Add friends" }, rows.Skip(18));
+		Assert.Equal("19/20", Friends.TextOf(screen, "_friendsCounterText"));
+	}
+}
+
+public class AddFriendsPopupTests
+{
+	private static PopupAddFriendsClass Popup
+	{
+		get { return GameController.Obj.GetPopup<PopupAddFriendsClass>(); }
+	}
+
+	private static string[] Rows()
+	{
+		return Popup.GetComponentsInChildren<ListItemFriendClass>().Select(r => Friends.TextOf(r, "_nameText")).ToArray();
+	}
+
+	[Fact]
+	public void ConnectsOnYesThenListsSearchesInvitesAndAddsFriends()
+	{
+		TestGame.Start();
+		Popup.TryToShowAddFriendsPopup();
+		EngineLoop.RunFor(0.5f);
+		Assert.Contains("You need to connect to Facebook to add friends.", Friends.Alert());
+
+		Friends.AnswerAlert("YesButton");
+		Assert.True(Popup.gameObject.activeSelf);
+		Assert.Equal(new[] { "Invite friends to play", "Noor", "Nora", "Ben" }, Rows());
+
+		Friends.Part(Popup, "_searchFriendTextInput").GetComponent<InputField>().text = "NOR";
+		EngineLoop.RunFor(0.1f);
+		Assert.Equal(new[] { "Invite friends to play", "Nora" }, Rows());
+
+		Friends.Tap(Popup, "_actionButton");
+		Assert.Equal(1, FacebookClass.Obj.FriendInviteRequests);
+
+		Friends.Tap(Friends.Part(Popup, "p2004"), "_actionButton");
+		Assert.False(Popup.gameObject.activeSelf);
+		Assert.Contains(GameServerClass.Obj.PlayerData["friends"].AsArray.Cast<JSONNode>(), f => f["uid"].Value == "p2004");
+		Assert.NotNull(GameClass.Obj.GameData.GetFriend("p2004"));
+	}
+
+	[Fact]
+	public void WithoutTheFriendsPermissionTheStopAlertShows()
+	{
+		TestGame.Start();
+		GameServerClass.Obj.PlayerData["facebook"]["permissions"] = JSONNode.Parse("[\"public_profile\"]");
+		Friends.ConnectFacebook();
+
+		Popup.TryToShowAddFriendsPopup();
+		EngineLoop.RunFor(0.5f);
+
+		Assert.StartsWith("Friends list not available|", Friends.Alert());
+		Assert.False(Popup.gameObject.activeSelf);
+	}
+}
+
+public class AccountsPopupTests
+{
+	private static PopupAccountLoginClass Popup
+	{
+		get { return GameController.Obj.GetPopup<PopupAccountLoginClass>(); }
+	}
+
+	[Fact]
+	public void SaveModeSignsInWithSuccessAlertAndSwitchingOffSignsOut()
+	{
+		TestGame.Start();
+		PopupAccountLoginClass.ShowInSaveMode();
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal("Save Your Game", Friends.TextOf(Popup, "_title"));
+		Assert.Equal("Icon-SaveData", Friends.Part(Popup, "_popupImage").GetComponent<Image>().sprite.name);
+		Assert.False(Friends.Part(Popup, "_facebookToggle").GetComponent<Assets.Scripts.PopupScreens.CustomToggleButton>().IsOn);
+
+		Friends.Flip(Popup, "_facebookToggle");
+		Assert.Contains("Connecting to social account...", Friends.Alert());
+		EngineLoop.RunFor(0.5f);
+		Assert.True(FacebookClass.Obj.Connected);
+		Assert.Contains("You have successfully signed in.", Friends.Alert());
+		Friends.AnswerAlert("OkButton");
+		Assert.False(Popup.gameObject.activeSelf);
+
+		PopupAccountLoginClass.ShowInSaveMode();
+		Friends.Flip(Popup, "_facebookToggle");
+		Assert.False(FacebookClass.Obj.Connected);
+	}
+
+	[Fact]
+	public void SaveModeFailureSaysLoginFailedAndNoAnswerIn10sSaysCannotConnect()
+	{
+		TestGame.Start();
+		GameServerClass.Obj.PlayerData.Remove("facebook");
+		PopupAccountLoginClass.ShowInSaveMode();
+		Friends.Flip(Popup, "_facebookToggle");
+		EngineLoop.RunFor(0.5f);
+		Assert.Contains("Login failed.", Friends.Alert());
+		Friends.AnswerAlert("OkButton");
+
+		GameServerClass.Obj.Online = false;
+		Friends.Flip(Popup, "_facebookToggle");
+		EngineLoop.RunFor(9.5f);
+		Assert.Contains("Connecting to social account...", Friends.Alert());
+		EngineLoop.RunFor(1f);
+		Assert.Contains("Cannot connect to social account. Please try again later.", Friends.Alert());
+	}
+
+	[Fact]
+	public void ClosingInSaveModeWarnsFirstAndClosesOnlyOnOk()
+	{
+		TestGame.Start();
+		PopupAccountLoginClass.ShowInSaveMode();
+		EngineLoop.RunFor(0.5f);
+
+		Friends.Tap(Popup, "_closeButton");
+		Assert.Contains("We are not responsible for any loss of game progress.", Friends.Alert());
+		Friends.AnswerAlert("CancelButton");
+		Assert.True(Popup.gameObject.activeSelf);
+
+		Friends.Tap(Popup, "_closeButton");
+		Friends.AnswerAlert("OkButton");
+		Assert.False(Popup.gameObject.activeSelf);
+	}
+}
+
+/// <summary>Its own class: the Google Play Games events are static and would reach the popups of other tests.</summary>
+public class AccountsRestoreTests
+{
+	[Fact]
+	public void RestoreModeSignInClosesThePopupAndAsksForTheSignedInGames()
+	{
+		TestGame.Start();
+		PopupAccountLoginClass.ShowInRestoreMode();
+		EngineLoop.RunFor(0.5f);
+		PopupAccountLoginClass popup = GameController.Obj.GetPopup<PopupAccountLoginClass>();
+		Assert.Equal("Restore Your Game", Friends.TextOf(popup, "_title"));
+		Assert.Equal("Icon-RestoreData", Friends.Part(popup, "_popupImage").GetComponent<Image>().sprite.name);
+
+		Friends.Flip(popup, "_gameServicesToggle");
+		Assert.Contains("Connecting to social accounts...", Friends.Alert());
+		EngineLoop.RunFor(1f);
+
+		Assert.True(GameServicesClass.Authenticated);
+		Assert.Null(Friends.Alert());
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.Equal("p0999", Assert.Single(GameClass.Obj.LoggedInSocialGames).Uid);
+	}
+}

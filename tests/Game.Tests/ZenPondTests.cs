@@ -1,0 +1,328 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ZenPondTests
+{
+	private static ScreenNavigator Nav
+	{
+		get { return GameController.Obj.screenNavigator; }
+	}
+
+	/// <summary>Starts the game and opens the player's pond, arriving with inTid to place (and owning one more inOwnedTid).</summary>
+	private static ScreenZenPondClass OpenPond(int? inTid = null, int inOwnedTid = 0)
+	{
+		TestGame.Start();
+		if (inOwnedTid != 0)
+		{
+			GameClass.Obj.GameData.IncrementDecorationOwned(inOwnedTid);
+		}
+		return ArriveAtPond(inTid);
+	}
+
+	private static ScreenZenPondClass ArriveAtPond(int? inTid)
+	{
+		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
+		screen.SetContext(null, inTid, null, null);
+		Nav.Push(typeof(ScreenZenPondClass));
+		EngineLoop.RunFor(1f);
+		return screen;
+	}
+
+	private static Transform Part(Component inRoot, string inName)
+	{
+		return inRoot.GetComponentsInChildren<Transform>(true).First(t => t.name == inName);
+	}
+
+	private static bool Shown(Component inRoot, string inName)
+	{
+		return Part(inRoot, inName).gameObject.activeInHierarchy;
+	}
+
+	private static string TextOf(Component inRoot, string inName)
+	{
+		return Part(inRoot, inName).GetComponent<Text>().text;
+	}
+
+	private static void Tap(Component inRoot, string inName)
+	{
+		Part(inRoot, inName).GetComponent<Button>().onClick.Invoke();
+		EngineLoop.RunFor(1f);
+	}
+
+	private static void AnswerAlert(string inButton)
+	{
+		Tap(Object.FindObjectOfType<AlertClass>(), inButton);
+	}
+
+	private static List<ZenPondDecorationClass> Decorations()
+	{
+		return ZenPondClass.Obj.GetComponentsInChildren<ZenPondDecorationClass>().Where(d => d).ToList();
+	}
+
+	private static int[] PondTids()
+	{
+		return Decorations().Select(d => d.Data.tid).OrderBy(t => t).ToArray();
+	}
+
+	private static int[] PlacedTids()
+	{
+		return GameClass.Obj.GameData.ZenPondDecorationPlacements.Select(d => d.tid).OrderBy(t => t).ToArray();
+	}
+
+	private static ZenPondTouchHandlerClass TouchHandler
+	{
+		get { return ZenPondClass.Obj.GetComponent<ZenPondTouchHandlerClass>(); }
+	}
+
+	[Fact]
+	public void OwnPondShowsPlacedDecorationsAndFish()
+	{
+		ScreenZenPondClass screen = OpenPond();
+
+		Assert.Equal("My Pond", TextOf(screen, "_headerProperties"));
+		Assert.Equal(new[] { 101, 106 }, PondTids());
+		Assert.Equal(3, ZenPondClass.Obj.GetComponentsInChildren<ZenPondFishClass>().Length);
+		Assert.True(Shown(screen, "_decorationShopButton") && Shown(screen, "_cameraButton"));
+	}
+
+	[Fact]
+	public void ColourChangerRecoloursPondAndRestoresWhenDisabled()
+	{
+		TestGame.Start();
+		Color[] original = new Color[4];
+		GameController.Obj.MyPondColourController.GetCurrentColours(original);
+
+		ArriveAtPond(107);
+		EngineLoop.RunFor(1.5f);
+		Color[] now = new Color[4];
+		GameController.Obj.MyPondColourController.GetCurrentColours(now);
+		Color sunset;
+		ColorUtility.TryParseHtmlString("#FFB070", out sunset);
+		Assert.Equal(sunset.ToString(), now[0].ToString());
+
+		Decorations().First(d => d.Data.tid == 107).gameObject.SetActive(false);
+		EngineLoop.RunFor(1.5f);
+		GameController.Obj.MyPondColourController.GetCurrentColours(now);
+		Assert.Equal(original[0].ToString(), now[0].ToString());
+	}
+
+	[Fact]
+	public void CameraPansWithInertiaWithinThePondRadius()
+	{
+		OpenPond();
+		Transform camera = Camera.main.transform;
+
+		ZenPondClass.Obj.SetVelocity(new Vector2(-800, 0));
+		EngineLoop.RunFor(0.2f);
+		float early = camera.position.x;
+		EngineLoop.RunFor(3f);
+		float settled = camera.position.x;
+		EngineLoop.RunFor(0.5f);
+		Assert.True(early > 50 && settled > early);
+		Assert.Equal(settled, camera.position.x);
+
+		ZenPondClass.Obj.MoveCamera(new Vector3(-5000, -5000, 0));
+		Vector2 offset = new Vector2(camera.position.x, camera.position.y);
+		Assert.True(offset.magnitude <= ZenPondClass.CurrentWorldRadius + 0.01f);
+	}
+
+	[Fact]
+	public void PlacingAnOwnedDecorationIsConfirmedAndSavedOnLeaving()
+	{
+		ScreenZenPondClass screen = OpenPond(104);
+		Assert.Equal(new[] { 101, 104, 106 }, PondTids());
+		Assert.True(Shown(screen, "_confirmButton") && !Shown(screen, "_buyButton"));
+
+		Tap(screen, "_confirmButton");
+		Assert.Equal(new[] { 101, 104, 106 }, PlacedTids());
+		Assert.False(Shown(screen, "_decorationButtonPanel"));
+
+		Nav.Back();
+		EngineLoop.RunFor(2f);
+		Assert.Equal(new[] { 101, 104, 106 }, JSONArrayTids(GameServerClass.Obj.PlayerData["decorationsPlaced"]));
+	}
+
+	private static int[] JSONArrayTids(SimpleJSON.JSONNode inPlacements)
+	{
+		List<int> tids = new List<int>();
+		foreach (SimpleJSON.JSONNode placed in inPlacements.AsArray)
+		{
+			tids.Add(placed["tid"].AsInt);
+		}
+		tids.Sort();
+		return tids.ToArray();
+	}
+
+	[Fact]
+	public void PlaceAnotherSavesTheCopyAndRemoveTakesAPlacedOneAway()
+	{
+		ScreenZenPondClass screen = OpenPond(101);
+		Tap(screen, "_placeAnotherButton");
+		Assert.Equal(new[] { 101, 101, 106 }, PlacedTids());
+		Assert.Equal(new[] { 101, 101, 101, 106 }, PondTids());
+		Assert.True(Shown(screen, "_buyButton"));
+
+		Tap(screen, "_cancelButton");
+		ZenPondDecorationClass bridge = Decorations().First(d => d.Data.tid == 106);
+		TouchHandler.SelectDecorationAndActivateEditMode(bridge, Vector3.zero);
+		Tap(screen, "_removeDecorationButton");
+		Assert.Equal(new[] { 101, 101 }, PlacedTids());
+		Assert.Equal(new[] { 101, 101 }, PondTids());
+	}
+
+	[Fact]
+	public void SinglePurchaseAndNonPurchasableCannotBePlacedAgain()
+	{
+		foreach (int tid in new[] { 105, 108 })
+		{
+			ScreenZenPondClass screen = OpenPond(tid, tid);
+			Assert.False(Shown(screen, "_placeAnotherButton"));
+
+			Part(screen, "_placeAnotherButton").GetComponent<RipplingButtonClass>().TriggerWithoutRippleEffect();
+			Assert.Contains("You cannot buy more", TextOf(Object.FindObjectOfType<AlertClass>(), "_message"));
+		}
+	}
+
+	[Fact]
+	public void CancelRemovesAPreviewOrPutsBackAnEditedDecoration()
+	{
+		ScreenZenPondClass screen = OpenPond(104);
+		Tap(screen, "_cancelButton");
+		Assert.Equal(new[] { 101, 106 }, PondTids());
+
+		ZenPondDecorationClass rock = Decorations().First(d => d.Data.tid == 101);
+		TouchHandler.SelectDecorationAndActivateEditMode(rock, Vector3.zero);
+		EngineLoop.RunFor(0.5f);
+		rock.x = 300;
+		Tap(screen, "_cancelButton");
+		Assert.Equal(-120, rock.Data.x);
+		Assert.Equal(-120, rock.transform.localPosition.x);
+	}
+
+	[Fact]
+	public void UniqueGroupDecorationIsHiddenNamedAndReplacedOnConfirm()
+	{
+		ScreenZenPondClass screen = OpenPond(105, 105);
+		ZenPondDecorationClass stoneBridge = Decorations().First(d => d.Data.tid == 106);
+		Assert.Equal(0.5f, Part(stoneBridge, "_baseRenderer").GetComponent<SpriteRenderer>().color.a);
+		Assert.Contains("Stone Bridge", TextOf(screen, "_uniqueGroupInfoText"));
+
+		Tap(screen, "_confirmButton");
+		Assert.Equal(new[] { 101, 105 }, PlacedTids());
+		Assert.Equal(new[] { 101, 105 }, PondTids());
+	}
+
+	[Fact]
+	public void BuyingWithEssenceConfirmsPriceSpendsAndPlaces()
+	{
+		ScreenZenPondClass screen = OpenPond(102);
+		Assert.Equal("80", TextOf(screen, "_priceText"));
+
+		Tap(screen, "_buyButton");
+		AnswerAlert("YesButton");
+		Assert.Equal(450 - 80, GameShopClass.Essence);
+		Assert.Equal(new[] { 101, 102, 106 }, PlacedTids());
+	}
+
+	[Fact]
+	public void NotEnoughEssenceBuysNothing()
+	{
+		ScreenZenPondClass screen = OpenPond(105);
+		Tap(screen, "_buyButton");
+		AnswerAlert("YesButton");
+
+		Assert.Equal(450, GameShopClass.Essence);
+		Assert.Equal(new[] { 101, 106 }, PlacedTids());
+		Assert.True(Shown(screen, "_buyButton"));
+	}
+
+	[Fact]
+	public void InAppDecorationGoesToTheClosedStoreAndPlacesNothing()
+	{
+		ScreenZenPondClass screen = OpenPond(103);
+		Assert.Equal("$1.99", TextOf(screen, "_priceText"));
+
+		Tap(screen, "_buyButton");
+		Assert.Equal(new[] { 101, 106 }, PlacedTids());
+		Assert.True(Shown(screen, "_buyButton"));
+
+		InAppPurchaseStore.CompletePurchase(new URLVariables("productType=iapDeco"));
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(new[] { 101, 103, 106 }, PlacedTids());
+	}
+
+	[Fact]
+	public void FriendsPondShowsTheirNameDecorationsAndFishWithoutShopOrCamera()
+	{
+		TestGame.Start();
+		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
+		List<ZenPondDecorationDataClass> decorations = new List<ZenPondDecorationDataClass> { new ZenPondDecorationDataClass(102), new ZenPondDecorationDataClass(108) };
+		screen.SetContext("p2001", null, decorations, GameClass.Obj.GameData.FishList.Take(1).ToList());
+		Nav.Push(typeof(ScreenZenPondClass));
+		EngineLoop.RunFor(1f);
+
+		Assert.Equal("Aiko", TextOf(screen, "_headerProperties"));
+		Assert.Equal(new[] { 102, 108 }, PondTids());
+		Assert.Single(ZenPondClass.Obj.GetComponentsInChildren<ZenPondFishClass>());
+		Assert.False(Shown(screen, "_decorationShopButton") || Shown(screen, "_cameraButton"));
+	}
+
+	private static string[] ShopRows(ScreenShopDecorationClass inShop)
+	{
+		return Part(inShop, "_listCollection").GetComponentsInChildren<ListItemDecorationClass>().Select(i => TextOf(i, "_label")).ToArray();
+	}
+
+	[Fact]
+	public void DecorationShopListsEachCategoryAndPickingGoesToThePond()
+	{
+		TestGame.Start();
+		ScreenShopDecorationClass shop = Nav.GetScreen<ScreenShopDecorationClass>();
+		Nav.Push(typeof(ScreenShopDecorationClass));
+		EngineLoop.RunFor(1f);
+		Assert.Equal(6, Part(shop, "_categoryToggleGroup").GetComponentsInChildren<Toggle>().Length);
+		Assert.Equal(6, ShopRows(shop).Length);
+		Assert.Contains("Mossy Rock 150 essence", ShopRows(shop));
+
+		ListItemCategoryToggleGroup categories = Part(shop, "_categoryToggleGroup").GetComponent<ListItemCategoryToggleGroup>();
+		categories.ShowCategory((int)ScreenShopDecorationClass.DecoCategory.ROCK);
+		EngineLoop.RunFor(1f);
+		Assert.Equal(3, ShopRows(shop).Length);
+
+		categories.ShowCategory((int)ScreenShopDecorationClass.DecoCategory.PREMIUM);
+		EngineLoop.RunFor(1f);
+		Assert.Empty(ShopRows(shop));
+		Assert.StartsWith("In App Purchase data not available", TextOf(shop, "_emptyCategoryText"));
+
+		categories.ShowCategory((int)ScreenShopDecorationClass.DecoCategory.ESSENCE);
+		EngineLoop.RunFor(1f);
+		Tap(Part(shop, "_listCollection").GetComponentsInChildren<ListItemDecorationClass>().First(), "_pickButton");
+		Assert.True(Nav.GetScreen<ScreenZenPondClass>().gameObject.activeSelf);
+		Assert.Equal(101, ZenPondClass.Obj.SelectedDecorationData.tid);
+	}
+
+	[Fact]
+	public void PromotionOpensThePremiumCategory()
+	{
+		TestGame.Start();
+		ScreenShopDecorationClass shop = Nav.GetScreen<ScreenShopDecorationClass>();
+		shop.SetPromotionId("deco_golden_lotus");
+		Nav.Push(typeof(ScreenShopDecorationClass));
+		EngineLoop.RunFor(1f);
+
+		Assert.Equal(1, Part(shop, "_categoryToggleGroup").GetComponent<ListItemCategoryToggleGroup>().GetCurrentToggleIndex());
+	}
+
+	[Fact]
+	public void EssenceShopOpensWithEssenceHeader()
+	{
+		TestGame.Start();
+		ScreenShopGetEssencesClass shop = Nav.GetScreen<ScreenShopGetEssencesClass>();
+		Nav.Push(typeof(ScreenShopGetEssencesClass));
+		EngineLoop.RunFor(1f);
+
+		Assert.Equal("Essence", TextOf(shop, "_headerProperties"));
+	}
+}
