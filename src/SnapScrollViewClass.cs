@@ -196,18 +196,16 @@ public class SnapScrollViewClass : EasyMonoBehaviour, IBeginDragHandler, IEndDra
 			if (_scrollCount > 1) // a little error protection.
 			{
 				// previousTargetX is the nearest page, nextTargetX its neighbour in the flick
-				// direction (positive velocity moves to a higher page index).
+				// direction (the velocity is the content's: positive moves to a lower page index).
 				previousTargetX = -((float)activeIndex / (float)(_scrollCount - 1)) * _scrollWidth;
 				distanceBetweenItems = _scrollWidth / (_scrollCount - 1);
 			}
-			float nextTargetX = _scrollrect.velocity.x > 0.0f ? previousTargetX - distanceBetweenItems : previousTargetX + distanceBetweenItems;
+			float nextTargetX = _scrollrect.velocity.x > 0.0f ? previousTargetX + distanceBetweenItems : previousTargetX - distanceBetweenItems;
 			_activeAccelerator = _cachedAccelerator;
 			_activeAccelerator.Setup(previousTargetX, _easyScrollRect.x, _scrollrect.velocity.x, ACCELERATION);
 			float prevTime = _activeAccelerator.TimeFromSetupToDestination;
 
-			// The range check compares with 0..width, but page positions run 0..-width, so the
-			// neighbour can only pass when it lands at 0.
-			if (nextTargetX >= 0.0f && nextTargetX <= _scrollWidth)
+			if (nextTargetX <= 0.0f && nextTargetX >= -_scrollWidth)
 			{
 				// setup for next target.
 				_activeAccelerator.Setup(nextTargetX, _easyScrollRect.x, _scrollrect.velocity.x, ACCELERATION);

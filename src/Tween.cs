@@ -29,11 +29,12 @@ public class Tween
 	}
 
 	/// <summary>
-	/// Stops the tween and sets it up again with no values to reach.
+	/// Stops the tween and sets it up again with no values to reach and no OnComplete handlers.
 	/// </summary>
 	public void RunTimeReset(EasyMonoBehaviour inTarget, float inDuration, Common.Transitions inTransition)
 	{
 		Deactivate();
+		OnComplete = null;
 		Target = inTarget;
 		_duration = inDuration;
 		_transition = inTransition;

@@ -234,6 +234,9 @@ public class RipplingButtonTests
 		Assert.Equal(0f, ripple.alpha);
 		Assert.Equal(1, ended[0]);
 		Assert.True(game.InputEnabled);
+		button.Press();
+		EngineLoop.RunFor(0.35f);
+		Assert.Equal(2, ended[0]);
 	}
 
 	[Fact]
