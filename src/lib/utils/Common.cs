@@ -72,8 +72,8 @@ namespace lib.utils
 		}
 
 		/// <summary>
-		/// The device's UI culture name from LC_ALL or LANG, e.g. "fr_FR.UTF-8" gives "fr-FR";
-		/// "C", "POSIX" or nothing set gives "en".
+		/// The device's UI culture name from LC_ALL or LANG (else .NET's UI culture), e.g.
+		/// "fr_FR.UTF-8" gives "fr-FR"; "C", "POSIX" or no culture gives "en".
 		/// </summary>
 		public static string GetAndroidLocaleLanguage()
 		{
@@ -84,7 +84,7 @@ namespace lib.utils
 			}
 			if (string.IsNullOrEmpty(locale))
 			{
-				return "en";
+				locale = CultureInfo.CurrentUICulture.Name;
 			}
 
 			// Drop the encoding and modifier: "fr_FR.UTF-8@euro" -> "fr_FR"
