@@ -255,10 +255,10 @@ public class ScreenDragonsPatternsClass : ScreenPanelListClass {
 
 			if (patternBitmask != 0u)
 			{
-				// Same pattern*2 (+1 limited) key as the colours screen, here read from
-				// CollectionsRecentlyCompleted.
-				bool recentlyCompletedMasked = inGameData.CollectionsRecentlyCompleted.IndexOf((i * 2) + 0) >= 0;
-				bool recentlyCompletedLimited = inGameData.CollectionsRecentlyCompleted.IndexOf((i * 2) + 1) >= 0;
+				// Same pattern*2 (+1 limited) key as the colours screen, read from
+				// DragonCollectionsRecentlyCompleted.
+				bool recentlyCompletedMasked = inGameData.DragonCollectionsRecentlyCompleted.IndexOf((i * 2) + 0) >= 0;
+				bool recentlyCompletedLimited = inGameData.DragonCollectionsRecentlyCompleted.IndexOf((i * 2) + 1) >= 0;
 				ListItemDataPatternClass normalPattern = new ListItemDataPatternClass(i, patternBitmask, false, recentlyCompletedMasked);
 				ListItemDataPatternClass limitedPattern = new ListItemDataPatternClass(i, patternBitmask, true, recentlyCompletedLimited);
 

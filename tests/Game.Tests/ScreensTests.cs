@@ -181,9 +181,12 @@ public class ScreensTests
 	public void DragonPatternsListTheAscendedCollectionsOrSayThereAreNoDragons()
 	{
 		TestGame.Start();
+		GameClass.Obj.GameData.DragonCollectionsRecentlyCompleted.Add(2);
+		GameClass.Obj.GameData.CollectionsRecentlyCompleted.Add(3);
 		ScreenDragonsPatternsClass screen = Open<ScreenDragonsPatternsClass>();
 		Assert.Equal(2, screen.ListCollection.NumItemsWithData);
-		Assert.Equal("Pattern 2 (Common) 1/16", TextOf(screen, "_listCollection/Item0/_label"));
+		Assert.Equal("Pattern 2 (Common) 1/16 New!", TextOf(screen, "_listCollection/Item0/_label"));
+		Assert.Equal("Pattern 2 (Rare) 0/16", TextOf(screen, "_listCollection/Item1/_label"));
 		Assert.False(Shown(screen, "_emptyListText"));
 
 		Nav.Back();
