@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Shows alerts, each a new AlertClass object on top of the others. Any alert shown while the
-/// waiting-for-server alert is up replaces it.
+/// Shows alerts, each a new AlertClass object (named Alert) over the screens. Any alert shown
+/// while the waiting-for-server alert is up replaces it.
 /// </summary>
 public static class AlertManager
 {
@@ -59,7 +59,7 @@ public static class AlertManager
 			_alertPrefab = BlankPrefab.Make(typeof(AlertClass));
 		}
 
-		AlertClass alert = Object.Instantiate(_alertPrefab).GetComponent<AlertClass>();
+		AlertClass alert = Object.Instantiate(_alertPrefab, GameController.Obj.screenNavigator.transform).GetComponent<AlertClass>();
 		alert.name = "Alert";
 		alert.Show(inMessage, inTitle, inType);
 		return alert;

@@ -175,7 +175,10 @@ public class GameController : MonoBehaviour
 		AddScreen<ScreenCollectionColoursClass>();
 		AddScreen<ScreenCreditsClass>();
 		AddScreen<ScreenDragonsPatternsClass>();
-		AddScreen<ScreenDragonsColoursClass>();
+		ScreenDragonsColoursClass dragonColours = AddScreen<ScreenDragonsColoursClass>(); // SCREENS: its buttons have an image, the awaken one a label
+		dragonColours.transform.Find("_shareButton").gameObject.AddComponent<UnityEngine.UI.Image>();
+		dragonColours.transform.Find("_awakenButton").gameObject.AddComponent<UnityEngine.UI.Image>();
+		new GameObject("Label", typeof(UnityEngine.UI.Text)).transform.SetParent(dragonColours.transform.Find("_awakenButton"), false);
 		AddScreen<ScreenInboxClass>();
 		AddScreen<ScreenShopClass>();
 		AddScreen<ScreenDragonPondClass>();
@@ -193,10 +196,23 @@ public class GameController : MonoBehaviour
 		friendsScreen.SetActive(false, ScreenPanelBaseClass.Mode.BOTH);
 		AddScreen<PopupAddFriendsClass>();
 		AddScreen<PopupAccountLoginClass>();
-		// ZENPOND: the pond carries its decoration manager and touch handler; the shop's item prefab is a decoration row.
-		GameObject myPond = AddScreen<ScreenZenPondClass>().GetComponentInChildren<ZenPondClass>(true).gameObject;
+		// ZENPOND: the pond carries its decoration manager and touch handler; the editing parts sit in the
+		// hidden editing panel (the preview label in a holder of its own, the buy label on its button);
+		// the shop's item prefab is a decoration row.
+		Transform zenPond = AddScreen<ScreenZenPondClass>().transform;
+		GameObject myPond = zenPond.GetComponentInChildren<ZenPondClass>(true).gameObject;
 		myPond.AddComponent<ZenPondDecorationManagerClass>();
 		myPond.AddComponent<ZenPondTouchHandlerClass>();
+		Transform editPanel = zenPond.Find("_decorationButtonPanel");
+		foreach (string part in new string[] { "_cancelButton", "_removeDecorationButton", "_placeAnotherButton", "_confirmButton", "_buyButton", "_priceText", "_essencePriceIcon", "_uniqueGroupInfoText" })
+		{
+			zenPond.Find(part).SetParent(editPanel, false);
+		}
+		zenPond.Find("_buyText").SetParent(editPanel.Find("_buyButton"), false);
+		Transform previewLabel = new GameObject("PreviewLabel").transform;
+		previewLabel.SetParent(editPanel, false);
+		zenPond.Find("_previewText").SetParent(previewLabel, false);
+		editPanel.gameObject.SetActive(false);
 		GameObject decorationItemPrefab = AddScreen<ScreenShopDecorationClass>().transform.Find("_listItemPrefab").gameObject;
 		decorationItemPrefab.SetActive(false);
 		BlankPrefab.AddTo(decorationItemPrefab, typeof(ListItemDecorationClass));

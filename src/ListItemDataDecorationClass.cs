@@ -2,20 +2,15 @@ using System.Collections.Generic;
 using SimpleJSON;
 
 /// <summary>
-/// A decoration shop row: the decoration's catalogue entry, its tid, and whether it is the
-/// promoted one. Its text is the decoration's name and price.
+/// A decoration shop row: the decoration's tid, found from its catalogue entry. Its text is the
+/// decoration's name and price (a promoted item is not marked: nothing is drawn).
 /// </summary>
 public class ListItemDataDecorationClass : ListItemDataBaseClass
 {
-	public JSONNode DecoData { get; private set; }
-	public bool IsPromotion { get; private set; }
 	public int Tid { get; private set; }
 
 	public ListItemDataDecorationClass( JSONNode inDecoData, bool inIsPromotion )
 	{
-		DecoData = inDecoData;
-		IsPromotion = inIsPromotion;
-
 		// The catalogue is keyed by tid; the entry itself does not carry it.
 		foreach( KeyValuePair<int, JSONNode> entry in GameClass.Obj.ZenPondDecorationData )
 		{
@@ -26,9 +21,11 @@ public class ListItemDataDecorationClass : ListItemDataBaseClass
 
 	public override string ToString()
 	{
-		string price = ZenPondDecorationManagerClass.GetDecoType( Tid ) == ZPDecoType.ESSENCE ?
-			lib.locale.Loc.T( ZenPondDecorationManagerClass.GetEssencePrice( Tid ) + " essence", "IDS_ESSENCE_PRICE", ZenPondDecorationManagerClass.GetEssencePrice( Tid ) ) :
-			ZenPondDecorationManagerClass.GetIapLocalisedPrice( Tid );
+		string price = ZenPondDecorationManagerClass.GetEssencePrice( Tid );
+		if( ZenPondDecorationManagerClass.GetDecoType( Tid ) == ZPDecoType.ESSENCE )
+			price = lib.locale.Loc.T( price + " essence", "IDS_ESSENCE_PRICE", price );
+		else
+			price = ZenPondDecorationManagerClass.GetIapLocalisedPrice( Tid );
 		return ZenPondDecorationManagerClass.GetDecorationName( Tid ) + " " + price;
 	}
 }

@@ -111,9 +111,9 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 		if( decoData.ContainsKey( "pondColours" ) )
 		{
 			// The decoration finds its colour changer among its children when it wakes.
-			GameObject changerObject = new GameObject( "PondColourChanger" );
-			changerObject.transform.SetParent( prefab.transform );
-			changerObject.AddComponent<PondColourChanger>().PondColours = PondColourController.TryParsePondColours( decoData["pondColours"].AsArray );
+			PondColourChanger changer = BlankPrefab.Make<PondColourChanger>();
+			changer.transform.SetParent( prefab.transform );
+			changer.PondColours = PondColourController.TryParsePondColours( decoData["pondColours"].AsArray );
 		}
 
 		ZenPondDecorationClass decoration = Instantiate( prefab, transform ).GetComponent<ZenPondDecorationClass>();

@@ -22,8 +22,12 @@ public partial class GameServerClass
 		foreach( JSONNode friend in PlayerData["friends"].AsArray )
 		{
 			int score = 0;
-			foreach( JSONNode mask in PlayerData["players"][friend["uid"].Value]["fishCollection"].AsArray )
-				score += Common.NumberOfSetBits( uint.Parse( mask.Value ) );
+			JSONNode player = PlayerData["players"][friend["uid"].Value];
+			if( player != null )
+			{
+				foreach( JSONNode mask in player["fishCollection"].AsArray )
+					score += Common.NumberOfSetBits( uint.Parse( mask.Value ) );
+			}
 
 			JSONClass entry = new JSONClass();
 			entry.Add( "uid", friend["uid"].Value );

@@ -15,7 +15,7 @@ namespace UnityEngine
 	/// </summary>
 	public static partial class BlankPrefab
 	{
-		public const int BlankEntries = 10;
+		public const int BlankEntries = 16;
 
 		public static GameObject Make(Type inComponentType)
 		{

@@ -286,17 +286,16 @@ public class ZenPondTests
 		Assert.Equal(6, ShopRows(shop).Length);
 		Assert.Contains("Mossy Rock 150 essence", ShopRows(shop));
 
-		ListItemCategoryToggleGroup categories = Part(shop, "_categoryToggleGroup").GetComponent<ListItemCategoryToggleGroup>();
-		categories.ShowCategory((int)ScreenShopDecorationClass.DecoCategory.ROCK);
+		Part(shop, "Toggle2").GetComponent<Toggle>().isOn = true;
 		EngineLoop.RunFor(1f);
 		Assert.Equal(3, ShopRows(shop).Length);
 
-		categories.ShowCategory((int)ScreenShopDecorationClass.DecoCategory.PREMIUM);
+		Part(shop, "Toggle1").GetComponent<Toggle>().isOn = true;
 		EngineLoop.RunFor(1f);
 		Assert.Empty(ShopRows(shop));
 		Assert.StartsWith("In App Purchase data not available", TextOf(shop, "_emptyCategoryText"));
 
-		categories.ShowCategory((int)ScreenShopDecorationClass.DecoCategory.ESSENCE);
+		Part(shop, "Toggle0").GetComponent<Toggle>().isOn = true;
 		EngineLoop.RunFor(1f);
 		Tap(Part(shop, "_listCollection").GetComponentsInChildren<ListItemDecorationClass>().First(), "_pickButton");
 		Assert.True(Nav.GetScreen<ScreenZenPondClass>().gameObject.activeSelf);
