@@ -101,7 +101,7 @@ public class ScreenShopDecorationClass : ScreenPanelBaseClass
 			JSONNode decoData = ZenPondDecorationManagerClass.CheckForAdditionalArray( baseDecoData );
 
 			JSONArray tags = decoData["tag"].AsArray;
-			// The loop runs once per tag, so an entry can be added once for each tag that matches.
+			// The loop runs over the tags until one matches; an entry is added once.
 			for( int index = tags.Count - 1; index >= 0; index-- )
 			{
 				bool addToList = false;
@@ -111,8 +111,7 @@ public class ScreenShopDecorationClass : ScreenPanelBaseClass
 					switch( currentCategory )
 					{
 						case DecoCategory.ESSENCE:
-							// ESSENCE and PREMIUM ignore the tag value; every tag of a matching
-							// entry adds it again.
+							// ESSENCE and PREMIUM ignore the tag value.
 							addToList = decoData.ContainsKey( "essencePrice" );
 							break;
 
@@ -141,6 +140,7 @@ public class ScreenShopDecorationClass : ScreenPanelBaseClass
 						decoData.ContainsKey( "id" ) && decoData["id"].Value == _promotionId;
 
 					datas.Add( new ListItemDataDecorationClass( decoData, isPromotionItem ) );
+					break;
 				}
 			}
 		}

@@ -283,8 +283,7 @@ public class ZenPondTests
 		Nav.Push(typeof(ScreenShopDecorationClass));
 		EngineLoop.RunFor(1f);
 		Assert.Equal(6, Part(shop, "_categoryToggleGroup").GetComponentsInChildren<Toggle>().Length);
-		Assert.Equal(6, ShopRows(shop).Length);
-		Assert.Contains("Mossy Rock 150 essence", ShopRows(shop));
+		Assert.Equal(new[] { "Mossy Rock 150 essence", "River Stones 80 essence", "Water Lily 60 essence", "Red Bridge 500 essence", "Stone Bridge 300 essence" }, ShopRows(shop));
 
 		Part(shop, "Toggle2").GetComponent<Toggle>().isOn = true;
 		EngineLoop.RunFor(1f);
