@@ -1,3 +1,4 @@
+using static TestGame;
 using System.Linq;
 using SimpleJSON;
 using UnityEngine;
@@ -7,27 +8,6 @@ using Xunit;
 /// <summary>Finding and pressing the parts of the friends screens.</summary>
 public static class Friends
 {
-	public static Transform Part(Component inRoot, string inName)
-	{
-		return inRoot.GetComponentsInChildren<Transform>(true).First(t => t.name == inName);
-	}
-
-	public static bool Shown(Component inRoot, string inName)
-	{
-		return Part(inRoot, inName).gameObject.activeInHierarchy;
-	}
-
-	public static string TextOf(Component inRoot, string inName)
-	{
-		return Part(inRoot, inName).GetComponent<Text>().text;
-	}
-
-	public static void Tap(Component inRoot, string inName)
-	{
-		Part(inRoot, inName).GetComponent<Button>().onClick.Invoke();
-		EngineLoop.RunFor(1f);
-	}
-
 	public static void Flip(Component inRoot, string inToggle)
 	{
 		Toggle toggle = Part(Part(inRoot, inToggle), "_toggle").GetComponent<Toggle>();
@@ -39,11 +19,6 @@ public static class Friends
 	{
 		AlertClass alert = Object.FindObjectOfType<AlertClass>();
 		return alert ? TextOf(alert, "_title") + "|" + TextOf(alert, "_message") : null;
-	}
-
-	public static void AnswerAlert(string inButton)
-	{
-		Tap(Object.FindObjectOfType<AlertClass>(), inButton);
 	}
 
 	public static string[] Rows(ScreenFriendsClass inScreen)
@@ -72,16 +47,16 @@ public class FriendsScreenTests
 	{
 		TestGame.Start();
 		ScreenFriendsClass screen = Open();
-		Assert.True(Friends.Shown(screen, "_connectFbButton") && Friends.Shown(screen, "_connectFbText"));
-		Assert.False(Friends.Shown(screen, "_headingLabel"));
+		Assert.True(Shown(screen, "_connectFbButton") && Shown(screen, "_connectFbText"));
+		Assert.False(Shown(screen, "_headingLabel"));
 		Assert.Empty(Friends.Rows(screen));
 
-		Friends.Tap(screen, "_connectFbButton");
+		Tap(screen, "_connectFbButton");
 
-		Assert.False(Friends.Shown(screen, "_connectFbButton"));
-		Assert.True(Friends.Shown(screen, "_headingLabel"));
+		Assert.False(Shown(screen, "_connectFbButton"));
+		Assert.True(Shown(screen, "_headingLabel"));
 		Assert.Equal(new[] { "1. Tomas", "2. Aiko", "Add friends" }, Friends.Rows(screen));
-		Assert.Equal("2/20", Friends.TextOf(screen, "_friendsCounterText"));
+		Assert.Equal("2/20", TextOf(screen, "_friendsCounterText"));
 	}
 
 	[Fact]
@@ -99,7 +74,7 @@ public class FriendsScreenTests
 		Assert.Equal(20, Friends.Rows(screen).Length);
 		Assert.Equal(new[] { "1. F20", "2. F19", "3. F18" }, Friends.Rows(screen).Take(3));
 		Assert.Equal("20. F3", Friends.Rows(screen).Last());
-		Assert.Equal("20/20", Friends.TextOf(screen, "_friendsCounterText"));
+		Assert.Equal("20/20", TextOf(screen, "_friendsCounterText"));
 
 		GameClass.Obj.GameData.RemoveFriend("f19");
 		EngineLoop.RunFor(0.1f);
@@ -107,7 +82,7 @@ public class FriendsScreenTests
 		string[] rows = Friends.Rows(screen);
 		Assert.Equal(new[] { "1. F20", "2. F18", "3. F17" }, rows.Take(3));
 		Assert.Equal(new[] { "19. F3", "Add friends" }, rows.Skip(18));
-		Assert.Equal("19/20", Friends.TextOf(screen, "_friendsCounterText"));
+		Assert.Equal("19/20", TextOf(screen, "_friendsCounterText"));
 	}
 }
 
@@ -120,7 +95,7 @@ public class AddFriendsPopupTests
 
 	private static string[] Rows()
 	{
-		return Popup.GetComponentsInChildren<ListItemFriendClass>().Select(r => Friends.TextOf(r, "_nameText")).ToArray();
+		return Popup.GetComponentsInChildren<ListItemFriendClass>().Select(r => TextOf(r, "_nameText")).ToArray();
 	}
 
 	[Fact]
@@ -131,18 +106,18 @@ public class AddFriendsPopupTests
 		EngineLoop.RunFor(0.5f);
 		Assert.Contains("You need to connect to Facebook to add friends.", Friends.Alert());
 
-		Friends.AnswerAlert("YesButton");
+		AnswerAlert("YesButton");
 		Assert.True(Popup.gameObject.activeSelf);
 		Assert.Equal(new[] { "Invite friends to play", "Noor", "Nora", "Ben" }, Rows());
 
-		Friends.Part(Popup, "_searchFriendTextInput").GetComponent<InputField>().text = "NOR";
+		Part(Popup, "_searchFriendTextInput").GetComponent<InputField>().text = "NOR";
 		EngineLoop.RunFor(0.1f);
 		Assert.Equal(new[] { "Invite friends to play", "Nora" }, Rows());
 
-		Friends.Tap(Popup, "_actionButton");
+		Tap(Popup, "_actionButton");
 		Assert.Equal(1, FacebookClass.Obj.FriendInviteRequests);
 
-		Friends.Tap(Friends.Part(Popup, "p2004"), "_actionButton");
+		Tap(Part(Popup, "p2004"), "_actionButton");
 		Assert.False(Popup.gameObject.activeSelf);
 		Assert.Contains(GameServerClass.Obj.PlayerData["friends"].AsArray.Cast<JSONNode>(), f => f["uid"].Value == "p2004");
 		Assert.NotNull(GameClass.Obj.GameData.GetFriend("p2004"));
@@ -176,16 +151,16 @@ public class AccountsPopupTests
 		TestGame.Start();
 		PopupAccountLoginClass.ShowInSaveMode();
 		EngineLoop.RunFor(0.5f);
-		Assert.Equal("Save Your Game", Friends.TextOf(Popup, "_title"));
-		Assert.Equal("Icon-SaveData", Friends.Part(Popup, "_popupImage").GetComponent<Image>().sprite.name);
-		Assert.False(Friends.Part(Popup, "_facebookToggle").GetComponent<Assets.Scripts.PopupScreens.CustomToggleButton>().IsOn);
+		Assert.Equal("Save Your Game", TextOf(Popup, "_title"));
+		Assert.Equal("Icon-SaveData", Part(Popup, "_popupImage").GetComponent<Image>().sprite.name);
+		Assert.False(Part(Popup, "_facebookToggle").GetComponent<Assets.Scripts.PopupScreens.CustomToggleButton>().IsOn);
 
 		Friends.Flip(Popup, "_facebookToggle");
 		Assert.Contains("Connecting to social account...", Friends.Alert());
 		EngineLoop.RunFor(0.5f);
 		Assert.True(FacebookClass.Obj.Connected);
 		Assert.Contains("You have successfully signed in.", Friends.Alert());
-		Friends.AnswerAlert("OkButton");
+		AnswerAlert("OkButton");
 		Assert.False(Popup.gameObject.activeSelf);
 
 		PopupAccountLoginClass.ShowInSaveMode();
@@ -202,7 +177,7 @@ public class AccountsPopupTests
 		Friends.Flip(Popup, "_facebookToggle");
 		EngineLoop.RunFor(0.5f);
 		Assert.Contains("Login failed.", Friends.Alert());
-		Friends.AnswerAlert("OkButton");
+		AnswerAlert("OkButton");
 
 		GameServerClass.Obj.Online = false;
 		Friends.Flip(Popup, "_facebookToggle");
@@ -219,13 +194,13 @@ public class AccountsPopupTests
 		PopupAccountLoginClass.ShowInSaveMode();
 		EngineLoop.RunFor(0.5f);
 
-		Friends.Tap(Popup, "_closeButton");
+		Tap(Popup, "_closeButton");
 		Assert.Contains("We are not responsible for any loss of game progress.", Friends.Alert());
-		Friends.AnswerAlert("CancelButton");
+		AnswerAlert("CancelButton");
 		Assert.True(Popup.gameObject.activeSelf);
 
-		Friends.Tap(Popup, "_closeButton");
-		Friends.AnswerAlert("OkButton");
+		Tap(Popup, "_closeButton");
+		AnswerAlert("OkButton");
 		Assert.False(Popup.gameObject.activeSelf);
 	}
 }
@@ -240,8 +215,8 @@ public class AccountsRestoreTests
 		PopupAccountLoginClass.ShowInRestoreMode();
 		EngineLoop.RunFor(0.5f);
 		PopupAccountLoginClass popup = GameController.Obj.GetPopup<PopupAccountLoginClass>();
-		Assert.Equal("Restore Your Game", Friends.TextOf(popup, "_title"));
-		Assert.Equal("Icon-RestoreData", Friends.Part(popup, "_popupImage").GetComponent<Image>().sprite.name);
+		Assert.Equal("Restore Your Game", TextOf(popup, "_title"));
+		Assert.Equal("Icon-RestoreData", Part(popup, "_popupImage").GetComponent<Image>().sprite.name);
 
 		Friends.Flip(popup, "_gameServicesToggle");
 		Assert.Contains("Connecting to social accounts...", Friends.Alert());

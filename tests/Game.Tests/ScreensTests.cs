@@ -1,3 +1,4 @@
+using static TestGame;
 using System;
 using System.IO;
 using System.Linq;
@@ -11,11 +12,6 @@ using Xunit;
 /// </summary>
 public class ScreensTests
 {
-	private static ScreenNavigator Nav
-	{
-		get { return GameController.Obj.screenNavigator; }
-	}
-
 	private static AlertClass Alert
 	{
 		get { return UnityEngine.Object.FindObjectOfType<AlertClass>(); }
@@ -26,21 +22,6 @@ public class ScreensTests
 		Nav.Push(typeof(T));
 		EngineLoop.RunFor(3f);
 		return Nav.GetScreen<T>();
-	}
-
-	private static Transform Part(Component inRoot, string inPath)
-	{
-		return inRoot.transform.Find(inPath);
-	}
-
-	private static string TextOf(Component inRoot, string inPath)
-	{
-		return Part(inRoot, inPath).GetComponent<Text>().text;
-	}
-
-	private static bool Shown(Component inRoot, string inPath)
-	{
-		return Part(inRoot, inPath).gameObject.activeInHierarchy;
 	}
 
 	private static void Press(Component inRoot, string inPath)

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -18,5 +20,37 @@ public static class TestGame
 		new GameObject("GameController").AddComponent<GameController>();
 		Assert.True(EngineLoop.RunUntil(() => GameController.Obj.IsLoaded, 30f), "the game did not load (CDN replacement on 127.0.0.1:8765?)");
 		return GameController.Obj;
+	}
+
+	public static ScreenNavigator Nav
+	{
+		get { return GameController.Obj.screenNavigator; }
+	}
+
+	/// <summary>The part at inPath under inRoot, else the first part (hidden ones too) named inPath.</summary>
+	public static Transform Part(Component inRoot, string inPath)
+	{
+		return inRoot.transform.Find(inPath) ?? inRoot.GetComponentsInChildren<Transform>(true).First(t => t.name == inPath);
+	}
+
+	public static bool Shown(Component inRoot, string inPath)
+	{
+		return Part(inRoot, inPath).gameObject.activeInHierarchy;
+	}
+
+	public static string TextOf(Component inRoot, string inPath)
+	{
+		return Part(inRoot, inPath).GetComponent<Text>().text;
+	}
+
+	public static void Tap(Component inRoot, string inPath)
+	{
+		Part(inRoot, inPath).GetComponent<Button>().onClick.Invoke();
+		EngineLoop.RunFor(1f);
+	}
+
+	public static void AnswerAlert(string inButton)
+	{
+		Tap(UnityEngine.Object.FindObjectOfType<AlertClass>(), inButton);
 	}
 }

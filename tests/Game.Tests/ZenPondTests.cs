@@ -1,3 +1,4 @@
+using static TestGame;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -6,11 +7,6 @@ using Xunit;
 
 public class ZenPondTests
 {
-	private static ScreenNavigator Nav
-	{
-		get { return GameController.Obj.screenNavigator; }
-	}
-
 	/// <summary>Starts the game and opens the player's pond, arriving with inTid to place (and owning one more inOwnedTid).</summary>
 	private static ScreenZenPondClass OpenPond(int? inTid = null, int inOwnedTid = 0)
 	{
@@ -29,32 +25,6 @@ public class ZenPondTests
 		Nav.Push(typeof(ScreenZenPondClass));
 		EngineLoop.RunFor(1f);
 		return screen;
-	}
-
-	private static Transform Part(Component inRoot, string inName)
-	{
-		return inRoot.GetComponentsInChildren<Transform>(true).First(t => t.name == inName);
-	}
-
-	private static bool Shown(Component inRoot, string inName)
-	{
-		return Part(inRoot, inName).gameObject.activeInHierarchy;
-	}
-
-	private static string TextOf(Component inRoot, string inName)
-	{
-		return Part(inRoot, inName).GetComponent<Text>().text;
-	}
-
-	private static void Tap(Component inRoot, string inName)
-	{
-		Part(inRoot, inName).GetComponent<Button>().onClick.Invoke();
-		EngineLoop.RunFor(1f);
-	}
-
-	private static void AnswerAlert(string inButton)
-	{
-		Tap(Object.FindObjectOfType<AlertClass>(), inButton);
 	}
 
 	private static List<ZenPondDecorationClass> Decorations()
