@@ -67,10 +67,7 @@ public class AlertClass : MonoBehaviour
 		yield return new WaitForSeconds(inSeconds);
 
 		Close();
-		if (inCallback != null)
-		{
-			inCallback();
-		}
+		inCallback();
 	}
 
 	private static string TypeTitle(Type inType)

@@ -11,7 +11,6 @@ public static class AlertManager
 {
 	private const float WAITING_TIMEOUT_SECONDS = 10f;
 
-	private static GameObject _alertPrefab;
 	private static AlertClass _waitingAlert;
 
 	public static void ShowAlertOk(string inMessage, string inTitle, AlertClass.Type inType, UnityAction inOkCallback = null)
@@ -54,12 +53,7 @@ public static class AlertManager
 	{
 		HideWaitingForServerAlert();
 
-		if (_alertPrefab == null)
-		{
-			_alertPrefab = BlankPrefab.Make(typeof(AlertClass));
-		}
-
-		AlertClass alert = Object.Instantiate(_alertPrefab, GameController.Obj.screenNavigator.transform).GetComponent<AlertClass>();
+		AlertClass alert = Object.Instantiate(BlankPrefab.Make<AlertClass>(), GameController.Obj.screenNavigator.transform);
 		alert.name = "Alert";
 		alert.Show(inMessage, inTitle, inType);
 		return alert;

@@ -12,26 +12,18 @@ public static class CoroutineUtility
 
 	private static RunnerClass _runner;
 
-	private static RunnerClass Runner
-	{
-		get
-		{
-			if (_runner == null)
-			{
-				GameObject runnerObject = new GameObject("CoroutineUtility");
-				Object.DontDestroyOnLoad(runnerObject);
-				_runner = runnerObject.AddComponent<RunnerClass>();
-			}
-			return _runner;
-		}
-	}
-
 	/// <summary>
 	/// Starts the routine at once: it runs up to its first yield before this returns.
 	/// </summary>
 	public static Coroutine StartCoroutineImmediate(IEnumerator inRoutine)
 	{
-		return Runner.StartCoroutine(inRoutine);
+		if (_runner == null)
+		{
+			GameObject runnerObject = new GameObject("CoroutineUtility");
+			Object.DontDestroyOnLoad(runnerObject);
+			_runner = runnerObject.AddComponent<RunnerClass>();
+		}
+		return _runner.StartCoroutine(inRoutine);
 	}
 
 	public static void StopPreviousCoroutine(Coroutine inCoroutine)

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Position, scale, rotation and alpha of the object as plain floats, for tweens and simple
-/// movement. Alpha acts on the object's own UI graphic and sprite renderer.
+/// movement. Alpha acts on the object's own UI graphic.
 /// </summary>
 public class EasyMonoBehaviour : MonoBehaviour
 {
@@ -21,19 +21,19 @@ public class EasyMonoBehaviour : MonoBehaviour
 		set { Vector3 position = transform.localPosition; position.y = value; transform.localPosition = position; }
 	}
 
-	public virtual float z
+	public float z
 	{
 		get { return transform.localPosition.z; }
 		set { Vector3 position = transform.localPosition; position.z = value; transform.localPosition = position; }
 	}
 
-	public virtual float scaleX
+	public float scaleX
 	{
 		get { return transform.localScale.x; }
 		set { Vector3 scale = transform.localScale; scale.x = value; transform.localScale = scale; }
 	}
 
-	public virtual float scaleY
+	public float scaleY
 	{
 		get { return transform.localScale.y; }
 		set { Vector3 scale = transform.localScale; scale.y = value; transform.localScale = scale; }
@@ -63,7 +63,7 @@ public class EasyMonoBehaviour : MonoBehaviour
 		set { rotationDegrees = value * Mathf.Rad2Deg; }
 	}
 
-	public virtual float alpha
+	public float alpha
 	{
 		get { return _alpha; }
 		set
@@ -75,13 +75,6 @@ public class EasyMonoBehaviour : MonoBehaviour
 				Color colour = graphic.color;
 				colour.a = value;
 				graphic.color = colour;
-			}
-			SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
-			if (spriteRenderer != null)
-			{
-				Color colour = spriteRenderer.color;
-				colour.a = value;
-				spriteRenderer.color = colour;
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using SimpleJSON;
 using UnityEngine;
 
@@ -53,17 +52,17 @@ public class GameClass
 		GameData = new GameDataClass(inAnswer["player"]);
 	}
 
-	public void SetPondData(byte[] inBytes)
+	public void SetPondData(JSONNode inData)
 	{
-		PondData = JSONNode.Parse(Encoding.UTF8.GetString(inBytes));
+		PondData = inData;
 	}
 
 	/// <summary>
 	/// The catalogue file is an object keyed by decoration id.
 	/// </summary>
-	public void SetZenPondDecorationData(byte[] inBytes)
+	public void SetZenPondDecorationData(JSONNode inData)
 	{
-		JSONClass catalogue = JSONNode.Parse(Encoding.UTF8.GetString(inBytes)).AsObject;
+		JSONClass catalogue = inData.AsObject;
 		ZenPondDecorationData = new Dictionary<int, JSONNode>();
 		foreach (string tid in catalogue.keys)
 		{
@@ -93,11 +92,7 @@ public class GameClass
 	{
 		GameServerClass.Obj.GetRankedFriends(delegate(JSONNode inAnswer)
 		{
-			ServerFriendsData = new List<UserProfileClass>();
-			foreach (JSONNode friend in inAnswer.AsArray)
-			{
-				ServerFriendsData.Add(new UserProfileClass(friend["uid"].Value, friend["name"].Value));
-			}
+			ServerFriendsData = UserProfileClass.ReadList(inAnswer);
 			if (ServerFriendsDataReadyEvent != null)
 			{
 				ServerFriendsDataReadyEvent(this, EventArgs.Empty);
@@ -126,11 +121,7 @@ public class GameClass
 		}
 		GameServerClass.Obj.GetGamesFromSocialIDs(socialIds.ToArray(), delegate(JSONNode inAnswer)
 		{
-			LoggedInSocialGames = new List<UserProfileClass>();
-			foreach (JSONNode game in inAnswer.AsArray)
-			{
-				LoggedInSocialGames.Add(new UserProfileClass(game["uid"].Value, game["name"].Value));
-			}
+			LoggedInSocialGames = UserProfileClass.ReadList(inAnswer);
 		});
 	}
 }

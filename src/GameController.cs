@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Text;
 using lib.locale;
 using SimpleJSON;
 using UnityEngine;
@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public class GameController : MonoBehaviour
 {
-	public const string POND_DATA_FILE = "ponddata.json";
+	private const string POND_DATA_FILE = "ponddata.json";
 	public const string DECORATION_DATA_FILE = "decorations.json";
 	/// <summary>
 	/// The long block after any tap; a button's ripple ends it sooner.
@@ -34,7 +34,6 @@ public class GameController : MonoBehaviour
 	public PondColourController MyPondColourController { get; private set; }
 
 	private Transform _canvas;
-	private readonly List<ScreenPanelBaseClass> _panels = new List<ScreenPanelBaseClass>();
 	private Coroutine _inputBlock;
 	private bool _loadFailed;
 	private int _ticks;
@@ -91,6 +90,7 @@ public class GameController : MonoBehaviour
 		}
 		WWWCacheLoader.ProcessCacheTableData(cacheTable.AsObject);
 		GameClass.Obj.SetPlayerData(playerData);
+		GameShopClass.Essence = playerData["player"]["essence"].AsInt;
 
 		Debug.Log("Loading: " + LoadingPhase.DOWNLOADING_PONDDATA_JSON);
 		yield return Download(POND_DATA_FILE, GameClass.Obj.SetPondData);
@@ -109,10 +109,8 @@ public class GameController : MonoBehaviour
 		Debug.Log("Loading: " + LoadingPhase.DOWNLOADING_ITEMDATA_JSON);
 		yield return Download(DECORATION_DATA_FILE, GameClass.Obj.SetZenPondDecorationData);
 
-		// SCREENS: game services data
 		Debug.Log("Loading: " + LoadingPhase.DOWNLOADING_GAMESERVICESDATA_JSON);
 		yield return Download(ListCollectionAchievementsClass.DATA_FILE, ListCollectionAchievementsClass.SetGameServicesData);
-		GameShopClass.Essence = playerData["player"]["essence"].AsInt; // SCREENS: the essence the shop spends
 
 		if (_loadFailed)
 		{
@@ -134,16 +132,16 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads a CDN file through the cache; a failure is reported and stops loading.
+	/// Loads a CDN JSON file through the cache; a failure is reported and stops loading.
 	/// </summary>
-	private IEnumerator Download(string inFilename, Action<byte[]> inOnLoaded)
+	private IEnumerator Download(string inFilename, Action<JSONNode> inOnLoaded)
 	{
 		bool done = _loadFailed;
 		WWWCacheLoader.LoadFromCacheOrDownload(inFilename, delegate(string inName, byte[] inBytes, WWWCacheLoader.FileLoadOutcome inOutcome, string inMsg)
 		{
 			if (inOutcome == WWWCacheLoader.FileLoadOutcome.SUCCESS)
 			{
-				inOnLoaded(inBytes);
+				inOnLoaded(JSONNode.Parse(Encoding.UTF8.GetString(inBytes)));
 			}
 			else
 			{
@@ -163,11 +161,11 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	private void CreateScreens()
 	{
-		// SCREENS:
 		screenNavigator = _canvas.gameObject.AddComponent<ScreenNavigator>();
 		MakeUnderCanvas<InfoPanelControllerClass>(true);
 		AddScreen<ScreenMainMenuClass>();
-		ScreenAchievementsClass awards = AddScreen<ScreenAchievementsClass>(); // SCREENS: its list is an awards list
+		// The awards screen's blank list is swapped for an awards list.
+		ScreenAchievementsClass awards = AddScreen<ScreenAchievementsClass>();
 		ListCollectionBaseClass blankList = awards.ListCollection;
 		awards.ListCollection = blankList.gameObject.AddComponent<ListCollectionAchievementsClass>();
 		DestroyImmediate(blankList);
@@ -175,14 +173,15 @@ public class GameController : MonoBehaviour
 		AddScreen<ScreenCollectionColoursClass>();
 		AddScreen<ScreenCreditsClass>();
 		AddScreen<ScreenDragonsPatternsClass>();
-		ScreenDragonsColoursClass dragonColours = AddScreen<ScreenDragonsColoursClass>(); // SCREENS: its buttons have an image, the awaken one a label
+		// The dragon colours' buttons have an image, the awaken one a label.
+		ScreenDragonsColoursClass dragonColours = AddScreen<ScreenDragonsColoursClass>();
 		dragonColours.transform.Find("_shareButton").gameObject.AddComponent<UnityEngine.UI.Image>();
 		dragonColours.transform.Find("_awakenButton").gameObject.AddComponent<UnityEngine.UI.Image>();
 		new GameObject("Label", typeof(UnityEngine.UI.Text)).transform.SetParent(dragonColours.transform.Find("_awakenButton"), false);
 		AddScreen<ScreenInboxClass>();
 		AddScreen<ScreenShopClass>();
 		AddScreen<ScreenDragonPondClass>();
-		// FRIENDS: the sign-in stand-in; the friends screen's connect button has a label, and its
+		// Facebook sign-in; the friends screen's connect button has a label, and its
 		// headings sit in a bar of their own (hidden while not connected). The screen is set up now,
 		// while its connect button is shown: its Initialise reads the button's label.
 		gameObject.AddComponent<FacebookClass>();
@@ -196,7 +195,7 @@ public class GameController : MonoBehaviour
 		friendsScreen.SetActive(false, ScreenPanelBaseClass.Mode.BOTH);
 		AddScreen<PopupAddFriendsClass>();
 		AddScreen<PopupAccountLoginClass>();
-		// ZENPOND: the pond carries its decoration manager and touch handler; the editing parts sit in the
+		// The zen pond carries its decoration manager and touch handler; the editing parts sit in the
 		// hidden editing panel (the preview label in a holder of its own, the buy label on its button);
 		// the shop's item prefab is a decoration row.
 		Transform zenPond = AddScreen<ScreenZenPondClass>().transform;
@@ -225,7 +224,6 @@ public class GameController : MonoBehaviour
 	private T AddScreen<T>() where T : ScreenPanelBaseClass
 	{
 		T screen = MakeUnderCanvas<T>(false);
-		_panels.Add(screen);
 		screenNavigator.AddScreen(screen);
 		return screen;
 	}
@@ -244,12 +242,12 @@ public class GameController : MonoBehaviour
 
 	public T GetScreen<T>() where T : ScreenPanelBaseClass
 	{
-		return _panels.Find(panel => panel is T) as T;
+		return screenNavigator.GetScreen<T>();
 	}
 
 	public T GetPopup<T>() where T : PopupBaseClass
 	{
-		return _panels.Find(panel => panel is T) as T;
+		return screenNavigator.GetScreen<T>();
 	}
 
 	/// <summary>

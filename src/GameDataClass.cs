@@ -8,7 +8,6 @@ using SimpleJSON;
 public class GameDataClass
 {
 	private readonly Dictionary<int, int> _decorationsOwned = new Dictionary<int, int>();
-	private readonly List<int> _achievementsRecentlyUnlocked;
 
 	public UserProfileClass PlayerProfile { get; private set; }
 	public List<UserProfileClass> FriendsProfiles { get; private set; }
@@ -33,12 +32,8 @@ public class GameDataClass
 
 	public GameDataClass(JSONNode inData)
 	{
-		PlayerProfile = MakeProfile(inData["profile"]);
-		FriendsProfiles = new List<UserProfileClass>();
-		foreach (JSONNode friend in inData["friends"].AsArray)
-		{
-			FriendsProfiles.Add(MakeProfile(friend));
-		}
+		PlayerProfile = new UserProfileClass(inData["profile"]["uid"].Value, inData["profile"]["name"].Value);
+		FriendsProfiles = UserProfileClass.ReadList(inData["friends"]);
 
 		FishList = new List<GeneticsClass>();
 		foreach (JSONNode fish in inData["fish"].AsArray)
@@ -50,7 +45,6 @@ public class GameDataClass
 		DragonCollection = ReadMasks(inData["dragonCollection"].AsArray);
 		CollectionsRecentlyCompleted = ReadInts(inData["collectionsRecentlyCompleted"].AsArray);
 		DragonCollectionsRecentlyCompleted = ReadInts(inData["dragonCollectionsRecentlyCompleted"].AsArray);
-		_achievementsRecentlyUnlocked = ReadInts(inData["achievementsRecentlyUnlocked"].AsArray);
 		Awakens = inData["awakens"].AsInt;
 
 		JSONClass owned = inData["decorationsOwned"].AsObject;
@@ -70,11 +64,6 @@ public class GameDataClass
 			data.rotationInDegrees = placed["rotation"].AsFloat;
 			ZenPondDecorationPlacements.Add(data);
 		}
-	}
-
-	private static UserProfileClass MakeProfile(JSONNode inData)
-	{
-		return new UserProfileClass(inData["uid"].Value, inData["name"].Value);
 	}
 
 	private static uint[] ReadMasks(JSONArray inData)
@@ -147,8 +136,10 @@ public class GameDataClass
 		ZenPondDecorationPlacements.Remove(inData);
 	}
 
+	/// <summary>
+	/// The awards were seen; no award is marked new here (nothing is drawn), so there is nothing to clear.
+	/// </summary>
 	public void ResetAchievementsRecentlyUnlocked()
 	{
-		_achievementsRecentlyUnlocked.Clear();
 	}
 }

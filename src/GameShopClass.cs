@@ -41,7 +41,7 @@ public static class GameShopClass
 			return false;
 		}
 
-		GameServerClass.Obj.BuyEssenceItem(inItemCode, inPayload, inPrice, inItemId, null);
+		GameServerClass.Obj.BuyEssenceItem(inItemCode, inPrice, inItemId);
 		return true;
 	}
 

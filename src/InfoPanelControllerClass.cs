@@ -17,15 +17,7 @@ public class InfoPanelControllerClass : MonoBehaviour
 
 	public List<InfoPanelBaseClass> GetAllInfoPanelsOfType(Type inType)
 	{
-		List<InfoPanelBaseClass> infoPanels = new List<InfoPanelBaseClass>();
-		foreach (InfoPanelBaseClass infoPanel in GetComponentsInChildren<InfoPanelBaseClass>(true))
-		{
-			if (inType.IsInstanceOfType(infoPanel))
-			{
-				infoPanels.Add(infoPanel);
-			}
-		}
-		return infoPanels;
+		return new List<InfoPanelBaseClass>(Array.FindAll(GetComponentsInChildren<InfoPanelBaseClass>(true), inType.IsInstanceOfType));
 	}
 
 	public void RemoveAllInfoPanelOfType(Type inType)

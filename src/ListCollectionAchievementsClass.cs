@@ -1,6 +1,4 @@
-using System.Text;
 using SimpleJSON;
-using UnityEngine;
 
 /// <summary>
 /// The awards list: one row per award of the game services data (the CDN file DATA_FILE), in its
@@ -11,12 +9,11 @@ public class ListCollectionAchievementsClass : ListCollectionBaseClass
 	public const string DATA_FILE = "gameservicesdata.json";
 
 	private static JSONArray _awards = new JSONArray();
-	private static GameObject _itemPrefab;
 
 	/// <summary>Takes the awards from the game services data file, {"achievements": [{"id", "name", "description"}, ...]}.</summary>
-	public static void SetGameServicesData(byte[] inBytes)
+	public static void SetGameServicesData(JSONNode inData)
 	{
-		_awards = JSONNode.Parse(Encoding.UTF8.GetString(inBytes))["achievements"].AsArray;
+		_awards = inData["achievements"].AsArray;
 	}
 
 	/// <summary>Shows the award at inDisplayIndex in that row (made if needed); false when there is no such award.</summary>
@@ -35,14 +32,7 @@ public class ListCollectionAchievementsClass : ListCollectionBaseClass
 		}
 		else
 		{
-			if (_itemPrefab == null)
-			{
-				_itemPrefab = BlankPrefab.Make(typeof(ListItemBaseClass));
-			}
-			ListItemBaseClass item = Instantiate(_itemPrefab).GetComponent<ListItemBaseClass>();
-			item.transform.SetParent(transform, false);
-			item.Data = data;
-			AddItem(item);
+			AddNewItem<ListItemBaseClass>(data);
 		}
 		return true;
 	}

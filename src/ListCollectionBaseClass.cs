@@ -19,18 +19,7 @@ public class ListCollectionBaseClass : MonoBehaviour
 
 	public int NumItemsWithData
 	{
-		get
-		{
-			int count = 0;
-			foreach (ListItemBaseClass item in _items)
-			{
-				if (item.Data != null)
-				{
-					count++;
-				}
-			}
-			return count;
-		}
+		get { return _items.FindAll(item => item.Data != null).Count; }
 	}
 
 	/// <summary>Takes the list items already under this object as the list, in order.</summary>
@@ -60,6 +49,14 @@ public class ListCollectionBaseClass : MonoBehaviour
 
 		NameItems();
 		inItem.gameObject.SetActive(true);
+	}
+
+	/// <summary>Adds a new item of type T, from its blank prefab, showing inData.</summary>
+	public void AddNewItem<T>(ListItemDataBaseClass inData) where T : ListItemBaseClass
+	{
+		T item = Instantiate(BlankPrefab.Make<T>());
+		item.Data = inData;
+		AddItem(item);
 	}
 
 	public ListItemBaseClass GetItem(int inIndex)

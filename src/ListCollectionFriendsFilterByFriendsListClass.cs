@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ListCollectionFriendsFilterByFriendsListClass : ListCollectionFriendsFilterBaseClass
 {
-	private List<UserProfileClass> _filterFriendsList = new List<UserProfileClass>();
+	private List<UserProfileClass> _filterFriendsList;
 
 	public List<UserProfileClass> FilterFriendsList
 	{

@@ -10,7 +10,7 @@ public class ListCollectionFriendsFilterByNameClass : ListCollectionFriendsFilte
 		get { return _filterName; }
 		set
 		{
-			_filterName = value ?? string.Empty;
+			_filterName = value;
 			RaiseFilterUpdate();
 		}
 	}

@@ -48,7 +48,11 @@ public class ListItemCategoryToggleGroup : MonoBehaviour
 	public void ShowCategory(int? inCategoryIndex)
 	{
 		SetToggles(inCategoryIndex ?? _currentIndex);
-		Populate();
+		if (_populateCoroutine != null)
+		{
+			StopCoroutine(_populateCoroutine);
+		}
+		_populateCoroutine = StartCoroutine(_populateCallback(_currentIndex));
 	}
 
 	private void ToggleChangedHandler(int inIndex, bool inOn)
@@ -60,8 +64,7 @@ public class ListItemCategoryToggleGroup : MonoBehaviour
 
 		if (inOn && inIndex != _currentIndex)
 		{
-			SetToggles(inIndex);
-			Populate();
+			ShowCategory(inIndex);
 		}
 		else
 		{
@@ -79,14 +82,5 @@ public class ListItemCategoryToggleGroup : MonoBehaviour
 			_toggles[index].isOn = index == inIndex;
 		}
 		_settingToggles = false;
-	}
-
-	private void Populate()
-	{
-		if (_populateCoroutine != null)
-		{
-			StopCoroutine(_populateCoroutine);
-		}
-		_populateCoroutine = StartCoroutine(_populateCallback(_currentIndex));
 	}
 }

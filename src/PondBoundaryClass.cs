@@ -11,8 +11,8 @@ public class PondBoundaryClass : EasyMonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the ring for pond size inPondSizeIndex; inValues holds its radius and the width of its
-	/// edge sprite, in world units.
+	/// Sets the ring for pond size inPondSizeIndex (inValues: its radius and the width of its edge
+	/// sprite, in world units); it is fully grown at once.
 	/// </summary>
 	public void RunTimeReset( int inPondSizeIndex, int[] inValues )
 	{

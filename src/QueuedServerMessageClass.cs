@@ -11,12 +11,8 @@ public class QueuedServerMessageClass
 
 	public event ServerResponseEventHandler ServerResponseForQueuedMessage;
 
-	/// <summary>The server's answer, once it came.</summary>
-	public JSONNode Response { get; private set; }
-
 	public void ResponseReceived(JSONNode inResponse)
 	{
-		Response = inResponse;
 		if (ServerResponseForQueuedMessage != null)
 		{
 			ServerResponseForQueuedMessage(this, EventArgs.Empty);

@@ -44,7 +44,7 @@ public class ScreenNavigator : MonoBehaviour
 
 	public bool IsInStack(ScreenPanelBaseClass inScreen)
 	{
-		return inScreen != null && _stack.Contains(inScreen);
+		return _stack.Contains(inScreen);
 	}
 
 	public void Push(Type inScreenType)
@@ -92,14 +92,7 @@ public class ScreenNavigator : MonoBehaviour
 
 	private ScreenPanelBaseClass GetScreen(Type inScreenType)
 	{
-		foreach (ScreenPanelBaseClass screen in _screens)
-		{
-			if (inScreenType.IsInstanceOfType(screen))
-			{
-				return screen;
-			}
-		}
-		return null;
+		return _screens.Find(inScreenType.IsInstanceOfType);
 	}
 
 	private void StartScreenTransition(ScreenPanelBaseClass inOut, ScreenPanelBaseClass inIn, Direction inDirection)

@@ -37,15 +37,8 @@ public class ScreenPanelBaseClass : MonoBehaviour
 	{
 		_hasInit = true;
 
-		if (_headerProperties != null)
-		{
-			_headerProperties.text = _headerTitle;
-		}
-
-		if (_backButton != null)
-		{
-			_backButton.onClick.AddListener(BackButtonTriggeredHandler);
-		}
+		_headerProperties.text = _headerTitle;
+		_backButton.onClick.AddListener(BackButtonTriggeredHandler);
 	}
 
 	/// <summary>Gives the navigator this panel's transition callbacks; the plain panel has none.</summary>

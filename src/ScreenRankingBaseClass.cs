@@ -31,7 +31,7 @@ public class ScreenRankingBaseClass : ScreenPanelListClass
 
 		List<UserProfileClass> friends = GameClass.Obj.ServerFriendsData;
 		for( int i = 0; i < friends.Count; i++ )
-			AddListItem( new ListItemDataRankingClass( i + 1, friends[i].Uid, friends[i].Name, false ) );
+			ListCollection.AddNewItem<ListItemRankingClass>( new ListItemDataRankingClass( i + 1, friends[i].Uid, friends[i].Name, false ) );
 
 		if( friends.Count < MAX_RANKED_FRIENDS )
 			InsertAddFriendListItem();
@@ -39,7 +39,7 @@ public class ScreenRankingBaseClass : ScreenPanelListClass
 
 	protected void InsertAddFriendListItem()
 	{
-		AddListItem( new ListItemDataRankingClass( 0, null, null, true ) );
+		ListCollection.AddNewItem<ListItemRankingClass>( new ListItemDataRankingClass( 0, null, null, true ) );
 	}
 
 	/// <summary>
@@ -50,12 +50,5 @@ public class ScreenRankingBaseClass : ScreenPanelListClass
 		GameClass.Obj.ServerFriendsDataReadyEvent -= PopulateListWithFriendsDataEventHandler;
 		GameClass.Obj.ServerFriendsDataReadyEvent += PopulateListWithFriendsDataEventHandler;
 		GameClass.Obj.GetServerFriendsData( 15f );
-	}
-
-	private void AddListItem( ListItemDataRankingClass inData )
-	{
-		ListItemRankingClass item = Instantiate( BlankPrefab.Make<ListItemRankingClass>() );
-		item.Data = inData;
-		ListCollection.AddItem( item );
 	}
 }

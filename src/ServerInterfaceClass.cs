@@ -5,13 +5,11 @@ using System;
 /// </summary>
 public class ServerInterfaceClass
 {
-	public const string DEFAULT_CDN_URL = "http://127.0.0.1:8765/";
+	private const string DEFAULT_CDN_URL = "http://127.0.0.1:8765/";
 
-	/// <summary>How a message reaches the server: sent at once, or queued to go later.</summary>
+	/// <summary>How a message reaches the server (the pond session names the type; no value is used).</summary>
 	public enum DeliveryType
 	{
-		IMMEDIATE,
-		QUEUED,
 	}
 
 	/// <summary>The CDN root address, ending with "/".</summary>

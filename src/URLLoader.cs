@@ -14,15 +14,14 @@ public class URLLoader
 	int _maxAttempts;
 	float _secondsPerAttemptTimeout;
 	float _secondsTotalTimeout;
-	Action<URLLoader> _onComplete;
 	bool _logErrors;
 
 	public UnityWebRequest www { get; private set; }
 	public string LastError { get; private set; }
 
 	/// <summary>
-	/// inSecondsTotalTimeout below zero means no overall limit. inOnComplete (may be null) is called
-	/// when the request ends; inLogErrors writes failed attempts to the log.
+	/// inSecondsTotalTimeout below zero means no overall limit. inOnComplete is not used (the cache
+	/// loader passes null and waits on WaitForRequest); inLogErrors writes failed attempts to the log.
 	/// </summary>
 	public static URLLoader Make(string inUrl, int inMaxAttempts, float inSecondsPerAttemptTimeout, float inSecondsTotalTimeout, Action<URLLoader> inOnComplete, bool inLogErrors)
 	{
@@ -31,7 +30,6 @@ public class URLLoader
 		loader._maxAttempts = inMaxAttempts;
 		loader._secondsPerAttemptTimeout = inSecondsPerAttemptTimeout;
 		loader._secondsTotalTimeout = inSecondsTotalTimeout;
-		loader._onComplete = inOnComplete;
 		loader._logErrors = inLogErrors;
 		return loader;
 	}
@@ -74,11 +72,6 @@ public class URLLoader
 			}
 		}
 		while (attempt < _maxAttempts && !IsTotalTimeUp(total));
-
-		if (_onComplete != null)
-		{
-			_onComplete(this);
-		}
 	}
 
 	bool IsTotalTimeUp(Stopwatch inTotal)

@@ -10,8 +10,7 @@ public class ZenPondDecorationDataClass
 	public float y;
 	public int z;
 	public float scale = 1;
-
-	private float _rotationInDegrees;
+	public float rotationInDegrees;
 
 	public ZenPondDecorationDataClass( int inTid )
 	{
@@ -25,21 +24,15 @@ public class ZenPondDecorationDataClass
 		y = inOther.y;
 		z = inOther.z;
 		scale = inOther.scale;
-		_rotationInDegrees = inOther._rotationInDegrees;
+		rotationInDegrees = inOther.rotationInDegrees;
 	}
 
 	/// <summary>
-	/// Degrees and radians are one stored angle, so setting either changes both.
+	/// The same angle in radians: setting it sets rotationInDegrees.
 	/// </summary>
-	public float rotationInDegrees
-	{
-		get { return _rotationInDegrees; }
-		set { _rotationInDegrees = value; }
-	}
-
 	public float rotationInRadians
 	{
-		get { return _rotationInDegrees * DEG_TO_RAD; }
-		set { _rotationInDegrees = value / DEG_TO_RAD; }
+		get { return rotationInDegrees * DEG_TO_RAD; }
+		set { rotationInDegrees = value / DEG_TO_RAD; }
 	}
 }

@@ -65,8 +65,7 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 
 	public static string GetEssencePrice( int inTid )
 	{
-		int? price = GetEssencePriceAsInt( inTid );
-		return price.HasValue ? price.Value.ToString() : string.Empty;
+		return GetEssencePriceAsInt( inTid ).ToString();
 	}
 
 	public static int? GetEssencePriceAsInt( int inTid )
@@ -145,10 +144,8 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 
 	public void ClearAllDecorations()
 	{
-		for( int i = _decorations.Count - 1; i >= 0; --i )
-		{
-			Destroy( _decorations[i].gameObject );
-		}
+		foreach( ZenPondDecorationClass decoration in _decorations )
+			Destroy( decoration.gameObject );
 		_decorations.Clear();
 	}
 }

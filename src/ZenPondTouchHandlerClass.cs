@@ -20,10 +20,9 @@ public class ZenPondTouchHandlerClass : MonoBehaviour
 	public static event Action OnDecorationSelectedEvent;
 	public static event Action OnCancelEditEvent;
 
-	private static bool _isEditing;
 	private static bool _hasUnsavedEdits;
+	private static ZenPondDecorationClass _currentDecoration;
 
-	private ZenPondDecorationClass _currentDecoration;
 	private ZenPondDecorationDataClass _dataBeforeEdit;
 
 	/// <summary>
@@ -33,7 +32,7 @@ public class ZenPondTouchHandlerClass : MonoBehaviour
 	{
 		OnDecorationSelectedEvent = null;
 		OnCancelEditEvent = null;
-		_isEditing = false;
+		_currentDecoration = null;
 		_hasUnsavedEdits = false;
 		ScreenZenPondClass.RemovedPlacedDecorationEditEvent = MarkUnsavedEdits;
 	}
@@ -57,7 +56,6 @@ public class ZenPondTouchHandlerClass : MonoBehaviour
 
 		_currentDecoration = inDecoration;
 		_dataBeforeEdit = new ZenPondDecorationDataClass( inDecoration.Data );
-		_isEditing = true;
 		inDecoration.TriggerPickUpEffect();
 
 		if( OnDecorationSelectedEvent != null )
@@ -87,7 +85,6 @@ public class ZenPondTouchHandlerClass : MonoBehaviour
 	{
 		_currentDecoration = null;
 		_dataBeforeEdit = null;
-		_isEditing = false;
 
 		if( OnCancelEditEvent != null )
 			OnCancelEditEvent();
@@ -141,6 +138,6 @@ public class ZenPondTouchHandlerClass : MonoBehaviour
 
 	public static bool IsEditing
 	{
-		get { return _isEditing; }
+		get { return _currentDecoration != null; }
 	}
 }

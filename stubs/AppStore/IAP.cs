@@ -5,12 +5,7 @@
 /// </summary>
 public class IAP
 {
-	private static readonly IAP _obj = new IAP();
-
-	public static IAP Obj
-	{
-		get { return _obj; }
-	}
+	public static IAP Obj { get; } = new IAP();
 
 	public bool StoreOpen
 	{

@@ -13,32 +13,26 @@ using lib.utils;
 public partial class GameServerClass
 {
 	/// <summary>
-	/// The player's friends, best first, each {uid, name, score}; the score is the number of koi colours
-	/// the friend has collected.
+	/// The player's friends ({uid, name} each), best first: by the number of koi colours collected.
 	/// </summary>
 	public void GetRankedFriends( Action<JSONNode> inOnAnswer )
 	{
-		List<JSONClass> friends = new List<JSONClass>();
-		foreach( JSONNode friend in PlayerData["friends"].AsArray )
-		{
-			int score = 0;
-			JSONNode player = PlayerData["players"][friend["uid"].Value];
-			if( player != null )
-			{
-				foreach( JSONNode mask in player["fishCollection"].AsArray )
-					score += Common.NumberOfSetBits( uint.Parse( mask.Value ) );
-			}
-
-			JSONClass entry = new JSONClass();
-			entry.Add( "uid", friend["uid"].Value );
-			entry.Add( "name", friend["name"].Value );
-			entry.Add( "score", score );
-			friends.Add( entry );
-		}
 		JSONArray ranked = new JSONArray();
-		foreach( JSONClass entry in friends.OrderByDescending( f => f["score"].AsInt ) )
-			ranked.Add( entry );
-		Answer( inOnAnswer, ranked );
+		foreach( JSONNode friend in PlayerData["friends"].AsArray.Cast<JSONNode>().OrderByDescending( ColoursCollected ) )
+			ranked.Add( friend );
+		Answer( inOnAnswer, Copy( ranked ) );
+	}
+
+	private int ColoursCollected( JSONNode inFriend )
+	{
+		int colours = 0;
+		JSONNode player = PlayerData["players"][inFriend["uid"].Value];
+		if( player != null )
+		{
+			foreach( JSONNode mask in player["fishCollection"].AsArray )
+				colours += Common.NumberOfSetBits( uint.Parse( mask.Value ) );
+		}
+		return colours;
 	}
 
 	/// <summary>

@@ -9,7 +9,7 @@ using SimpleJSON;
 /// </summary>
 public partial class GameServerClass
 {
-	/// <summary>Answers {"success", "essence", "inboxCount"}.</summary>
+	/// <summary>Answers {"success"}.</summary>
 	public void BuyItem(string inItemCode, string inPayload, int inPrice, Action<JSONNode> inOnAnswer)
 	{
 		if (!Online)
@@ -17,7 +17,6 @@ public partial class GameServerClass
 			return;
 		}
 
-		JSONClass answer = new JSONClass();
 		bool paid = Pay(inPrice);
 		if (paid)
 		{
@@ -29,33 +28,18 @@ public partial class GameServerClass
 			item.Add("spot", int.Parse(parts[3]));
 			PlayerData["inbox"].Add(item);
 		}
+		JSONClass answer = new JSONClass();
 		answer.Add("success", paid);
-		answer.Add("essence", PlayerData["essence"].AsInt);
-		answer.Add("inboxCount", PlayerData["inbox"].Count);
 		Answer(inOnAnswer, answer);
 	}
 
-	/// <summary>Answers {"success", "essence"}; inOnAnswer may be null.</summary>
-	public void BuyEssenceItem(string inItemCode, string inPayload, int inPrice, int inItemId, Action<JSONNode> inOnAnswer)
+	/// <summary>The game does not wait for this purchase, so no answer is sent.</summary>
+	public void BuyEssenceItem(string inItemCode, int inPrice, int inItemId)
 	{
-		if (!Online)
-		{
-			return;
-		}
-
-		bool paid = Pay(inPrice);
-		if (paid && inItemCode == "DCO")
+		if (Online && Pay(inPrice) && inItemCode == "DCO")
 		{
 			JSONNode owned = PlayerData["decorationsOwned"][inItemId.ToString()];
 			PlayerData["decorationsOwned"][inItemId.ToString()] = owned.AsInt + 1;
-		}
-
-		JSONClass answer = new JSONClass();
-		answer.Add("success", paid);
-		answer.Add("essence", PlayerData["essence"].AsInt);
-		if (inOnAnswer != null)
-		{
-			Answer(inOnAnswer, answer);
 		}
 	}
 

@@ -6,7 +6,7 @@ public partial class GameServerClass
 {
 	/// <summary>
 	/// Keeps the placements ({tid, x, y, z, scale, rotation} each) as the player's
-	/// `decorationsPlaced` and answers with what it kept.
+	/// `decorationsPlaced` and answers {}.
 	/// </summary>
 	public void SaveZenPondDecorations( JSONArray inPlacements, Action<JSONNode> inOnAnswer )
 	{
@@ -14,8 +14,6 @@ public partial class GameServerClass
 			return;
 
 		PlayerData["decorationsPlaced"] = Copy( inPlacements );
-		JSONClass answer = new JSONClass();
-		answer.Add( "decorationsPlaced", Copy( inPlacements ) );
-		Answer( inOnAnswer, answer );
+		Answer( inOnAnswer, new JSONClass() );
 	}
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game server stand-in. Answers come on a later frame, and never while offline. This part
-/// holds the data and the start's calls: the cache table, the player's data and the server time.
+/// holds the player's data and answers the start's calls (the cache table, the player's data).
 /// </summary>
 public partial class GameServerClass : MonoBehaviour
 {
@@ -19,21 +19,6 @@ public partial class GameServerClass : MonoBehaviour
 	/// </summary>
 	public bool Online = true;
 	public JSONClass PlayerData;
-	/// <summary>
-	/// The content table: version -> androidPlatform / allPlatforms -> file name -> {hashValue, path}.
-	/// </summary>
-	public JSONNode CacheTable;
-
-	private int _serverTimeAtStart;
-	private float _gameTimeAtStart;
-
-	/// <summary>
-	/// Unix seconds now: the real clock at start, then advancing with game time.
-	/// </summary>
-	public int ServerTime
-	{
-		get { return _serverTimeAtStart + (int)(Time.time - _gameTimeAtStart); }
-	}
 
 	/// <summary>
 	/// The project's stubs folder, found upwards from the current folder, the program's folder or
@@ -71,9 +56,6 @@ public partial class GameServerClass : MonoBehaviour
 			playerDataFile = Path.Combine(StubsFolder, "GameServer", "player.json");
 		}
 		PlayerData = JSONNode.Parse(File.ReadAllText(playerDataFile)).AsObject;
-		CacheTable = JSONNode.Parse(File.ReadAllText(Path.Combine(StubsFolder, "GameServer", "cachetable.json")));
-		_serverTimeAtStart = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-		_gameTimeAtStart = Time.time;
 	}
 
 	/// <summary>
@@ -101,18 +83,21 @@ public partial class GameServerClass : MonoBehaviour
 		return JSONNode.Parse(inNode.ToString());
 	}
 
+	/// <summary>
+	/// Answers the content table: version -> androidPlatform / allPlatforms -> file name -> {hashValue, path}.
+	/// </summary>
 	public void GetCacheTable(Action<JSONNode> inOnAnswer)
 	{
-		Answer(inOnAnswer, Copy(CacheTable));
+		Answer(inOnAnswer, JSONNode.Parse(File.ReadAllText(Path.Combine(StubsFolder, "GameServer", "cachetable.json"))));
 	}
 
 	/// <summary>
-	/// Answers {"serverTime": unix seconds, "player": the player's data}.
+	/// Answers {"serverTime": unix seconds now, "player": the player's data}.
 	/// </summary>
 	public void GetPlayerData(Action<JSONNode> inOnAnswer)
 	{
 		JSONClass answer = new JSONClass();
-		answer.Add("serverTime", ServerTime);
+		answer.Add("serverTime", (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 		answer.Add("player", Copy(PlayerData));
 		Answer(inOnAnswer, answer);
 	}

@@ -3,20 +3,11 @@ using Com.Google.Android.Gms.Common.Api;
 
 namespace Com.Google.Android.Gms.Games.Stats
 {
-	/// <summary>The result of Stats.loadPlayerStats: its status and the stats.</summary>
-	public class Stats_LoadPlayerStatsResultObject : Stats_LoadPlayerStatsResult, Result
+	/// <summary>The result of Stats.loadPlayerStats: its status and the stats (only Play services makes one).</summary>
+	public abstract class Stats_LoadPlayerStatsResultObject : Stats_LoadPlayerStatsResult
 	{
-		readonly Status _status;
-		readonly PlayerStats _playerStats;
+		public abstract Status getStatus();
 
-		public Stats_LoadPlayerStatsResultObject(Status inStatus, PlayerStats inPlayerStats)
-		{
-			_status = inStatus;
-			_playerStats = inPlayerStats;
-		}
-
-		public Status getStatus() { return _status; }
-
-		public PlayerStats getPlayerStats() { return _playerStats; }
+		public abstract PlayerStats getPlayerStats();
 	}
 }

@@ -9,21 +9,10 @@ namespace SimpleJSON
 	{
 		readonly List<JSONNode> _items = new List<JSONNode>();
 
-		/// <summary>An index out of range reads as a missing node; setting one out of range appends.</summary>
+		/// <summary>An index out of range reads as a missing node.</summary>
 		public override JSONNode this[int inIndex]
 		{
 			get { return (inIndex >= 0 && inIndex < _items.Count) ? _items[inIndex] : new JSONLazyCreator(this, null); }
-			set
-			{
-				if (inIndex >= 0 && inIndex < _items.Count)
-				{
-					_items[inIndex] = value;
-				}
-				else
-				{
-					_items.Add(value);
-				}
-			}
 		}
 
 		public override int Count { get { return _items.Count; } }

@@ -22,7 +22,6 @@ namespace SimpleJSON
 		public override JSONNode this[int inIndex]
 		{
 			get { return (inIndex >= 0 && inIndex < _items.Count) ? _items.GetAt(inIndex).Value : new JSONLazyCreator(this, null); }
-			set { if (inIndex >= 0 && inIndex < _items.Count) _items.SetAt(inIndex, value); }
 		}
 
 		public override int Count { get { return _items.Count; } }
@@ -35,7 +34,7 @@ namespace SimpleJSON
 			_items[inKey ?? System.Guid.NewGuid().ToString()] = inItem;
 		}
 
-		public override JSONNode Remove(string inKey)
+		public JSONNode Remove(string inKey)
 		{
 			JSONNode outNode;
 			_items.Remove(inKey, out outNode);

@@ -26,12 +26,10 @@ namespace SimpleJSON
 		public override string Value
 		{
 			get { return _kind == Kind.NULL ? "null" : _value; }
-			set { _value = value; _kind = value == null ? Kind.NULL : (_kind == Kind.NULL ? Kind.STRING : _kind); }
 		}
 
-		public override int AsInt { get { return base.AsInt; } set { _value = value.ToString(CultureInfo.InvariantCulture); _kind = Kind.NUMBER; } }
-		public override float AsFloat { get { return base.AsFloat; } set { _value = value.ToString("R", CultureInfo.InvariantCulture); _kind = Kind.NUMBER; } }
-		public override bool AsBool { get { return base.AsBool; } set { _value = value ? "true" : "false"; _kind = Kind.BOOL; } }
+		public override int AsInt { set { _value = value.ToString(CultureInfo.InvariantCulture); _kind = Kind.NUMBER; } }
+		public override float AsFloat { set { _value = value.ToString("R", CultureInfo.InvariantCulture); _kind = Kind.NUMBER; } }
 
 		internal override bool IsNullLike { get { return _kind == Kind.NULL; } }
 

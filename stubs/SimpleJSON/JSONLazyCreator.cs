@@ -36,7 +36,6 @@ namespace SimpleJSON
 		public override JSONNode this[int inIndex]
 		{
 			get { return new JSONLazyCreator(this, null); }
-			set { JSONArray created = new JSONArray(); created.Add(value); Set(created); }
 		}
 
 		public override void Add(string inKey, JSONNode inItem)
@@ -49,10 +48,8 @@ namespace SimpleJSON
 		public override JSONClass AsObject { get { JSONClass created = new JSONClass(); Set(created); return created; } }
 		public override JSONArray AsArray { get { JSONArray created = new JSONArray(); Set(created); return created; } }
 
-		public override int AsInt { get { return 0; } set { Set(new JSONData(value)); } }
-		public override float AsFloat { get { return 0f; } set { Set(new JSONData(value)); } }
-		public override bool AsBool { get { return false; } set { Set(new JSONData(value)); } }
-		public override string Value { get { return string.Empty; } set { Set(new JSONData(value)); } }
+		public override int AsInt { set { Set(new JSONData(value)); } }
+		public override float AsFloat { set { Set(new JSONData(value)); } }
 
 		internal override bool IsNullLike { get { return true; } }
 

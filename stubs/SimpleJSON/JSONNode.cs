@@ -15,14 +15,13 @@ namespace SimpleJSON
 	public abstract partial class JSONNode
 	{
 		public virtual JSONNode this[string inKey] { get { return new JSONLazyCreator(this, inKey); } set { } }
-		public virtual JSONNode this[int inIndex] { get { return new JSONLazyCreator(this, null); } set { } }
+		public virtual JSONNode this[int inIndex] { get { return new JSONLazyCreator(this, null); } }
 
-		public virtual string Value { get { return string.Empty; } set { } }
+		public virtual string Value { get { return string.Empty; } }
 		public virtual int Count { get { return 0; } }
 
 		public virtual void Add(string inKey, JSONNode inItem) { }
 		public virtual void Add(JSONNode inItem) { Add(null, inItem); }
-		public virtual JSONNode Remove(string inKey) { return null; }
 		public virtual bool ContainsKey(string inKey) { return false; }
 
 		public virtual JSONClass AsObject { get { return this as JSONClass; } }
@@ -40,7 +39,7 @@ namespace SimpleJSON
 				double outDouble;
 				return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out outDouble) ? (int)outDouble : 0;
 			}
-			set { Value = value.ToString(CultureInfo.InvariantCulture); }
+			set { }
 		}
 
 		public virtual float AsFloat
@@ -50,7 +49,7 @@ namespace SimpleJSON
 				float outValue;
 				return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out outValue) ? outValue : 0f;
 			}
-			set { Value = value.ToString(CultureInfo.InvariantCulture); }
+			set { }
 		}
 
 		public virtual bool AsBool
@@ -60,7 +59,6 @@ namespace SimpleJSON
 				bool outValue;
 				return bool.TryParse(Value, out outValue) ? outValue : !string.IsNullOrEmpty(Value);
 			}
-			set { Value = value ? "true" : "false"; }
 		}
 
 		/// <summary>Writes this node as JSON.</summary>
@@ -122,7 +120,6 @@ namespace SimpleJSON
 
 		public static implicit operator JSONNode(string inValue) { return new JSONData(inValue); }
 		public static implicit operator JSONNode(int inValue) { return new JSONData(inValue); }
-		public static implicit operator JSONNode(float inValue) { return new JSONData(inValue); }
 		public static implicit operator JSONNode(bool inValue) { return new JSONData(inValue); }
 		public static implicit operator string(JSONNode inNode) { return ReferenceEquals(inNode, null) ? null : inNode.Value; }
 

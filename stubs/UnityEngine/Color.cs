@@ -16,10 +16,6 @@ namespace UnityEngine
 			a = inA;
 		}
 
-		public Color(float inR, float inG, float inB) : this(inR, inG, inB, 1f)
-		{
-		}
-
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }

@@ -20,7 +20,5 @@ namespace UnityEngine
 		{
 			return new Color(inColor.r / 255f, inColor.g / 255f, inColor.b / 255f, inColor.a / 255f);
 		}
-
-		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 }

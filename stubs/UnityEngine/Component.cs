@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component: something attached to a GameObject.
-using System;
-
 namespace UnityEngine
 {
 	public partial class Component : Object
@@ -25,16 +23,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return _gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type inType)
-		{
-			return _gameObject.GetComponent(inType);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return _gameObject.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>(bool inIncludeInactive = false)

@@ -4,10 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed partial class Coroutine : YieldInstruction
+	public sealed partial class Coroutine
 	{
 		internal MonoBehaviour _owner;
-		internal IEnumerator _routine;
 
 		/// <summary>
 		/// The routine and the nested routines it is waiting on, innermost on top.

@@ -187,7 +187,7 @@ namespace UnityEngine
 			foreach (Component component in inTransform._gameObject._components.ToArray())
 			{
 				Disable(component);
-				StopCoroutines(component, null);
+				StopCoroutines(component);
 			}
 			foreach (Transform child in inTransform._children.ToArray())
 			{
@@ -344,7 +344,7 @@ namespace UnityEngine
 			if (inComponent._gameObject._live)
 			{
 				Disable(inComponent);
-				StopCoroutines(inComponent, null);
+				StopCoroutines(inComponent);
 				if (inComponent._awoken)
 				{
 					Lifecycle.Call(inComponent, Lifecycle.Of(inComponent).OnDestroy);
@@ -367,7 +367,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + inOwner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine coroutine = new Coroutine { _owner = inOwner, _routine = inRoutine };
+			Coroutine coroutine = new Coroutine { _owner = inOwner };
 			coroutine._stack.Push(inRoutine);
 			_coroutines.Add(coroutine);
 			Advance(coroutine);
@@ -380,13 +380,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Stops the owner's coroutines started with inRoutine, or all of them when it is null.
+		/// Stops all the owner's coroutines.
 		/// </summary>
-		internal static void StopCoroutines(Component inOwner, IEnumerator inRoutine)
+		internal static void StopCoroutines(Component inOwner)
 		{
 			foreach (Coroutine coroutine in _coroutines.ToArray())
 			{
-				if (coroutine._owner == (object)inOwner && (inRoutine == null || coroutine._routine == inRoutine))
+				if (coroutine._owner == (object)inOwner)
 				{
 					Finish(coroutine);
 				}
@@ -484,8 +484,6 @@ namespace UnityEngine
 					return Time._time + 1e-5 >= inCoroutine._resumeTime;
 				case Coroutine other:
 					return other._done;
-				case AsyncOperation operation:
-					return operation.isDone;
 				default:
 					return true;
 			}

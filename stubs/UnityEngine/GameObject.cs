@@ -16,10 +16,6 @@ namespace UnityEngine
 
 		private readonly Transform _transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string inName) : this(inName, true)
 		{
 		}
@@ -96,12 +92,9 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent require in inType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+				if (GetComponent(require.m_Type0) == null)
 				{
-					if (required != null && GetComponent(required) == null)
-					{
-						AddComponent(required);
-					}
+					AddComponent(require.m_Type0);
 				}
 			}
 			Component component = (Component)Activator.CreateInstance(inType, true);
@@ -136,19 +129,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			List<T> found = new List<T>();
-			foreach (Component component in _components)
-			{
-				if (component is T typed)
-				{
-					found.Add(typed);
-				}
-			}
-			return found.ToArray();
 		}
 
 		/// <summary>

@@ -6,11 +6,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public partial class HeaderAttribute : System.Attribute
 	{
-		public readonly string header;
-
 		public HeaderAttribute(string inHeader)
 		{
-			header = inHeader;
 		}
 	}
 }

@@ -1,8 +1,11 @@
-// Stand-in for UnityEngine.Input: there is no touch screen; only the multi-touch setting is kept.
+// Stand-in for UnityEngine.Input: there is no touch screen, so the multi-touch setting changes nothing.
 namespace UnityEngine
 {
 	public partial class Input
 	{
-		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool multiTouchEnabled
+		{
+			set { }
+		}
 	}
 }

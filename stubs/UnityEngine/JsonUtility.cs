@@ -15,32 +15,28 @@ namespace UnityEngine
 		/// </summary>
 		public static T FromJson<T>(string inJson)
 		{
-			return (T)FromJson(inJson, typeof(T));
-		}
-
-		public static object FromJson(string inJson, Type inType)
-		{
+			Type type = typeof(T);
 			object result;
 			try
 			{
-				result = Activator.CreateInstance(inType, true);
+				result = Activator.CreateInstance(type, true);
 			}
 			catch (MissingMethodException)
 			{
-				result = RuntimeHelpers.GetUninitializedObject(inType);
+				result = RuntimeHelpers.GetUninitializedObject(type);
 			}
 			using (JsonDocument document = JsonDocument.Parse(inJson))
 			{
 				foreach (JsonProperty property in document.RootElement.EnumerateObject())
 				{
-					FieldInfo field = FindField(inType, property.Name);
+					FieldInfo field = FindField(type, property.Name);
 					if (field != null)
 					{
 						field.SetValue(result, property.Value.Deserialize(field.FieldType, _options));
 					}
 				}
 			}
-			return result;
+			return (T)result;
 		}
 
 		private static FieldInfo FindField(Type inType, string inName)

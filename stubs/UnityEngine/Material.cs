@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Material: named colour and texture properties, nothing is drawn.
+// Stand-in for UnityEngine.Material: named colour properties; textures are not kept, nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,10 +8,7 @@ namespace UnityEngine
 	/// </summary>
 	public partial class Material : Object
 	{
-		private const string MAIN_TEXTURE = "_MainTex";
-
 		private readonly Dictionary<string, Color> _colours = new Dictionary<string, Color>();
-		private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
 
 		public Material()
 		{
@@ -24,13 +21,11 @@ namespace UnityEngine
 		{
 			name = inSource.name;
 			_colours = new Dictionary<string, Color>(inSource._colours);
-			_textures = new Dictionary<string, Texture>(inSource._textures);
 		}
 
 		public Texture mainTexture
 		{
-			get { return GetTexture(MAIN_TEXTURE); }
-			set { SetTexture(MAIN_TEXTURE, value); }
+			set { }
 		}
 
 		/// <summary>
@@ -48,16 +43,8 @@ namespace UnityEngine
 			_colours[inName] = inValue;
 		}
 
-		private Texture GetTexture(string inName)
-		{
-			Texture texture;
-			_textures.TryGetValue(inName, out texture);
-			return texture;
-		}
-
 		public void SetTexture(string inName, Texture inValue)
 		{
-			_textures[inName] = inValue;
 		}
 	}
 }

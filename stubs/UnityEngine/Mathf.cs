@@ -10,7 +10,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float inF) { return Math.Abs(inF); }
-		public static int Abs(int inValue) { return Math.Abs(inValue); }
 		public static float Sqrt(float inF) { return (float)Math.Sqrt(inF); }
 		public static float Sin(float inF) { return (float)Math.Sin(inF); }
 		public static float Cos(float inF) { return (float)Math.Cos(inF); }
@@ -18,15 +17,10 @@ namespace UnityEngine
 		public static float Atan2(float inY, float inX) { return (float)Math.Atan2(inY, inX); }
 		public static float Pow(float inF, float inP) { return (float)Math.Pow(inF, inP); }
 		public static float Floor(float inF) { return (float)Math.Floor(inF); }
-		public static float Ceil(float inF) { return (float)Math.Ceiling(inF); }
 		public static float Round(float inF) { return (float)Math.Round(inF); }
 		public static int FloorToInt(float inF) { return (int)Math.Floor(inF); }
-		public static int CeilToInt(float inF) { return (int)Math.Ceiling(inF); }
 		public static int RoundToInt(float inF) { return (int)Math.Round(inF); }
-		public static float Min(float inA, float inB) { return inA < inB ? inA : inB; }
 		public static float Max(float inA, float inB) { return inA > inB ? inA : inB; }
-		public static int Min(int inA, int inB) { return inA < inB ? inA : inB; }
-		public static int Max(int inA, int inB) { return inA > inB ? inA : inB; }
 
 		public static float Clamp(float inValue, float inMin, float inMax)
 		{

@@ -1,10 +1,9 @@
-// Stand-in for UnityEngine.Mesh: the vertex, normal, uv and triangle arrays (copied in and out, as Unity does).
+// Stand-in for UnityEngine.Mesh: the vertex, uv and triangle arrays (copied in and out, as Unity does); normals are not kept.
 namespace UnityEngine
 {
 	public partial class Mesh : Object
 	{
 		private Vector3[] _vertices = new Vector3[0];
-		private Vector3[] _normals = new Vector3[0];
 		private Vector2[] _uv = new Vector2[0];
 		private int[] _triangles = new int[0];
 
@@ -16,8 +15,7 @@ namespace UnityEngine
 
 		public Vector3[] normals
 		{
-			get { return (Vector3[])_normals.Clone(); }
-			set { _normals = (Vector3[])value.Clone(); }
+			set { }
 		}
 
 		public Vector2[] uv

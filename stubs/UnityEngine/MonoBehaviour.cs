@@ -20,15 +20,5 @@ namespace UnityEngine
 				EngineLoop.StopCoroutine(inRoutine);
 			}
 		}
-
-		public void StopCoroutine(IEnumerator inRoutine)
-		{
-			EngineLoop.StopCoroutines(this, inRoutine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			EngineLoop.StopCoroutines(this, null);
-		}
 	}
 }

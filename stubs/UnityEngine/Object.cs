@@ -118,23 +118,6 @@ namespace UnityEngine
 			return (T)Cloner.Instantiate(inOriginal, inParent, false);
 		}
 
-		public static T Instantiate<T>(T inOriginal, Transform inParent, bool inWorldPositionStays) where T : Object
-		{
-			return (T)Cloner.Instantiate(inOriginal, inParent, inWorldPositionStays);
-		}
-
-		public static T Instantiate<T>(T inOriginal, Vector3 inPosition, Quaternion inRotation) where T : Object
-		{
-			T copy = (T)Cloner.Instantiate(inOriginal, null, false);
-			Transform transform = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-			if (transform != null)
-			{
-				transform.position = inPosition;
-				transform.rotation = inRotation;
-			}
-			return copy;
-		}
-
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return (T)FindObjectOfType(typeof(T));

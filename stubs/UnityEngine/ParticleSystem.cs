@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ParticleSystem and ParticleSystemRenderer: the particle array and the module settings; nothing moves or is drawn.
+// Stand-in for UnityEngine.ParticleSystem and ParticleSystemRenderer: the particle array, maxParticles and emission; nothing moves or is drawn.
 using System;
 
 namespace UnityEngine
@@ -11,12 +11,10 @@ namespace UnityEngine
 		private Particle[] _particles = new Particle[0];
 		private int _maxParticles = 1000;
 		private bool _emissionEnabled = true;
-		private MinMaxCurve _startSize = new MinMaxCurve(1);
-		private float _shapeRadius = 1;
 
 		public MainModule main { get { return new MainModule(this); } }
 		public EmissionModule emission { get { return new EmissionModule(this); } }
-		public ShapeModule shape { get { return new ShapeModule(this); } }
+		public ShapeModule shape { get { return new ShapeModule(); } }
 
 		public bool IsAlive()
 		{
@@ -51,20 +49,14 @@ namespace UnityEngine
 		public partial struct Particle
 		{
 			public Vector3 position { get; set; }
-			public float startSize { get; set; }
+			public float startSize { set { } }
 			public Color32 startColor { get; set; }
 		}
 
 		public partial struct MinMaxCurve
 		{
-			public MinMaxCurve(float inConstant)
-			{
-				constantMin = inConstant;
-				constantMax = inConstant;
-			}
-
-			public float constantMin { get; set; }
-			public float constantMax { get; set; }
+			public float constantMin { set { } }
+			public float constantMax { set { } }
 		}
 
 		public partial struct MainModule
@@ -91,8 +83,8 @@ namespace UnityEngine
 
 			public MinMaxCurve startSize
 			{
-				get { return _system._startSize; }
-				set { _system._startSize = value; }
+				get { return new MinMaxCurve(); }
+				set { }
 			}
 		}
 
@@ -111,14 +103,9 @@ namespace UnityEngine
 
 		public partial struct ShapeModule
 		{
-			private readonly ParticleSystem _system;
-
-			internal ShapeModule(ParticleSystem inSystem) { _system = inSystem; }
-
 			public float radius
 			{
-				get { return _system._shapeRadius; }
-				set { _system._shapeRadius = value; }
+				set { }
 			}
 		}
 	}

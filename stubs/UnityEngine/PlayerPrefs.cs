@@ -14,7 +14,6 @@ namespace UnityEngine
 		private sealed class Store
 		{
 			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -48,17 +47,12 @@ namespace UnityEngine
 		public static bool HasKey(string inKey)
 		{
 			Store data = Data;
-			return data.Ints.ContainsKey(inKey) || data.Floats.ContainsKey(inKey) || data.Strings.ContainsKey(inKey);
+			return data.Ints.ContainsKey(inKey) || data.Strings.ContainsKey(inKey);
 		}
 
 		public static int GetInt(string inKey, int inDefaultValue = 0)
 		{
 			return Data.Ints.TryGetValue(inKey, out int value) ? value : inDefaultValue;
-		}
-
-		public static float GetFloat(string inKey, float inDefaultValue = 0f)
-		{
-			return Data.Floats.TryGetValue(inKey, out float value) ? value : inDefaultValue;
 		}
 
 		public static string GetString(string inKey, string inDefaultValue = "")
@@ -70,13 +64,6 @@ namespace UnityEngine
 		{
 			Remove(inKey);
 			Data.Ints[inKey] = inValue;
-			Save();
-		}
-
-		public static void SetFloat(string inKey, float inValue)
-		{
-			Remove(inKey);
-			Data.Floats[inKey] = inValue;
 			Save();
 		}
 
@@ -93,13 +80,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void DeleteAll()
-		{
-			_store = new Store();
-			_loadedPath = FilePath;
-			Save();
-		}
-
 		public static void Save()
 		{
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
@@ -109,7 +89,6 @@ namespace UnityEngine
 		{
 			Store data = Data;
 			data.Ints.Remove(inKey);
-			data.Floats.Remove(inKey);
 			data.Strings.Remove(inKey);
 		}
 	}

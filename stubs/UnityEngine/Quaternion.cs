@@ -47,10 +47,6 @@ namespace UnityEngine
 				float az = (float)Math.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z));
 				return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
 			}
-			set
-			{
-				this = Euler(value);
-			}
 		}
 
 		private static float Wrap(float inDegrees)
@@ -84,11 +80,6 @@ namespace UnityEngine
 		private static Vector3 Cross(Vector3 inA, Vector3 inB)
 		{
 			return new Vector3(inA.y * inB.z - inA.z * inB.y, inA.z * inB.x - inA.x * inB.z, inA.x * inB.y - inA.y * inB.x);
-		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("F5") + ", " + y.ToString("F5") + ", " + z.ToString("F5") + ", " + w.ToString("F5") + ")";
 		}
 	}
 }

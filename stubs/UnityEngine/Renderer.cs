@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return _sharedMaterial; }
-			set { _sharedMaterial = value; _hasOwnMaterial = false; }
 		}
 
 		public Material material
@@ -26,7 +25,6 @@ namespace UnityEngine
 				}
 				return _sharedMaterial;
 			}
-			set { _sharedMaterial = value; _hasOwnMaterial = true; }
 		}
 	}
 
@@ -36,7 +34,10 @@ namespace UnityEngine
 
 	public partial class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
+		public Sprite sprite
+		{
+			set { }
+		}
 		public Color color { get; set; } = Color.white;
 	}
 }

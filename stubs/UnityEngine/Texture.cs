@@ -1,9 +1,7 @@
-// Stand-in for UnityEngine.Texture: a blank texture with a size.
+// Stand-in for UnityEngine.Texture: a blank texture.
 namespace UnityEngine
 {
 	public partial class Texture : Object
 	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
 	}
 }

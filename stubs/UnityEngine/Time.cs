@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float time { get { return (float)_time; } }
 		public static float deltaTime { get { return _deltaTime; } }
 		public static float unscaledDeltaTime { get { return _deltaTime; } }
-		public static float realtimeSinceStartup { get { return (float)_time; } }
 		public static int frameCount { get { return _frameCount; } }
 
 		internal static void Advance(float inDeltaSeconds)

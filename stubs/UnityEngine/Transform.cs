@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Transform: position, rotation and scale of an object, and the parent/child hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +6,7 @@ namespace UnityEngine
 	/// <summary>
 	/// World values compose simply: position = parent.position + parent.rotation * (parent.lossyScale * localPosition).
 	/// </summary>
-	public partial class Transform : Component, IEnumerable
+	public partial class Transform : Component
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> _children = new List<Transform>();
@@ -32,12 +31,6 @@ namespace UnityEngine
 			set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return _localRotation; }
-			set { _localRotation = value; }
-		}
-
 		public Quaternion rotation
 		{
 			get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
@@ -48,12 +41,6 @@ namespace UnityEngine
 		{
 			get { return _localRotation.eulerAngles; }
 			set { _localRotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 localScale
@@ -97,18 +84,9 @@ namespace UnityEngine
 			position = position + rotation * inTranslation;
 		}
 
-		/// <summary>
-		/// Setting the parent keeps the world position, rotation and scale.
-		/// </summary>
 		public Transform parent
 		{
 			get { return _parent; }
-			set { SetParent(value, true); }
-		}
-
-		public Transform root
-		{
-			get { return _parent == null ? this : _parent.root; }
 		}
 
 		public void SetParent(Transform inParent)
@@ -191,11 +169,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public int GetSiblingIndex()
-		{
-			return _parent == null ? 0 : _parent._children.IndexOf(this);
-		}
-
 		public void SetSiblingIndex(int inIndex)
 		{
 			if (_parent == null)
@@ -206,19 +179,9 @@ namespace UnityEngine
 			_parent._children.Insert(Mathf.Clamp(inIndex, 0, _parent._children.Count), this);
 		}
 
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
 		public void SetAsLastSibling()
 		{
 			SetSiblingIndex(int.MaxValue);
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new List<Transform>(_children).GetEnumerator();
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public static Vector2 up { get { return new Vector2(0, 1); } }
-		public static Vector2 down { get { return new Vector2(0, -1); } }
 		public static Vector2 left { get { return new Vector2(-1, 0); } }
 		public static Vector2 right { get { return new Vector2(1, 0); } }
 
@@ -49,7 +48,6 @@ namespace UnityEngine
 
 		public static Vector2 operator +(Vector2 inA, Vector2 inB) { return new Vector2(inA.x + inB.x, inA.y + inB.y); }
 		public static Vector2 operator -(Vector2 inA, Vector2 inB) { return new Vector2(inA.x - inB.x, inA.y - inB.y); }
-		public static Vector2 operator -(Vector2 inA) { return new Vector2(-inA.x, -inA.y); }
 		public static Vector2 operator *(Vector2 inA, float inD) { return new Vector2(inA.x * inD, inA.y * inD); }
 		public static Vector2 operator *(float inD, Vector2 inA) { return new Vector2(inA.x * inD, inA.y * inD); }
 		public static Vector2 operator /(Vector2 inA, float inD) { return new Vector2(inA.x / inD, inA.y / inD); }
@@ -60,11 +58,7 @@ namespace UnityEngine
 		public static bool operator ==(Vector2 inA, Vector2 inB) { return (inA - inB).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector2 inA, Vector2 inB) { return !(inA == inB); }
 
-		public static implicit operator Vector2(Vector3 inV) { return new Vector2(inV.x, inV.y); }
-		public static implicit operator Vector3(Vector2 inV) { return new Vector3(inV.x, inV.y, 0); }
-
 		public override bool Equals(object inOther) { return inOther is Vector2 other && x == other.x && y == other.y; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-		public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
 	}
 }

@@ -14,21 +14,9 @@ namespace UnityEngine
 			z = inZ;
 		}
 
-		public Vector3(float inX, float inY)
-		{
-			x = inX;
-			y = inY;
-			z = 0;
-		}
-
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
@@ -63,17 +51,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 inA, Vector3 inB) { return new Vector3(inA.x - inB.x, inA.y - inB.y, inA.z - inB.z); }
 		public static Vector3 operator -(Vector3 inA) { return new Vector3(-inA.x, -inA.y, -inA.z); }
 		public static Vector3 operator *(Vector3 inA, float inD) { return new Vector3(inA.x * inD, inA.y * inD, inA.z * inD); }
-		public static Vector3 operator *(float inD, Vector3 inA) { return new Vector3(inA.x * inD, inA.y * inD, inA.z * inD); }
 		public static Vector3 operator /(Vector3 inA, float inD) { return new Vector3(inA.x / inD, inA.y / inD, inA.z / inD); }
-
-		/// <summary>
-		/// Equal when closer than Unity's tolerance.
-		/// </summary>
-		public static bool operator ==(Vector3 inA, Vector3 inB) { return (inA - inB).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector3 inA, Vector3 inB) { return !(inA == inB); }
-
-		public override bool Equals(object inOther) { return inOther is Vector3 other && x == other.x && y == other.y && z == other.z; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-		public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ", " + z.ToString("F2") + ")"; }
 	}
 }

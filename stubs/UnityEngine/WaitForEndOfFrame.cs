@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.WaitForEndOfFrame: a coroutine resumes at the end of the frame, after LateUpdate.
 namespace UnityEngine
 {
-	public sealed partial class WaitForEndOfFrame : YieldInstruction
+	public sealed partial class WaitForEndOfFrame
 	{
 	}
 }

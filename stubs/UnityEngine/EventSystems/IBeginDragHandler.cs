@@ -3,6 +3,5 @@ namespace UnityEngine.EventSystems
 {
 	public partial interface IBeginDragHandler : IEventSystemHandler
 	{
-		void OnBeginDrag(PointerEventData inEventData);
 	}
 }

@@ -3,6 +3,5 @@ namespace UnityEngine.EventSystems
 {
 	public partial interface IEndDragHandler : IEventSystemHandler
 	{
-		void OnEndDrag(PointerEventData inEventData);
 	}
 }

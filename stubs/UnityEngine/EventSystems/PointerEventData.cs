@@ -3,7 +3,5 @@ namespace UnityEngine.EventSystems
 {
 	public partial class PointerEventData
 	{
-		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
 	}
 }

@@ -17,11 +17,6 @@ namespace UnityEngine.Events
 			_listeners.RemoveAll(listener => listener == inCall);
 		}
 
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
-		}
-
 		/// <summary>
 		/// Calls the listeners in the order they were added; those added meanwhile wait for the next Invoke.
 		/// </summary>

@@ -12,16 +12,6 @@ namespace UnityEngine.Events
 			_listeners.Add(inCall);
 		}
 
-		public void RemoveListener(UnityAction<T0> inCall)
-		{
-			_listeners.RemoveAll(listener => listener == inCall);
-		}
-
-		public void RemoveAllListeners()
-		{
-			_listeners.Clear();
-		}
-
 		public void Invoke(T0 inArg0)
 		{
 			foreach (UnityAction<T0> listener in _listeners.ToArray())

@@ -9,7 +9,7 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
 		/// <summary>
 		/// Stand-in for a tap (there is no pointer): raises onClick when active, enabled and interactable.

@@ -13,7 +13,7 @@ namespace UnityEngine.UI
 
 		public Graphic placeholder { get; set; }
 
-		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		public OnChangeEvent onValueChanged { get; } = new OnChangeEvent();
 
 		public string text
 		{

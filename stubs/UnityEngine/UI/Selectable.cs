@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
 	public partial class Selectable : UIBehaviour
 	{
-		public bool interactable { get; set; } = true;
+		public bool interactable { get; } = true;
 
 		/// <summary>
 		/// Active, enabled and interactable: what a tap needs.

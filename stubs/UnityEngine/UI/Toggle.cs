@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
 		private bool _isOn = true;
 
-		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+		public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
 		public bool isOn
 		{

@@ -11,13 +11,13 @@ namespace Assets.Scripts.PopupScreens
 	public class CustomToggleButton : MonoBehaviour
 	{
 		[SerializeField] private Toggle _toggle;
+		// The On and Off labels: the popup using the switch sets their texts.
 		[SerializeField] private Text _onText;
 		[SerializeField] private Text _offText;
 
-		private readonly UnityEvent<bool> _onValueChangedByUser = new UnityEvent<bool>();
 		private bool _settingFromCode;
 
-		public UnityEvent<bool> OnValueChangedByUser { get { return _onValueChangedByUser; } }
+		public UnityEvent<bool> OnValueChangedByUser { get; } = new UnityEvent<bool>();
 
 		public bool IsOn
 		{
@@ -38,7 +38,7 @@ namespace Assets.Scripts.PopupScreens
 		private void ToggleValueChangedHandler( bool inIsOn )
 		{
 			if( !_settingFromCode )
-				_onValueChangedByUser.Invoke( inIsOn );
+				OnValueChangedByUser.Invoke( inIsOn );
 		}
 	}
 }

@@ -1,7 +1,0 @@
-// Stand-in for UnityEngine.YieldInstruction: the base of what a coroutine can wait on.
-namespace UnityEngine
-{
-	public partial class YieldInstruction
-	{
-	}
-}
