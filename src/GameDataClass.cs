@@ -26,6 +26,11 @@ public class GameDataClass
 	public List<int> CollectionsRecentlyCompleted { get; private set; }
 	public List<int> DragonCollectionsRecentlyCompleted { get; private set; }
 	public int Awakens { get; private set; }
+	/// <summary>
+	/// Ids of the awards unlocked, and of those unlocked since the awards screen was last opened.
+	/// </summary>
+	public List<string> AchievementsUnlocked { get; private set; }
+	public List<string> AchievementsRecentlyUnlocked { get; private set; }
 	public List<ZenPondDecorationDataClass> ZenPondDecorationPlacements { get; private set; }
 
 	public event FriendDataEvent EVENT_FRIEND_DATA_REMOVED;
@@ -46,6 +51,8 @@ public class GameDataClass
 		CollectionsRecentlyCompleted = ReadInts(inData["collectionsRecentlyCompleted"].AsArray);
 		DragonCollectionsRecentlyCompleted = ReadInts(inData["dragonCollectionsRecentlyCompleted"].AsArray);
 		Awakens = inData["awakens"].AsInt;
+		AchievementsUnlocked = ReadStrings(inData["achievementsUnlocked"].AsArray);
+		AchievementsRecentlyUnlocked = ReadStrings(inData["achievementsRecentlyUnlocked"].AsArray);
 
 		JSONClass owned = inData["decorationsOwned"].AsObject;
 		foreach (string tid in owned.keys)
@@ -82,6 +89,16 @@ public class GameDataClass
 		foreach (JSONNode value in inData)
 		{
 			values.Add(value.AsInt);
+		}
+		return values;
+	}
+
+	private static List<string> ReadStrings(JSONArray inData)
+	{
+		List<string> values = new List<string>();
+		foreach (JSONNode value in inData)
+		{
+			values.Add(value.Value);
 		}
 		return values;
 	}
@@ -136,10 +153,8 @@ public class GameDataClass
 		ZenPondDecorationPlacements.Remove(inData);
 	}
 
-	/// <summary>
-	/// The awards were seen; no award is marked new here (nothing is drawn), so there is nothing to clear.
-	/// </summary>
 	public void ResetAchievementsRecentlyUnlocked()
 	{
+		AchievementsRecentlyUnlocked.Clear();
 	}
 }

@@ -2,7 +2,7 @@ using SimpleJSON;
 
 /// <summary>
 /// The awards list: one row per award of the game services data (the CDN file DATA_FILE), in its
-/// order.
+/// order, marked when the player has unlocked it.
 /// </summary>
 public class ListCollectionAchievementsClass : ListCollectionBaseClass
 {
@@ -41,17 +41,19 @@ public class ListCollectionAchievementsClass : ListCollectionBaseClass
 	{
 		private readonly string _name;
 		private readonly string _description;
+		private readonly bool _unlocked;
 
 		public AwardData(JSONNode inAward)
 		{
+			_unlocked = GameClass.Obj.GameData.AchievementsUnlocked.Contains(inAward["id"].Value);
 			_name = lib.locale.Loc.T(inAward["name"].Value, inAward["id"].Value + "_NAME");
 			_description = lib.locale.Loc.T(inAward["description"].Value, inAward["id"].Value + "_DESCRIPTION");
 		}
 
-		/// <summary>For example "Clones: Clone a koi."</summary>
+		/// <summary>For example "Clones: Clone a koi. (unlocked)"</summary>
 		public override string ToString()
 		{
-			return _name + ": " + _description;
+			return _name + ": " + _description + (_unlocked ? " (unlocked)" : string.Empty);
 		}
 	}
 }

@@ -69,7 +69,9 @@ public class ScreensTests
 		Assert.InRange(listedEarly, 1, 5);
 		Assert.Equal(6, screen.ListCollection.Count);
 		Assert.Equal("Awards", TextOf(screen, "_headerProperties"));
-		Assert.Equal("Clones: Clone a koi.", TextOf(screen, "_listCollection/Item0/_label"));
+		Assert.Equal("Clones: Clone a koi. (unlocked)", TextOf(screen, "_listCollection/Item0/_label"));
+		Assert.Equal("Well Connected: Have 10 friends in the game.", TextOf(screen, "_listCollection/Item1/_label"));
+		Assert.Empty(GameClass.Obj.GameData.AchievementsRecentlyUnlocked);
 		Assert.Empty(InfoPanelControllerClass.Obj.GetAllInfoPanelsOfType(typeof(InfoPanelNewAchievementClass)));
 
 		int asked = GameServicesClass.ShowAchievementsRequests;
