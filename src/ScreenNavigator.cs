@@ -121,11 +121,11 @@ public class ScreenNavigator : MonoBehaviour
 		{
 			if (inOut != null)
 			{
-				inOut.SetActive(false, ScreenPanelBaseClass.Mode.Remove);
 				if (outComplete != null)
 				{
 					outComplete(inDirection, ScreenPanelBaseClass.Mode.Remove);
 				}
+				inOut.SetActive(false, ScreenPanelBaseClass.Mode.Remove);
 			}
 			if (inComplete != null)
 			{
