@@ -165,7 +165,9 @@ public class AccountsPopupTests
 
 		PopupAccountLoginClass.ShowInSaveMode();
 		Friends.Flip(Popup, "_facebookToggle");
+		EngineLoop.RunFor(0.5f);
 		Assert.False(FacebookClass.Obj.Connected);
+		Assert.Null(Friends.Alert());
 	}
 
 	[Fact]
