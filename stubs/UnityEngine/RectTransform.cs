@@ -9,71 +9,41 @@ namespace UnityEngine
 	{
 		public static readonly Vector2 ScreenSize = new Vector2(1080, 1920);
 
-		private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
-		private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
-		private Vector2 _pivot = new Vector2(0.5f, 0.5f);
-		private Vector2 _sizeDelta = new Vector2(100, 100);
-		private Vector2 _anchoredPosition;
-
-		public Vector2 anchorMin
-		{
-			get { return _anchorMin; }
-			set { _anchorMin = value; }
-		}
-
-		public Vector2 anchorMax
-		{
-			get { return _anchorMax; }
-			set { _anchorMax = value; }
-		}
-
-		public Vector2 pivot
-		{
-			get { return _pivot; }
-			set { _pivot = value; }
-		}
-
-		public Vector2 sizeDelta
-		{
-			get { return _sizeDelta; }
-			set { _sizeDelta = value; }
-		}
-
-		public Vector2 anchoredPosition
-		{
-			get { return _anchoredPosition; }
-			set { _anchoredPosition = value; }
-		}
+		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+		public Vector2 anchoredPosition { get; set; }
 
 		public Vector3 anchoredPosition3D
 		{
-			get { return new Vector3(_anchoredPosition.x, _anchoredPosition.y, _localPosition.z); }
+			get { return new Vector3(anchoredPosition.x, anchoredPosition.y, _localPosition.z); }
 			set
 			{
-				_anchoredPosition = new Vector2(value.x, value.y);
+				anchoredPosition = new Vector2(value.x, value.y);
 				_localPosition.z = value.z;
 			}
 		}
 
 		public Vector2 offsetMin
 		{
-			get { return _anchoredPosition - Vector2.Scale(_sizeDelta, _pivot); }
+			get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
 			set
 			{
 				Vector2 offset = value - offsetMin;
-				_sizeDelta -= offset;
-				_anchoredPosition += Vector2.Scale(offset, Vector2.one - _pivot);
+				sizeDelta -= offset;
+				anchoredPosition += Vector2.Scale(offset, Vector2.one - pivot);
 			}
 		}
 
 		public Vector2 offsetMax
 		{
-			get { return _anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot); }
+			get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
 			set
 			{
 				Vector2 offset = value - offsetMax;
-				_sizeDelta += offset;
-				_anchoredPosition += Vector2.Scale(offset, _pivot);
+				sizeDelta += offset;
+				anchoredPosition += Vector2.Scale(offset, pivot);
 			}
 		}
 
@@ -88,9 +58,9 @@ namespace UnityEngine
 				if (_parent is RectTransform parentRect)
 				{
 					Vector2 parentSize = parentRect.rect.size;
-					size = Vector2.Scale(parentSize, _anchorMax - _anchorMin) + _sizeDelta;
+					size = Vector2.Scale(parentSize, anchorMax - anchorMin) + sizeDelta;
 				}
-				return new Rect(-_pivot.x * size.x, -_pivot.y * size.y, size.x, size.y);
+				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
 			}
 		}
 
@@ -99,12 +69,12 @@ namespace UnityEngine
 			get
 			{
 				Vector2 reference = AnchorReference();
-				return new Vector3(reference.x + _anchoredPosition.x, reference.y + _anchoredPosition.y, _localPosition.z);
+				return new Vector3(reference.x + anchoredPosition.x, reference.y + anchoredPosition.y, _localPosition.z);
 			}
 			set
 			{
 				Vector2 reference = AnchorReference();
-				_anchoredPosition = new Vector2(value.x - reference.x, value.y - reference.y);
+				anchoredPosition = new Vector2(value.x - reference.x, value.y - reference.y);
 				_localPosition.z = value.z;
 			}
 		}
@@ -120,8 +90,8 @@ namespace UnityEngine
 			}
 			Rect r = parentRect.rect;
 			return new Vector2(
-				r.x + r.width * (_anchorMin.x + (_anchorMax.x - _anchorMin.x) * _pivot.x),
-				r.y + r.height * (_anchorMin.y + (_anchorMax.y - _anchorMin.y) * _pivot.y));
+				r.x + r.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x),
+				r.y + r.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
 		}
 	}
 }
