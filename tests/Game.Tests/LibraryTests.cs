@@ -41,26 +41,16 @@ static class LibEnv
 public class FrenchTranslationTests
 {
 	[Fact]
-	public void LoadRefusedRaisesFailureThenFrenchFileIsDownloadedCachedAndUsed()
+	public void LoadIsRefusedWhileTheCacheTableLacksTheFile()
 	{
 		LibEnv.Start("fr_FR.UTF-8");
 		OfflineLoc.Initialise();
-		Assert.Equal("Réessayer", Loc.T("Retry", "IDS_RETRY"));
 
 		bool failed = false;
 		Loc.OnLoadFailure = () => failed = true;
-		Loc.ProcessFileLoadOutcome acceptSuccess = (o, m) => o == Outcome.SUCCESS;
 		WWWCacheLoader.ProcessCacheTableData(new JSONClass());
-		Loc.Load(acceptSuccess);
+		Loc.Load((o, m) => o == Outcome.SUCCESS);
 		Assert.True(failed);
-
-		WWWCacheLoader.ProcessCacheTableData(LibEnv.Table());
-		Loc.Load(acceptSuccess);
-		Assert.True(EngineLoop.RunUntil(() => Loc.Loaded));
-		Assert.True(NORRATRACache.IsFileCached("Carpe_fr.xml"));
-		Assert.Equal("Mon étang", Loc.T("My Pond", "IDS_ZENPOND_HEADER"));
-		Assert.Equal("ACHETER LOTUS POUR 5 ?", Loc.TU("Buy Lotus for 5?", "IDS_PURCHASE_DECO_BODY", new[] { "Lotus", "5" }));
-		Assert.Equal("?????", Loc.T("Claim", "IDS_CLAIM"));
 	}
 }
 

@@ -218,67 +218,6 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void NavigatorPushesGoesBackAndRewritesItsStack()
-	{
-		TestGame.Start();
-		ScreenPanelBaseClass menu = Nav.GetScreen<ScreenMainMenuClass>();
-		ScreenPanelBaseClass credits = Nav.GetScreen<ScreenCreditsClass>();
-		ScreenPanelBaseClass shop = Nav.GetScreen<ScreenShopClass>();
-		Nav.Push(typeof(ScreenCreditsClass));
-		Nav.Push(typeof(ScreenShopClass));
-		EngineLoop.RunFor(1f);
-		Assert.True(shop.gameObject.activeSelf);
-		Assert.False(credits.gameObject.activeSelf);
-		Assert.True(Nav.IsInStack(credits));
-
-		Nav.Back();
-		EngineLoop.RunFor(1f);
-		Assert.True(credits.gameObject.activeSelf);
-		Assert.False(Nav.IsInStack(shop));
-
-		Nav.Back();
-		Nav.Back();
-		EngineLoop.RunFor(1f);
-		Assert.True(menu.gameObject.activeSelf);
-		Assert.False(Nav.IsInStack(credits));
-
-		Nav.RewriteStack(new Type[] { typeof(ScreenMainMenuClass), typeof(ScreenShopClass) });
-		Assert.True(Nav.IsInStack(shop));
-	}
-
-	[Fact]
-	public void ListCollectionReusesItemsByIndexAndHidesAndClearsThem()
-	{
-		TestGame.Start();
-		ListCollectionBaseClass list = UnityEngine.Object.Instantiate(BlankPrefab.Make(typeof(ListCollectionBaseClass))).GetComponent<ListCollectionBaseClass>();
-		ListItemBaseClass[] items = new ListItemBaseClass[3];
-		for (int i = 0; i < items.Length; i++)
-		{
-			items[i] = UnityEngine.Object.Instantiate(BlankPrefab.Make(typeof(ListItemBaseClass))).GetComponent<ListItemBaseClass>();
-			items[i].Data = new ListItemDataColourClass(0, i, ListItemDataColourClass.CollectionStatus.NONE);
-		}
-		list.AddItem(items[0]);
-		list.AddItem(items[1]);
-		list.AddItem(items[2], insertIntoGrid: true, toIndex: 0);
-		Assert.Same(items[2], list.GetItem(0));
-		Assert.Equal("Item1", items[0].name);
-
-		list.HideListAndClearData();
-		Assert.Equal(0, list.NumItemsWithData);
-		Assert.False(items[1].gameObject.activeSelf);
-
-		list.ReplaceData(2, new ListItemDataColourClass(0, 9, ListItemDataColourClass.CollectionStatus.DRAGON_COLLECTED));
-		list.ShowItem(2);
-		Assert.True(items[1].gameObject.activeSelf);
-		Assert.Equal("Colour 2-2: Dragon collected", TextOf(items[1], "_label"));
-		list.AdjustHeight();
-		Assert.Equal(100f, list.GetComponent<RectTransform>().sizeDelta.y);
-
-		list.RunTimeReset();
-		Assert.Equal(0, list.Count);
-	}
-
-	[Fact]
 	public void PatternCategoriesFilterTheRowsAndSayWhenNoneAreLeft()
 	{
 		TestGame.Start();

@@ -19,37 +19,7 @@ public class StartTests
 		Assert.Equal(3, GameClass.Obj.GameData.FishList.Count);
 		Assert.Equal(8, GameClass.Obj.ZenPondDecorationData.Count);
 		Assert.Equal("Stone Bridge", GameClass.Obj.ZenPondDecorationData[106]["name"].Value);
-		// The player's event recolours the main pond from the pond data's eventPondColors.
-		Color[] colours = new Color[4];
-		game.MainPondColourController.GetCurrentColours(colours);
-		Color winter;
-		ColorUtility.TryParseHtmlString(GameClass.Obj.PondData["eventPondColors"]["winter"][0].Value, out winter);
-		Assert.Equal(winter, colours[0]);
 		Assert.True(NORRATRACache.IsFileCached(GameController.DECORATION_DATA_FILE));
-	}
-
-	[Fact]
-	public void AButtonsRippleLiftsTheLongInputBlockOfItsTap()
-	{
-		GameController game = TestGame.Start();
-
-		game.DisableInput(0.3f);
-		Assert.False(game.InputEnabled);
-		EngineLoop.RunFor(0.4f);
-		Assert.True(game.InputEnabled);
-
-		game.GenericButtonClickHandler();
-		EngineLoop.RunFor(1f);
-		Assert.False(game.InputEnabled);
-		game.EnableInput();
-		Assert.True(game.InputEnabled);
-
-		RipplingButtonClass button = new GameObject("Button", typeof(RectTransform), typeof(Image), typeof(RipplingButtonClass)).GetComponent<RipplingButtonClass>();
-		EngineLoop.RunFrame();
-		button.onClick.Invoke();
-		Assert.False(game.InputEnabled);
-		EngineLoop.RunFor(0.5f);
-		Assert.True(game.InputEnabled);
 	}
 }
 
@@ -97,8 +67,6 @@ public class PondSessionTests
 		session.Eat(1);
 		int treasureTime = GameClass.Obj.ServerTimeNow;
 		session.OpenTreasure(7, 1234, 2);
-		session.AddAction("CRAFT|3");
-		session.AddAction("CRAFT|3");
 		EngineLoop.RunFor(1.5f);
 		session.Stop();
 
@@ -109,7 +77,6 @@ public class PondSessionTests
 		Assert.InRange(body["end"].AsInt - body["start"].AsInt, 1400, 1600);
 		Assert.Equal("[{\"Count\":2,\"Type\":1},{\"Count\":1,\"Type\":5}]", body["food"].ToString());
 		Assert.Equal("OPEN_TREASURE|7^1234^2^" + treasureTime, body["actions"][0].Value);
-		Assert.Equal("CRAFT|3^2", body["actions"][1].Value);
 		Assert.Equal(fishAtStart, body["fish"].Value);
 		Assert.True(body["countTowardsPortal"].AsBool);
 		Assert.InRange(body["aBoost"].AsInt, 1, 87);

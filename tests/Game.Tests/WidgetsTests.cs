@@ -49,8 +49,8 @@ public class PondColourTests
 		Assert.InRange(material.GetColor("_ColorBright").r, 0.45f, 0.6f);
 		Assert.InRange(camera.backgroundColor.a, 0.45f, 0.6f);
 		EngineLoop.RunFor(0.6f);
-		Widgets.Same(new[] { Color.red, Color.green, Color.blue, Color.white }, Widgets.Current(pond));
-		Assert.True(Color.blue == material.GetColor("_ColorDark"));
+		Widgets.Same(Widgets.Colours(RGBW), Widgets.Current(pond));
+		Assert.True(Widgets.Colours(RGBW)[2] == material.GetColor("_ColorDark"));
 	}
 
 	[Fact]
@@ -66,12 +66,12 @@ public class PondColourTests
 	public void ImmediateSetLandsAtOnceAndStopsARunningBlend()
 	{
 		PondColourController pond = Pond(out Camera camera);
-		pond.ColourSet(new[] { Color.black, Color.black, Color.black, Color.black }, false);
+		pond.ColourSet(Widgets.Colours("[\"#000000\", \"#000000\", \"#000000\", \"#000000\"]"), false);
 		EngineLoop.RunFor(0.3f);
 		pond.ColourSet(Widgets.Colours(RGBW), true);
 		Assert.True(Color.white == camera.backgroundColor);
 		EngineLoop.RunFor(1f);
-		Widgets.Same(new[] { Color.red, Color.green, Color.blue, Color.white }, Widgets.Current(pond));
+		Widgets.Same(Widgets.Colours(RGBW), Widgets.Current(pond));
 	}
 }
 
