@@ -54,9 +54,13 @@ public class FacebookClass : MonoBehaviour
 		_permissions.Clear();
 		foreach( JSONNode permission in inAccount["permissions"].AsArray )
 			_permissions.Add( permission );
+		// Facebook hands out the friends list only with the user_friends permission.
 		FriendsSocialDataList.Clear();
-		foreach( JSONNode friend in inAccount["friends"].AsArray )
-			FriendsSocialDataList.Add( new UserProfileClass( friend["id"], friend["name"] ) );
+		if( HasPermission( "user_friends" ) )
+		{
+			foreach( JSONNode friend in inAccount["friends"].AsArray )
+				FriendsSocialDataList.Add( new UserProfileClass( friend["id"], friend["name"] ) );
+		}
 
 		Raise( FacebookConnectedHandler );
 		Raise( FriendProfilesReceived );

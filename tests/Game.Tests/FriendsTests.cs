@@ -124,12 +124,16 @@ public class AddFriendsPopupTests
 	}
 
 	[Fact]
-	public void WithoutTheFriendsPermissionTheStopAlertShows()
+	public void WithoutTheFriendsPermissionNoFriendsAreListedAndTheStopAlertShows()
 	{
 		TestGame.Start();
 		GameServerClass.Obj.PlayerData["facebook"]["permissions"] = JSONNode.Parse("[\"public_profile\"]");
-		Friends.ConnectFacebook();
+		Popup.TryToShowAddFriendsPopup();
+		EngineLoop.RunFor(0.5f);
+		AnswerAlert("YesButton");
+		Assert.Equal(new[] { "Invite friends to play" }, Rows());
 
+		Tap(Popup, "_closeButton");
 		Popup.TryToShowAddFriendsPopup();
 		EngineLoop.RunFor(0.5f);
 
