@@ -25,11 +25,11 @@ public static class AlertManager
 		alert.AddButton("CancelButton", Loc.T("Cancel", "IDS_CANCEL"), null);
 	}
 
-	public static void ShowAlertYesNo(string inMessage, string inTitle, AlertClass.Type inType, UnityAction inYesCallback)
+	public static void ShowAlertYesNo(string inMessage, string inTitle, AlertClass.Type inType, UnityAction inYesCallback, UnityAction inNoCallback = null)
 	{
 		AlertClass alert = MakeAlert(inMessage, inTitle, inType);
 		alert.AddButton("YesButton", Loc.T("Yes", "IDS_YES"), inYesCallback);
-		alert.AddButton("NoButton", Loc.T("No", "IDS_NO"), null);
+		alert.AddButton("NoButton", Loc.T("No", "IDS_NO"), inNoCallback);
 	}
 
 	/// <summary>Shows a waiting alert with no buttons; after inTimeoutSeconds of game time it closes and calls inTimeoutCallback.</summary>

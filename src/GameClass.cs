@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using lib.locale;
 using SimpleJSON;
 using UnityEngine;
 
@@ -43,13 +44,14 @@ public class GameClass
 	}
 
 	/// <summary>
-	/// From the server's answer {"serverTime", "player"}; the game's clock starts here.
+	/// From the server's answer {"serverTime", "player"}: the player's data and essence; the game's clock starts here.
 	/// </summary>
 	public void SetPlayerData(JSONNode inAnswer)
 	{
 		ServerTimeAtGameStart = inAnswer["serverTime"].AsInt;
 		_gameTimeAtStart = Time.time;
 		GameData = new GameDataClass(inAnswer["player"]);
+		GameShopClass.Essence = inAnswer["player"]["essence"].AsInt;
 	}
 
 	public void SetPondData(JSONNode inData)
@@ -106,7 +108,8 @@ public class GameClass
 	public List<UserProfileClass> LoggedInSocialGames { get; private set; } = new List<UserProfileClass>();
 
 	/// <summary>
-	/// Asks the server for the games linked to the signed-in Facebook and Google Play Games accounts.
+	/// Asks the server for the games linked to the signed-in Facebook and Google Play Games accounts,
+	/// then offers to restore them.
 	/// </summary>
 	public void GetGamesFromLoggedInSocialIDs()
 	{
@@ -122,6 +125,25 @@ public class GameClass
 		GameServerClass.Obj.GetGamesFromSocialIDs(socialIds.ToArray(), delegate(JSONNode inAnswer)
 		{
 			LoggedInSocialGames = UserProfileClass.ReadList(inAnswer);
+			OfferToRestoreGame(0);
 		});
+	}
+
+	/// <summary>
+	/// Asks, for each linked game from inIndex on other than the one being played, whether to restore
+	/// it, until one is taken: the server then answers as that player, and its data replaces the game's.
+	/// </summary>
+	private void OfferToRestoreGame(int inIndex)
+	{
+		int index = LoggedInSocialGames.FindIndex(inIndex, game => game.Uid != GameData.PlayerProfile.Uid);
+		if (index < 0)
+		{
+			return;
+		}
+		UserProfileClass offered = LoggedInSocialGames[index];
+		AlertManager.ShowAlertYesNo(Loc.T("Restore the saved game of " + offered.Name + "? It replaces the game you are playing.", "IDS_RESTORE_GAME_BODY", offered.Name),
+			Loc.T("Restore Your Game", "IDS_LOGIN_POPUP_RESTORE_TITLE"), AlertClass.Type.ALERT_INFO,
+			delegate { GameServerClass.Obj.RestoreGame(offered.Uid, SetPlayerData); },
+			delegate { OfferToRestoreGame(index + 1); });
 	}
 }

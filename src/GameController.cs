@@ -90,7 +90,6 @@ public class GameController : MonoBehaviour
 		}
 		WWWCacheLoader.ProcessCacheTableData(cacheTable.AsObject);
 		GameClass.Obj.SetPlayerData(playerData);
-		GameShopClass.Essence = playerData["player"]["essence"].AsInt;
 
 		Debug.Log("Loading: " + LoadingPhase.DOWNLOADING_PONDDATA_JSON);
 		yield return Download(POND_DATA_FILE, GameClass.Obj.SetPondData);

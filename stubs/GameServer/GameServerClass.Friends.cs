@@ -7,8 +7,8 @@ using lib.utils;
 
 /// <summary>
 /// Friends calls, answered from the player's data: `friends` (the player's friends in the game),
-/// `players` (other players the server knows, by uid: name, fishCollection, socialIds) and the sign-in
-/// services' accounts (`facebook`, `gameServices`).
+/// `players` (other players the server knows, by uid: name, fishCollection, socialIds; a linked game also
+/// holds a player's data of its own) and the sign-in services' accounts (`facebook`, `gameServices`).
 /// </summary>
 public partial class GameServerClass
 {
@@ -75,6 +75,22 @@ public partial class GameServerClass
 			}
 		}
 		Answer( inOnAnswer, games );
+	}
+
+	/// <summary>
+	/// Restores a linked game: from now on the server answers as that player, from its `players` entry
+	/// (a player's data of its own); the sign-in accounts and the players stay. Answers as GetPlayerData.
+	/// </summary>
+	public void RestoreGame( string inUid, Action<JSONNode> inOnAnswer )
+	{
+		if( !Online )
+			return;
+
+		JSONClass game = Copy( PlayerData["players"][inUid] ).AsObject;
+		foreach( string section in new string[] { "facebook", "gameServices", "players" } )
+			game.Add( section, PlayerData[section] );
+		PlayerData = game;
+		GetPlayerData( inOnAnswer );
 	}
 
 	/// <summary>

@@ -215,7 +215,7 @@ public class AccountsPopupTests
 public class AccountsRestoreTests
 {
 	[Fact]
-	public void RestoreModeSignInClosesThePopupAndAsksForTheSignedInGames()
+	public void RestoreModeSignInOffersTheLinkedGameAndYesRestoresIt()
 	{
 		TestGame.Start();
 		PopupAccountLoginClass.ShowInRestoreMode();
@@ -229,8 +229,25 @@ public class AccountsRestoreTests
 		EngineLoop.RunFor(1f);
 
 		Assert.True(GameServicesClass.Authenticated);
-		Assert.Null(Friends.Alert());
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.Equal("p0999", Assert.Single(GameClass.Obj.LoggedInSocialGames).Uid);
+		Assert.Equal("Restore Your Game|Restore the saved game of Mika? It replaces the game you are playing.", Friends.Alert());
+		AnswerAlert("NoButton");
+		Assert.Equal("p1000", GameClass.Obj.GameData.PlayerProfile.Uid);
+
+		GameClass.Obj.GetGamesFromLoggedInSocialIDs();
+		EngineLoop.RunFor(0.5f);
+		AnswerAlert("YesButton");
+		Assert.Equal("p0999", GameClass.Obj.GameData.PlayerProfile.Uid);
+		Assert.Equal(1200, GameShopClass.Essence);
+		Nav.Push(typeof(ScreenZenPondClass));
+		EngineLoop.RunFor(1f);
+		Assert.Equal(2, Nav.GetScreen<ScreenZenPondClass>().GetComponentsInChildren<ZenPondDecorationClass>().Length);
+
+		// The server answers as the restored player, whose only linked game is now the one played.
+		GameClass.Obj.GetGamesFromLoggedInSocialIDs();
+		EngineLoop.RunFor(0.5f);
+		Assert.Null(Friends.Alert());
+		Assert.Equal("p0999", GameServerClass.Obj.PlayerData["profile"]["uid"].Value);
 	}
 }
