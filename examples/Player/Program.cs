@@ -84,7 +84,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Waits out an input block, then presses the button or flips the toggle.
+	/// Waits out an input block, then taps the toggle or button as the UI would (nothing happens to
+	/// one that is switched off).
 	/// </summary>
 	private static void Tap(string inPath)
 	{
@@ -94,11 +95,11 @@ public static class Program
 		Button button = target.GetComponent<Button>();
 		if (toggle != null)
 		{
-			toggle.isOn = !toggle.isOn;
+			toggle.Press();
 		}
-		else if (button != null && button.interactable)
+		else if (button != null)
 		{
-			button.onClick.Invoke();
+			button.Press();
 		}
 		else
 		{
@@ -116,7 +117,7 @@ public static class Program
 
 	/// <summary>
 	/// Calls Class.Method on the first such component under the canvas (hidden ones too), with int
-	/// or string arguments.
+	/// or string arguments; methods only, no property accessors.
 	/// </summary>
 	private static void Call(string inArguments)
 	{
@@ -134,8 +135,12 @@ public static class Program
 			int number;
 			arguments[i - 1] = int.TryParse(words[i], out number) ? (object)number : words[i];
 		}
-		object result = type.GetMethod(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-			.Invoke(target, arguments);
+		MethodInfo method = type.GetMethod(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+		if (method == null || method.IsSpecialName)
+		{
+			throw new ArgumentException("no method " + words[0]);
+		}
+		object result = method.Invoke(target, arguments);
 		if (result != null)
 		{
 			Console.WriteLine(result);
