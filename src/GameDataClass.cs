@@ -153,6 +153,11 @@ public class GameDataClass
 		ZenPondDecorationPlacements.Remove(inData);
 	}
 
+	public void UseAwaken()
+	{
+		Awakens--;
+	}
+
 	public void ResetAchievementsRecentlyUnlocked()
 	{
 		AchievementsRecentlyUnlocked.Clear();

@@ -15,9 +15,11 @@ public class ScreenDragonPondClass : ScreenPanelBaseClass
 		base.Initialise();
 	}
 
-	/// <summary>Goes to the dragon pond and plays the awakening of that dragon.</summary>
+	/// <summary>Uses one Awaken Orb (the server is told), goes to the dragon pond and plays the awakening of that dragon.</summary>
 	public void PlayAwakenDragonCutscene(int inPatternIndex, int inBaseColourIndex, int inSpotColourIndex)
 	{
+		GameClass.Obj.GameData.UseAwaken();
+		GameServerClass.Obj.UseAwaken();
 		GameController.Obj.screenNavigator.Push(typeof(ScreenDragonPondClass));
 		_cutsceneText.text = lib.locale.Loc.T("Your dragon awakens!", "IDS_DRAGON_AWAKENS") + " "
 			+ FishNamesClass.PatternName(inPatternIndex) + " " + (inBaseColourIndex + 1) + "-" + (inSpotColourIndex + 1);

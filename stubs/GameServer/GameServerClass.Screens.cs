@@ -1,9 +1,9 @@
-// Stands in for the game server's shop calls: purchases paid with the player's essence.
+// Stands in for the game server's shop and dragon calls: purchases paid with the player's essence, awakenings paid with Awaken Orbs.
 using System;
 using SimpleJSON;
 
 /// <summary>
-/// The shop's server calls. A purchase takes the price from the player's essence and delivers the
+/// The shop's and the dragons' server calls. A purchase takes the price from the player's essence and delivers the
 /// item: a clone ("CLC"/"CLR", payload "|pattern|base|spot") to the inbox, a decoration ("DCO")
 /// to those owned. Offline, the request never arrives.
 /// </summary>
@@ -40,6 +40,15 @@ public partial class GameServerClass
 		{
 			JSONNode owned = PlayerData["decorationsOwned"][inItemId.ToString()];
 			PlayerData["decorationsOwned"][inItemId.ToString()] = owned.AsInt + 1;
+		}
+	}
+
+	/// <summary>An awakening uses one of the player's `awakens`; no answer is sent.</summary>
+	public void UseAwaken()
+	{
+		if (Online)
+		{
+			PlayerData["awakens"] = PlayerData["awakens"].AsInt - 1;
 		}
 	}
 

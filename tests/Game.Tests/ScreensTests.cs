@@ -181,7 +181,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void DragonColoursPageDotScrollsToACollectedDragonToShareAndAwaken()
+	public void DragonColoursPageDotScrollsToACollectedDragonToShareAndAwakenWithTheOnlyOrb()
 	{
 		ScreenDragonsColoursClass screen = OpenDragonColoursAtCollectedPage();
 		Assert.Equal(16, screen.ListCollection.Count);
@@ -196,25 +196,14 @@ public class ScreensTests
 		ScreenDragonPondClass pond = Nav.GetScreen<ScreenDragonPondClass>();
 		Assert.True(pond.gameObject.activeSelf);
 		Assert.EndsWith("Pattern 2 3-1", TextOf(pond, "_cutsceneText"));
-	}
+		Assert.Equal(0, GameClass.Obj.GameData.Awakens);
+		Assert.Equal(0, GameServerClass.Obj.PlayerData["awakens"].AsInt);
 
-	[Fact]
-	public void AwakenWithoutOrbsSaysMoreAwakenOrbsAreNeeded()
-	{
-		string playerData = Path.Combine(Path.GetTempPath(), "screens-no-orbs-" + Guid.NewGuid().ToString("N") + ".json");
-		File.WriteAllText(playerData, File.ReadAllText(Path.Combine(GameServerClass.StubsFolder, "GameServer", "player.json")).Replace("\"awakens\": 1", "\"awakens\": 0"));
-		Environment.SetEnvironmentVariable("GAME_PLAYER_DATA", playerData);
-		try
-		{
-			ScreenDragonsColoursClass screen = OpenDragonColoursAtCollectedPage();
-			Press(screen, "_awakenButton");
-			Assert.Equal("You need more Awaken Orbs", TextOf(Alert, "_title"));
-			Assert.False(Nav.GetScreen<ScreenDragonPondClass>().gameObject.activeSelf);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_PLAYER_DATA", null);
-		}
+		Nav.Back();
+		Choose(screen, "_pageToggleIndicator_8/_toggle");
+		Press(screen, "_awakenButton");
+		Assert.Equal("You need more Awaken Orbs", TextOf(Alert, "_title"));
+		Assert.False(pond.gameObject.activeSelf);
 	}
 
 	[Fact]
