@@ -112,6 +112,9 @@ public class GameController : MonoBehaviour
 		Debug.Log("Loading: " + LoadingPhase.DOWNLOADING_GAMESERVICESDATA_JSON);
 		yield return Download(ListCollectionAchievementsClass.DATA_FILE, ListCollectionAchievementsClass.SetGameServicesData);
 
+		Debug.Log("Loading: " + LoadingPhase.LOADING_ASSET_BUNDLE);
+		yield return Download(AssetBundles.AssetBundleManager.CONTENTS_FILE, AssetBundles.AssetBundleManager.SetContents);
+
 		if (_loadFailed)
 		{
 			GameClass.HandleError("Loading stopped: " + Loc.T("Cannot connect to game server. Please check your internet connection and retry.", "IDS_CONNECTION_RETRY"), true);

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's part of the game: creates the scene root, runs the player loop and reads one
-/// command a line (go, tap, type, call, wait, show, quit).
+/// command a line (go, tap, type, call, wait, show, list, quit).
 /// </summary>
 public static class Program
 {
@@ -45,6 +45,7 @@ public static class Program
 					case "call": Call(rest); break;
 					case "wait": EngineLoop.RunFor(float.Parse(rest, CultureInfo.InvariantCulture)); break;
 					case "show": Show(GameObject.Find("Canvas").transform, "Canvas"); break;
+					case "list": List(FindObject(rest).transform, rest); break;
 					case "quit": return 0;
 					default: Console.WriteLine("unknown command: " + words[0]); break;
 				}
@@ -115,8 +116,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Calls Class.Method on the first such component under the canvas (hidden ones too), with int
-	/// or string arguments.
+	/// Calls Class.Method on the first such component under the canvas (hidden ones too), with int,
+	/// true/false or string arguments.
 	/// </summary>
 	private static void Call(string inArguments)
 	{
@@ -132,7 +133,8 @@ public static class Program
 		for (int i = 1; i < words.Length; i++)
 		{
 			int number;
-			arguments[i - 1] = int.TryParse(words[i], out number) ? (object)number : words[i];
+			bool flag;
+			arguments[i - 1] = int.TryParse(words[i], out number) ? number : bool.TryParse(words[i], out flag) ? flag : words[i];
 		}
 		object result = type.GetMethod(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
 			.Invoke(target, arguments);
@@ -174,6 +176,22 @@ public static class Program
 			if (child.gameObject.activeSelf)
 			{
 				Show(child, inPath + "/" + child.gameObject.name);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Prints the path of inTransform and of each active object under it.
+	/// </summary>
+	private static void List(Transform inTransform, string inPath)
+	{
+		Console.WriteLine(inPath);
+		for (int i = 0; i < inTransform.childCount; i++)
+		{
+			Transform child = inTransform.GetChild(i);
+			if (child.gameObject.activeSelf)
+			{
+				List(child, inPath + "/" + child.gameObject.name);
 			}
 		}
 	}

@@ -78,12 +78,19 @@ public class PondColourTests
 public class SpecialEventTests
 {
 	[Fact]
-	public void EventColoursShowUntilThePlayerTurnsThemOff()
+	public void EventEffectAndColoursShowWithTheMainPondUntilThePlayerTurnsThemOff()
 	{
 		GameController game = TestGame.Start();	// the sample player's event is "winter"
 		PondColourController pond = game.MainPondColourController;
 		Widgets.Same(Widgets.Colours("[\"#E8F4FF\", \"#A8C8E8\", \"#5878A0\", \"#202C40\"]"), Widgets.Current(pond));
+		GameObject effect = Camera.main.GetComponentInChildren<PondEffect>().gameObject;
+		Assert.True(effect.activeSelf);
+		PondClass.Obj.gameObject.SetActive(false);
+		Assert.False(effect.activeSelf);
+		PondClass.Obj.gameObject.SetActive(true);
+		Assert.True(effect.activeSelf);
 		SpecialEventManager.ShouldShowPondEffectAndColoursInMainPond = false;
+		Assert.False(effect.activeSelf);
 		Widgets.Same(Widgets.Colours("[\"#7FD6E8\", \"#3A9FB8\", \"#1B5C75\", \"#0E2F3F\"]"), Widgets.Current(pond));
 		EngineLoop.Reset();	// PlayerPrefs are read again from their file
 		Assert.False(SpecialEventManager.ShouldShowPondEffectAndColoursInMainPond);
@@ -111,6 +118,7 @@ public class SpecialEventTests
 			Console.SetError(console);
 		}
 		Widgets.Same(before, Widgets.Current(game.MainPondColourController));
+		Assert.Single(Camera.main.GetComponentsInChildren<PondEffect>(true));	// the bundles hold no effect for these
 	}
 }
 
