@@ -116,18 +116,20 @@ public class ContentCacheTests
 	}
 
 	[Fact]
-	public void ExpiryCountsWholeDaysSinceLastAccessAndTouchesUnknownFiles()
+	public void StartClearsFilesUnusedForTheTablesExpiryDaysAndTouchesUnknownFiles()
 	{
 		LibEnv.Start();
 		foreach (string name in new[] { "old", "recent", "untracked" })
 		{
 			NORRATRACache.WriteIntoNORRATRACache(name, new byte[] { 1 });
 		}
-		PlayerPrefs.SetString("NORRATRA_CacheLastAccessedTimes_old", DateTime.UtcNow.AddDays(-7).ToString("u"));
-		PlayerPrefs.SetString("NORRATRA_CacheLastAccessedTimes_recent", DateTime.UtcNow.AddHours(-167).ToString("u"));
+		PlayerPrefs.SetString("NORRATRA_CacheLastAccessedTimes_old", DateTime.UtcNow.AddDays(-30).ToString("u"));
+		PlayerPrefs.SetString("NORRATRA_CacheLastAccessedTimes_recent", DateTime.UtcNow.AddHours(-719).ToString("u"));
 		PlayerPrefs.DeleteKey("NORRATRA_CacheLastAccessedTimes_untracked");
+		WWWCacheLoader.ProcessCacheTableData(LibEnv.Table("{\"2.1.7\":{\"androidPlatform\":{},\"allPlatforms\":{}}}"));	// no cacheExpiryInDays
+		Assert.True(NORRATRACache.IsFileCached("old"));
 
-		NORRATRACache.ClearExpiredFilesInNORRATRACache(7);
+		TestGame.Start(Application.persistentDataPath);	// the server's table: 30 days
 		Assert.False(NORRATRACache.IsFileCached("old"));
 		Assert.True(NORRATRACache.IsFileCached("recent"));
 		Assert.True(NORRATRACache.IsFileCached("untracked"));

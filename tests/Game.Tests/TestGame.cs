@@ -11,9 +11,10 @@ using Xunit;
 /// </summary>
 public static class TestGame
 {
-	public static GameController Start()
+	/// <summary>The start, on inDataPath when given.</summary>
+	public static GameController Start(string inDataPath = null)
 	{
-		string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		string dataPath = inDataPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
 		EngineLoop.Reset();
