@@ -284,7 +284,7 @@ public class ZenPondTests
 	}
 
 	[Fact]
-	public void EssenceShopOpensWithEssenceHeader()
+	public void EssenceShopOpensWithEssenceHeaderAndSaysTheClosedStoreHasNoPacks()
 	{
 		TestGame.Start();
 		ScreenShopGetEssencesClass shop = Nav.GetScreen<ScreenShopGetEssencesClass>();
@@ -292,5 +292,7 @@ public class ZenPondTests
 		EngineLoop.RunFor(1f);
 
 		Assert.Equal("Essence", TextOf(shop, "_headerProperties"));
+		Assert.True(Shown(shop, "_storeClosedText"));
+		Assert.Equal("In App Purchase data not available. Please try again in a few minutes.", TextOf(shop, "_storeClosedText"));
 	}
 }
