@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's part of the game: creates the scene root, runs the player loop and reads one
-/// command a line (go, tap, type, call, wait, show, quit).
+/// command a line (go, tap, type, call, wait, show, list, quit).
 /// </summary>
 public static class Program
 {
@@ -45,6 +45,7 @@ public static class Program
 					case "call": Call(rest); break;
 					case "wait": EngineLoop.RunFor(float.Parse(rest, CultureInfo.InvariantCulture)); break;
 					case "show": Show(GameObject.Find("Canvas").transform, "Canvas"); break;
+					case "list": List(FindObject(rest).transform, rest); break;
 					case "quit": return 0;
 					default: Console.WriteLine("unknown command: " + words[0]); break;
 				}
@@ -179,6 +180,22 @@ public static class Program
 			if (child.gameObject.activeSelf)
 			{
 				Show(child, inPath + "/" + child.gameObject.name);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Prints the path of inTransform and of each active object under it.
+	/// </summary>
+	private static void List(Transform inTransform, string inPath)
+	{
+		Console.WriteLine(inPath);
+		for (int i = 0; i < inTransform.childCount; i++)
+		{
+			Transform child = inTransform.GetChild(i);
+			if (child.gameObject.activeSelf)
+			{
+				List(child, inPath + "/" + child.gameObject.name);
 			}
 		}
 	}
