@@ -88,7 +88,12 @@ public class GameController : MonoBehaviour
 		{
 			yield return null;
 		}
-		WWWCacheLoader.ProcessCacheTableData(cacheTable.AsObject);
+		WWWCacheLoader.ProcessCacheTableData(cacheTable[WWWCacheLoader.CLIENT_VERSIONS_KEY].AsObject);
+		// Cached files unused for the table's cacheExpiryInDays are cleared; a table without it clears nothing.
+		if (cacheTable.ContainsKey(WWWCacheLoader.CACHE_EXPIRY_IN_DAYS_KEY))
+		{
+			NORRATRACache.ClearExpiredFilesInNORRATRACache(cacheTable[WWWCacheLoader.CACHE_EXPIRY_IN_DAYS_KEY].AsInt);
+		}
 		GameClass.Obj.SetPlayerData(playerData);
 
 		Debug.Log("Loading: " + LoadingPhase.DOWNLOADING_PONDDATA_JSON);

@@ -127,13 +127,6 @@ public class WWWCacheLoader : MonoBehaviour
 
 		_cacheTable = processedData;
 
-		// Cached files not used for the table's cacheExpiryInDays are cleared; a table without it
-		// clears nothing.
-		if (processedData != null && processedData.ContainsKey(CACHE_EXPIRY_IN_DAYS_KEY))
-		{
-			NORRATRACache.ClearExpiredFilesInNORRATRACache(processedData[CACHE_EXPIRY_IN_DAYS_KEY].AsInt);
-		}
-
 		// Raised with a null sender after the table has been replaced.
 		if (OnCacheTableRetrieved != null)
 		{

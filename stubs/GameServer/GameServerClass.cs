@@ -84,7 +84,8 @@ public partial class GameServerClass : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Answers the content table: version -> androidPlatform / allPlatforms -> file name -> {hashValue, path}.
+	/// Answers the content table: clientVersions (version -> androidPlatform / allPlatforms -> file name ->
+	/// {hashValue, path}) and cacheExpiryInDays.
 	/// </summary>
 	public void GetCacheTable(Action<JSONNode> inOnAnswer)
 	{

@@ -24,9 +24,12 @@ static class LibEnv
 		NORRATRACache.ClearAllFilesInNORRATRACache();
 	}
 
+	public static readonly string TableFile = Path.Combine(GameServerClass.StubsFolder, "GameServer", "cachetable.json");
+
+	/// <summary>inJson, else the server's version table.</summary>
 	public static JSONClass Table(string inJson = null)
 	{
-		return (JSONClass)JSONNode.Parse(inJson ?? File.ReadAllText(Path.Combine(GameServerClass.StubsFolder, "GameServer", "cachetable.json")));
+		return inJson != null ? (JSONClass)JSONNode.Parse(inJson) : JSONNode.Parse(File.ReadAllText(TableFile))[WWWCacheLoader.CLIENT_VERSIONS_KEY].AsObject;
 	}
 
 	public static (Outcome outcome, byte[] bytes, string msg)? Load(string inName, int inAttempts = 3)
@@ -106,7 +109,7 @@ public class ContentCacheTests
 	}
 
 	[Fact]
-	public void StartClearsFilesUnusedForTheTablesExpiryDaysAndTouchesUnknownFiles()
+	public void TheStartClearsFilesUnusedForTheTablesExpiryDaysAndTouchesUnknownFiles()
 	{
 		LibEnv.Start();
 		foreach (string name in new[] { "old", "recent", "untracked" })
@@ -116,7 +119,17 @@ public class ContentCacheTests
 		PlayerPrefs.SetString("NORRATRA_CacheLastAccessedTimes_old", DateTime.UtcNow.AddDays(-30).ToString("u"));
 		PlayerPrefs.SetString("NORRATRA_CacheLastAccessedTimes_recent", DateTime.UtcNow.AddHours(-719).ToString("u"));
 		PlayerPrefs.DeleteKey("NORRATRA_CacheLastAccessedTimes_untracked");
-		WWWCacheLoader.ProcessCacheTableData(LibEnv.Table("{\"2.1.7\":{\"androidPlatform\":{},\"allPlatforms\":{}}}"));	// no cacheExpiryInDays
+		// A server (found from the current folder) whose table has no cacheExpiryInDays: nothing is cleared.
+		string server = Path.Combine(Application.persistentDataPath, "server", "stubs", "GameServer");
+		Directory.CreateDirectory(server);
+		File.Copy(Path.Combine(GameServerClass.StubsFolder, "GameServer", "player.json"), Path.Combine(server, "player.json"));
+		JSONClass table = (JSONClass)JSONNode.Parse(File.ReadAllText(LibEnv.TableFile));
+		table.Remove(WWWCacheLoader.CACHE_EXPIRY_IN_DAYS_KEY);
+		File.WriteAllText(Path.Combine(server, "cachetable.json"), table.ToString());
+		string folder = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(Path.Combine(Application.persistentDataPath, "server"));
+		TestGame.Start(Application.persistentDataPath);
+		Directory.SetCurrentDirectory(folder);
 		Assert.True(NORRATRACache.IsFileCached("old"));
 
 		TestGame.Start(Application.persistentDataPath);	// the server's table: 30 days
