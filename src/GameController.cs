@@ -45,7 +45,9 @@ public class GameController : MonoBehaviour
 
 	private void Start()
 	{
-		new GameObject("Main Camera", typeof(Camera));
+		// The camera shows the zen pond at full zoom; the event system takes the touches.
+		new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>().orthographicSize = ZenPondTouchHandlerClass.CameraMinimumScaleValue;
+		new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
 		new GameObject("GameServer").AddComponent<GameServerClass>();
 		new GameClass();
 		new GameObject("PrefabInstantiator").AddComponent<PrefabInstantiator>();

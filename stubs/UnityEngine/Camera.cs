@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Camera: its settings and Camera.main; nothing is rendered.
+// Stand-in for UnityEngine.Camera: its settings, Camera.main and screen and world points of an orthographic camera; nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,6 +30,26 @@ namespace UnityEngine
 				}
 				return null;
 			}
+		}
+
+		/// <summary>
+		/// Orthographic and not rotated: the screen (RectTransform.ScreenSize pixels from the bottom left,
+		/// centred on the camera) is 2 * orthographicSize world units high.
+		/// </summary>
+		public Vector3 ScreenToWorldPoint(Vector3 inPosition)
+		{
+			float unitsPerPixel = 2 * orthographicSize / RectTransform.ScreenSize.y;
+			Vector3 centre = transform.position;
+			return new Vector3(centre.x + (inPosition.x - RectTransform.ScreenSize.x / 2) * unitsPerPixel,
+				centre.y + (inPosition.y - RectTransform.ScreenSize.y / 2) * unitsPerPixel, centre.z + inPosition.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 inPosition)
+		{
+			float pixelsPerUnit = RectTransform.ScreenSize.y / (2 * orthographicSize);
+			Vector3 centre = transform.position;
+			return new Vector3(RectTransform.ScreenSize.x / 2 + (inPosition.x - centre.x) * pixelsPerUnit,
+				RectTransform.ScreenSize.y / 2 + (inPosition.y - centre.y) * pixelsPerUnit, inPosition.z - centre.z);
 		}
 
 		private void OnEnable()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: frames, simulated time, lifecycle calls, coroutines and end-of-frame destruction.
+// Stand-in for the Unity player loop: frames, simulated time, lifecycle calls, coroutines, end-of-frame destruction and the host's touches.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,8 +8,9 @@ using System.Threading;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Tests and the player drive the game with it. A frame: Time advances; pending Start()s; Update;
-	/// coroutines; LateUpdate; end-of-frame coroutines; objects given to Destroy are destroyed.
+	/// Tests and the player drive the game with it (frames, and touches through Input). A frame: Time
+	/// advances; pending Start()s; Update; coroutines; LateUpdate; end-of-frame coroutines; objects given
+	/// to Destroy are destroyed.
 	/// </summary>
 	public static partial class EngineLoop
 	{
@@ -69,7 +70,24 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys every object (OnDisable/OnDestroy are called), drops coroutines, sets Time back to 0
+		/// A touch: a frame with the pointer pressed at inFrom, inFrames frames moving it evenly to inTo (screen
+		/// pixels), and a frame releasing it there.
+		/// </summary>
+		public static void RunDrag(Vector3 inFrom, Vector3 inTo, int inFrames)
+		{
+			Input.SetPointer(true, inFrom);
+			RunFrame();
+			for (int i = 1; i <= inFrames; i++)
+			{
+				Input.SetPointer(true, inFrom + (inTo - inFrom) * ((float)i / inFrames));
+				RunFrame();
+			}
+			Input.SetPointer(false, inTo);
+			RunFrame();
+		}
+
+		/// <summary>
+		/// Destroys every object (OnDisable/OnDestroy are called), drops coroutines, sets Time back to 0, releases the pointer
 		/// and has PlayerPrefs read again from the file at their next use.
 		/// </summary>
 		public static void Reset()
@@ -87,6 +105,7 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_pendingDestroy.Clear();
 			Time.Reset();
+			Input.Reset();
 			PlayerPrefs.Unload();
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}

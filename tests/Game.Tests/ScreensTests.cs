@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -196,6 +197,25 @@ public class ScreensTests
 		ScreenDragonPondClass pond = Nav.GetScreen<ScreenDragonPondClass>();
 		Assert.True(pond.gameObject.activeSelf);
 		Assert.EndsWith("Pattern 2 3-1", TextOf(pond, "_cutsceneText"));
+	}
+
+	[Fact]
+	public void DragonColoursFlickTurnsToTheNextAndThePreviousPage()
+	{
+		ScreenDragonsColoursClass screen = OpenDragonColoursAtCollectedPage();
+		Assert.Equal(1, EventSystem.current.pixelDragThreshold);
+		EventSystem.current.pointerTarget = Part(screen, "_listScrollRect").gameObject;
+		Vector3 middle = new Vector3(540, 960, 0);
+		EngineLoop.RunDrag(middle, middle + new Vector3(-300, 0, 0), 10);
+		EngineLoop.RunFor(2f);
+		Assert.True(Part(screen, "_pageToggleIndicator_9/_toggle").GetComponent<Toggle>().isOn);
+		EngineLoop.RunDrag(middle, middle + new Vector3(300, 0, 0), 10);
+		EngineLoop.RunFor(2f);
+		Assert.True(Part(screen, "_pageToggleIndicator_8/_toggle").GetComponent<Toggle>().isOn);
+
+		Nav.Back();
+		EngineLoop.RunFor(1f);
+		Assert.Equal(10, EventSystem.current.pixelDragThreshold);
 	}
 
 	[Fact]

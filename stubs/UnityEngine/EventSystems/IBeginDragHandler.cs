@@ -3,5 +3,6 @@ namespace UnityEngine.EventSystems
 {
 	public partial interface IBeginDragHandler : IEventSystemHandler
 	{
+		void OnBeginDrag(PointerEventData inEventData);
 	}
 }

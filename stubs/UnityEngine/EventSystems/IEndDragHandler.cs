@@ -3,5 +3,6 @@ namespace UnityEngine.EventSystems
 {
 	public partial interface IEndDragHandler : IEventSystemHandler
 	{
+		void OnEndDrag(PointerEventData inEventData);
 	}
 }
