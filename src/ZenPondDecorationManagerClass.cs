@@ -99,14 +99,16 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Makes a decoration under the pond from a blank prefab with placeholder sprites; a new one
-	/// goes on top of the others.
+	/// Makes a decoration under the pond from a blank prefab with placeholder sprites (its drop
+	/// effect prefabs carry a particle system); a new one goes on top of the others.
 	/// </summary>
 	public ZenPondDecorationClass MakeDecoration( ZenPondDecorationDataClass inData, bool inIsNew )
 	{
 		JSONNode decoData = GetData( inData.tid );
 
 		GameObject prefab = BlankPrefab.Make( typeof( ZenPondDecorationClass ) );
+		foreach( string particlePrefab in new string[] { "_rippleParticlePrefab", "_smokeParticlePrefab" } )
+			prefab.transform.Find( particlePrefab ).gameObject.AddComponent<ParticleSystem>();
 		if( decoData.ContainsKey( "pondColours" ) )
 		{
 			// The decoration finds its colour changer among its children when it wakes.

@@ -53,4 +53,21 @@ public static class TestGame
 	{
 		Tap(UnityEngine.Object.FindObjectOfType<AlertClass>(), inButton);
 	}
+
+	/// <summary>What the game logs while inAction runs (the log goes to the error stream).</summary>
+	public static string LogOf(Action inAction)
+	{
+		TextWriter console = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			inAction();
+		}
+		finally
+		{
+			Console.SetError(console);
+		}
+		return log.ToString();
+	}
 }

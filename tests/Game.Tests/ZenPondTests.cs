@@ -42,9 +42,15 @@ public class ZenPondTests
 		return GameClass.Obj.GameData.ZenPondDecorationPlacements.Select(d => d.tid).OrderBy(t => t).ToArray();
 	}
 
-	private static ZenPondTouchHandlerClass TouchHandler
+	private static Vector3 OnScreen(ZenPondDecorationClass inDecoration)
 	{
-		get { return ZenPondClass.Obj.GetComponent<ZenPondTouchHandlerClass>(); }
+		return Camera.main.WorldToScreenPoint(inDecoration.transform.position);
+	}
+
+	private static void Touch(Vector3 inAt)
+	{
+		EngineLoop.RunDrag(inAt, inAt, 0);
+		EngineLoop.RunFor(0.5f);
 	}
 
 	[Fact]
@@ -80,23 +86,47 @@ public class ZenPondTests
 	}
 
 	[Fact]
-	public void CameraPansWithInertiaWithinThePondRadius()
+	public void DraggingTheWaterPansAndGlidesWithinThePondRadius()
 	{
 		OpenPond();
 		Transform camera = Camera.main.transform;
 
-		ZenPondClass.Obj.SetVelocity(new Vector2(-800, 0));
-		EngineLoop.RunFor(0.2f);
-		float early = camera.position.x;
+		EngineLoop.RunDrag(new Vector3(540, 500, 0), new Vector3(340, 500, 0), 10);
+		float released = camera.position.x;
 		EngineLoop.RunFor(3f);
 		float settled = camera.position.x;
 		EngineLoop.RunFor(0.5f);
-		Assert.True(early > 50 && settled > early);
+		Assert.True(released > 100 && settled > released + 20);
 		Assert.Equal(settled, camera.position.x);
 
-		ZenPondClass.Obj.MoveCamera(new Vector3(-5000, -5000, 0));
+		EngineLoop.RunDrag(new Vector3(1000, 1900, 0), new Vector3(0, 0, 0), 10);
+		EngineLoop.RunFor(3f);
 		Vector2 offset = new Vector2(camera.position.x, camera.position.y);
 		Assert.True(offset.magnitude <= ZenPondClass.CurrentWorldRadius + 0.01f);
+	}
+
+	[Fact]
+	public void TouchPicksTheTopmostDecorationWithinItsRadiusDraggedItMovesAndConfirmedIsSavedOnLeaving()
+	{
+		ScreenZenPondClass screen = OpenPond();
+		ZenPondDecorationClass rock = Decorations().First(d => d.Data.tid == 101);
+		ZenPondDecorationClass bridge = Decorations().First(d => d.Data.tid == 106);
+		Touch(OnScreen(rock) + new Vector3(90, 0, 0));
+		Assert.Null(ZenPondClass.Obj.SelectedDecorationData);
+
+		Touch(OnScreen(bridge) + new Vector3(90, 0, 0));
+		Assert.Same(bridge.Data, ZenPondClass.Obj.SelectedDecorationData);
+		Assert.True(Shown(screen, "_confirmButton"));
+		Assert.Contains("Zen_SFX_Deco_Place_Light", LogOf(() => EngineLoop.RunDrag(OnScreen(bridge), OnScreen(rock), 10)));
+		Assert.Equal(-120, bridge.Data.x, 1);
+		Tap(screen, "_confirmButton");
+
+		Touch(OnScreen(rock));
+		Assert.Same(bridge.Data, ZenPondClass.Obj.SelectedDecorationData);
+		Tap(screen, "_confirmButton");
+		Nav.Back();
+		EngineLoop.RunFor(2f);
+		Assert.Equal(-120, GameServerClass.Obj.PlayerData["decorationsPlaced"][1]["x"].AsFloat, 1);
 	}
 
 	[Fact]
@@ -136,8 +166,7 @@ public class ZenPondTests
 		Assert.True(Shown(screen, "_buyButton"));
 
 		Tap(screen, "_cancelButton");
-		ZenPondDecorationClass bridge = Decorations().First(d => d.Data.tid == 106);
-		TouchHandler.SelectDecorationAndActivateEditMode(bridge, Vector3.zero);
+		Touch(OnScreen(Decorations().First(d => d.Data.tid == 106)));
 		Tap(screen, "_removeDecorationButton");
 		Assert.Equal(new[] { 101, 101 }, PlacedTids());
 		Assert.Equal(new[] { 101, 101 }, PondTids());
@@ -164,9 +193,9 @@ public class ZenPondTests
 		Assert.Equal(new[] { 101, 106 }, PondTids());
 
 		ZenPondDecorationClass rock = Decorations().First(d => d.Data.tid == 101);
-		TouchHandler.SelectDecorationAndActivateEditMode(rock, Vector3.zero);
-		EngineLoop.RunFor(0.5f);
-		rock.x = 300;
+		Touch(OnScreen(rock));
+		EngineLoop.RunDrag(OnScreen(rock), OnScreen(rock) + new Vector3(300, 0, 0), 10);
+		Assert.True(rock.Data.x > 0);
 		Tap(screen, "_cancelButton");
 		Assert.Equal(-120, rock.Data.x);
 		Assert.Equal(-120, rock.transform.localPosition.x);
