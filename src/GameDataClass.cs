@@ -40,11 +40,7 @@ public class GameDataClass
 		PlayerProfile = new UserProfileClass(inData["profile"]["uid"].Value, inData["profile"]["name"].Value);
 		FriendsProfiles = UserProfileClass.ReadList(inData["friends"]);
 
-		FishList = new List<GeneticsClass>();
-		foreach (JSONNode fish in inData["fish"].AsArray)
-		{
-			FishList.Add(new GeneticsClass(fish));
-		}
+		FishList = ReadFish(inData["fish"].AsArray);
 
 		FishCollection = ReadMasks(inData["fishCollection"].AsArray);
 		DragonCollection = ReadMasks(inData["dragonCollection"].AsArray);
@@ -60,8 +56,29 @@ public class GameDataClass
 			_decorationsOwned[int.Parse(tid)] = owned[tid].AsInt;
 		}
 
-		ZenPondDecorationPlacements = new List<ZenPondDecorationDataClass>();
-		foreach (JSONNode placed in inData["decorationsPlaced"].AsArray)
+		ZenPondDecorationPlacements = ReadPlacements(inData["decorationsPlaced"].AsArray);
+	}
+
+	/// <summary>
+	/// A pond's koi, as the server sends them (the player's or a friend's).
+	/// </summary>
+	public static List<GeneticsClass> ReadFish(JSONArray inData)
+	{
+		List<GeneticsClass> fishList = new List<GeneticsClass>();
+		foreach (JSONNode fish in inData)
+		{
+			fishList.Add(new GeneticsClass(fish));
+		}
+		return fishList;
+	}
+
+	/// <summary>
+	/// A pond's placed decorations ({tid, x, y, z, scale, rotation} each), the player's or a friend's.
+	/// </summary>
+	public static List<ZenPondDecorationDataClass> ReadPlacements(JSONArray inData)
+	{
+		List<ZenPondDecorationDataClass> placements = new List<ZenPondDecorationDataClass>();
+		foreach (JSONNode placed in inData)
 		{
 			ZenPondDecorationDataClass data = new ZenPondDecorationDataClass(placed["tid"].AsInt);
 			data.x = placed["x"].AsFloat;
@@ -69,8 +86,9 @@ public class GameDataClass
 			data.z = placed["z"].AsInt;
 			data.scale = placed["scale"].AsFloat;
 			data.rotationInDegrees = placed["rotation"].AsFloat;
-			ZenPondDecorationPlacements.Add(data);
+			placements.Add(data);
 		}
+		return placements;
 	}
 
 	private static uint[] ReadMasks(JSONArray inData)

@@ -7,8 +7,8 @@ using lib.utils;
 
 /// <summary>
 /// Friends calls, answered from the player's data: `friends` (the player's friends in the game),
-/// `players` (other players the server knows, by uid: name, fishCollection, socialIds) and the sign-in
-/// services' accounts (`facebook`, `gameServices`).
+/// `players` (other players the server knows, by uid: name, fishCollection, socialIds, and their pond:
+/// decorationsPlaced, fish) and the sign-in services' accounts (`facebook`, `gameServices`).
 /// </summary>
 public partial class GameServerClass
 {
@@ -33,6 +33,18 @@ public partial class GameServerClass
 				colours += Common.NumberOfSetBits( uint.Parse( mask.Value ) );
 		}
 		return colours;
+	}
+
+	/// <summary>
+	/// A player's pond: {decorationsPlaced, fish} from their `players` entry (empty arrays where it has none).
+	/// </summary>
+	public void GetFriendPond( string inUid, Action<JSONNode> inOnAnswer )
+	{
+		JSONNode player = PlayerData["players"][inUid];
+		JSONClass pond = new JSONClass();
+		foreach( string part in new string[] { "decorationsPlaced", "fish" } )
+			pond.Add( part, player.ContainsKey( part ) ? Copy( player[part] ) : new JSONArray() );
+		Answer( inOnAnswer, pond );
 	}
 
 	/// <summary>

@@ -254,19 +254,27 @@ public class ZenPondTests
 	}
 
 	[Fact]
-	public void FriendsPondShowsTheirNameDecorationsAndFishWithoutShopOrCamera()
+	public void FriendsRowInTheRankingOpensTheirPondWhereTouchesSelectNothingAndBackReturns()
 	{
 		TestGame.Start();
-		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
-		List<ZenPondDecorationDataClass> decorations = new List<ZenPondDecorationDataClass> { new ZenPondDecorationDataClass(102), new ZenPondDecorationDataClass(108) };
-		screen.SetContext("p2001", null, decorations, GameClass.Obj.GameData.FishList.Take(1).ToList());
-		Nav.Push(typeof(ScreenZenPondClass));
+		Friends.ConnectFacebook();
+		Nav.Push(typeof(ScreenFriendsClass));
 		EngineLoop.RunFor(1f);
+		ScreenFriendsClass ranking = Nav.GetScreen<ScreenFriendsClass>();
+		Tap(ranking.ListCollection.GetComponentsInChildren<ListItemRankingClass>().First(r => TextOf(r, "_label") == "2. Aiko"), "_button");
 
+		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
 		Assert.Equal("Aiko", TextOf(screen, "_headerProperties"));
 		Assert.Equal(new[] { 102, 108 }, PondTids());
 		Assert.Single(ZenPondClass.Obj.GetComponentsInChildren<ZenPondFishClass>());
 		Assert.False(Shown(screen, "_decorationShopButton") || Shown(screen, "_cameraButton"));
+		Touch(OnScreen(Decorations()[0]));
+		Assert.Null(ZenPondClass.Obj.SelectedDecorationData);
+
+		Tap(screen, "_backButton");
+		Assert.True(ranking.gameObject.activeSelf);
+		ArriveAtPond(null);
+		Assert.Equal(new[] { 101, 106 }, PondTids());
 	}
 
 	private static string[] ShopRows(ScreenShopDecorationClass inShop)
