@@ -100,7 +100,8 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 
 	/// <summary>
 	/// Makes a decoration under the pond from a blank prefab with placeholder sprites (its drop
-	/// effect prefabs carry a particle system); a new one goes on top of the others.
+	/// effect prefabs carry a particle system); a new one goes on top of the others. Pond colours
+	/// that do not parse are reported and give no colour changer.
 	/// </summary>
 	public ZenPondDecorationClass MakeDecoration( ZenPondDecorationDataClass inData, bool inIsNew )
 	{
@@ -111,10 +112,18 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 			prefab.transform.Find( particlePrefab ).gameObject.AddComponent<ParticleSystem>();
 		if( decoData.ContainsKey( "pondColours" ) )
 		{
-			// The decoration finds its colour changer among its children when it wakes.
-			PondColourChanger changer = BlankPrefab.Make<PondColourChanger>();
-			changer.transform.SetParent( prefab.transform );
-			changer.PondColours = PondColourController.TryParsePondColours( decoData["pondColours"].AsArray );
+			Color[] pondColours = PondColourController.TryParsePondColours( decoData["pondColours"].AsArray );
+			if( pondColours == null )
+			{
+				GameClass.HandleError( "Decoration " + inData.tid + " has pondColours that do not parse; it does not recolour the pond" );
+			}
+			else
+			{
+				// The decoration finds its colour changer among its children when it wakes.
+				PondColourChanger changer = BlankPrefab.Make<PondColourChanger>();
+				changer.transform.SetParent( prefab.transform );
+				changer.PondColours = pondColours;
+			}
 		}
 
 		ZenPondDecorationClass decoration = Instantiate( prefab, transform ).GetComponent<ZenPondDecorationClass>();

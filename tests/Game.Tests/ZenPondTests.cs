@@ -277,6 +277,27 @@ public class ZenPondTests
 		Assert.Equal(new[] { 101, 106 }, PondTids());
 	}
 
+	[Fact]
+	public void PlacedDecorationMissingFromTheCatalogueIsReportedAndLeftOut()
+	{
+		TestGame.Start();
+		GameClass.Obj.GameData.ZenPondDecorationPlacements.Insert(0, new ZenPondDecorationDataClass(999));
+		Assert.Contains("tid 999 which is not in the decoration catalogue", LogOf(() => ArriveAtPond(null)));
+		Assert.Equal(new[] { 101, 106 }, PondTids());
+	}
+
+	[Fact]
+	public void PondColoursThatDoNotParseAreReportedAndGiveNoColourChanger()
+	{
+		GameController game = TestGame.Start();
+		Color[] before = Widgets.Current(game.MyPondColourController);
+		GameClass.Obj.ZenPondDecorationData[107]["pondColours"] = SimpleJSON.JSONNode.Parse("[\"#GG0000\", \"#E07040\", \"#803020\", \"#301010\"]");
+		Assert.Contains("Decoration 107 has pondColours that do not parse", LogOf(() => ArriveAtPond(107)));
+		Assert.Empty(Decorations().First(d => d.Data.tid == 107).GetComponentsInChildren<PondColourChanger>());
+		EngineLoop.RunFor(1.5f);
+		Widgets.Same(before, Widgets.Current(game.MyPondColourController));
+	}
+
 	private static string[] ShopRows(ScreenShopDecorationClass inShop)
 	{
 		return Part(inShop, "_listCollection").GetComponentsInChildren<ListItemDecorationClass>().Select(i => TextOf(i, "_label")).ToArray();
