@@ -2,11 +2,12 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
 /// The host's part of the game: creates the scene root, runs the player loop and reads one
-/// command a line (go, tap, type, call, wait, show, quit).
+/// command a line (go, tap, type, call, touch, drag, swipe, wait, show, quit).
 /// </summary>
 public static class Program
 {
@@ -14,6 +15,10 @@ public static class Program
 	/// Game time let pass after each action, as a player would between taps.
 	/// </summary>
 	private const float SETTLE_SECONDS = 0.5f;
+	/// <summary>
+	/// Frames a drag takes from its press point to its release point.
+	/// </summary>
+	private const int DRAG_FRAMES = 10;
 
 	public static int Main()
 	{
@@ -43,6 +48,9 @@ public static class Program
 					case "tap": Tap(rest); break;
 					case "type": Type(rest); break;
 					case "call": Call(rest); break;
+					case "touch": Pointer(Numbers(rest + " " + rest), 0); break;
+					case "drag": Pointer(Numbers(rest), DRAG_FRAMES); break;
+					case "swipe": Swipe(rest); break;
 					case "wait": EngineLoop.RunFor(float.Parse(rest, CultureInfo.InvariantCulture)); break;
 					case "show": Show(GameObject.Find("Canvas").transform, "Canvas"); break;
 					case "quit": return 0;
@@ -144,7 +152,35 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Prints each active Text, Toggle, Button and InputField under inTransform with its path.
+	/// Presses the pointer at the screen point (x1, y1), moves it to (x2, y2) over inFrames frames and
+	/// releases it there.
+	/// </summary>
+	private static void Pointer(float[] inPoints, int inFrames)
+	{
+		EngineLoop.RunDrag(new Vector3(inPoints[0], inPoints[1], 0), new Vector3(inPoints[2], inPoints[3], 0), inFrames);
+		EngineLoop.RunFor(SETTLE_SECONDS);
+	}
+
+	/// <summary>
+	/// A drag by DX DY from the middle of the screen on the UI object at PATH.
+	/// </summary>
+	private static void Swipe(string inArguments)
+	{
+		string[] words = inArguments.Split(' ', 2);
+		float[] move = Numbers(words[1]);
+		Vector2 middle = RectTransform.ScreenSize / 2;
+		EventSystem.current.pointerTarget = FindObject(words[0]);
+		Pointer(new float[] { middle.x, middle.y, middle.x + move[0], middle.y + move[1] }, DRAG_FRAMES);
+		EventSystem.current.pointerTarget = null;
+	}
+
+	private static float[] Numbers(string inWords)
+	{
+		return Array.ConvertAll(inWords.Split(' ', StringSplitOptions.RemoveEmptyEntries), w => float.Parse(w, CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>
+	/// Prints each active Text, Toggle, Button, InputField and pond decoration under inTransform with its path.
 	/// </summary>
 	private static void Show(Transform inTransform, string inPath)
 	{
@@ -167,6 +203,13 @@ public static class Program
 		if (input != null)
 		{
 			Console.WriteLine(inPath + ": [input \"" + input.text + "\"]");
+		}
+		ZenPondDecorationClass decoration = inTransform.GetComponent<ZenPondDecorationClass>();
+		if (decoration != null)
+		{
+			Vector3 onScreen = Camera.main.WorldToScreenPoint(decoration.transform.position);
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: [decoration {1} at {2:0.#}, {3:0.#}, on screen {4:0}, {5:0}]",
+				inPath, ZenPondDecorationManagerClass.GetDecorationName(decoration.Data.tid), decoration.x, decoration.y, onScreen.x, onScreen.y));
 		}
 		for (int i = 0; i < inTransform.childCount; i++)
 		{
