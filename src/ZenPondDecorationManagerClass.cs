@@ -99,20 +99,31 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Makes a decoration under the pond from a blank prefab with placeholder sprites; a new one
-	/// goes on top of the others.
+	/// Makes a decoration under the pond from a blank prefab with placeholder sprites (its drop
+	/// effect prefabs carry a particle system); a new one goes on top of the others. Pond colours
+	/// that do not parse are reported and give no colour changer.
 	/// </summary>
 	public ZenPondDecorationClass MakeDecoration( ZenPondDecorationDataClass inData, bool inIsNew )
 	{
 		JSONNode decoData = GetData( inData.tid );
 
 		GameObject prefab = BlankPrefab.Make( typeof( ZenPondDecorationClass ) );
+		foreach( string particlePrefab in new string[] { "_rippleParticlePrefab", "_smokeParticlePrefab" } )
+			prefab.transform.Find( particlePrefab ).gameObject.AddComponent<ParticleSystem>();
 		if( decoData.ContainsKey( "pondColours" ) )
 		{
-			// The decoration finds its colour changer among its children when it wakes.
-			PondColourChanger changer = BlankPrefab.Make<PondColourChanger>();
-			changer.transform.SetParent( prefab.transform );
-			changer.PondColours = PondColourController.TryParsePondColours( decoData["pondColours"].AsArray );
+			Color[] pondColours = PondColourController.TryParsePondColours( decoData["pondColours"].AsArray );
+			if( pondColours == null )
+			{
+				GameClass.HandleError( "Decoration " + inData.tid + " has pondColours that do not parse; it does not recolour the pond" );
+			}
+			else
+			{
+				// The decoration finds its colour changer among its children when it wakes.
+				PondColourChanger changer = BlankPrefab.Make<PondColourChanger>();
+				changer.transform.SetParent( prefab.transform );
+				changer.PondColours = pondColours;
+			}
 		}
 
 		ZenPondDecorationClass decoration = Instantiate( prefab, transform ).GetComponent<ZenPondDecorationClass>();
