@@ -334,12 +334,6 @@ public class ZenPondClass : MonoBehaviour
 
         foreach (ZenPondDecorationDataClass data in inDataList)
         {
-            // A decoration the catalogue does not hold is reported and left out.
-            if (!GameClass.Obj.ZenPondDecorationData.ContainsKey(data.tid))
-            {
-                GameClass.HandleError("ZenPond contained decoration tid " + data.tid + " which is not in the decoration catalogue");
-                continue;
-            }
             ZenPondDecorationClass decoration = _zenPondDecorationManager.MakeDecoration(data, false);
 
             {

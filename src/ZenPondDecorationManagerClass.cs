@@ -23,9 +23,13 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 		return array != null ? array[0] : inDecoData;
 	}
 
+	/// <summary>
+	/// A tid the catalogue does not hold reads as an empty entry: no group, price or name.
+	/// </summary>
 	private static JSONNode GetData( int inTid )
 	{
-		return CheckForAdditionalArray( GameClass.Obj.ZenPondDecorationData[inTid] );
+		JSONNode data;
+		return GameClass.Obj.ZenPondDecorationData.TryGetValue( inTid, out data ) ? CheckForAdditionalArray( data ) : new JSONClass();
 	}
 
 	/// <summary>
@@ -100,11 +104,17 @@ public class ZenPondDecorationManagerClass : MonoBehaviour
 
 	/// <summary>
 	/// Makes a decoration under the pond from a blank prefab with placeholder sprites (its drop
-	/// effect prefabs carry a particle system); a new one goes on top of the others. Pond colours
-	/// that do not parse are reported and give no colour changer.
+	/// effect prefabs carry a particle system); a new one goes on top of the others. A tid the
+	/// catalogue does not hold is reported and makes none (null); pond colours that do not parse are
+	/// reported and give no colour changer.
 	/// </summary>
 	public ZenPondDecorationClass MakeDecoration( ZenPondDecorationDataClass inData, bool inIsNew )
 	{
+		if( !GameClass.Obj.ZenPondDecorationData.ContainsKey( inData.tid ) )
+		{
+			GameClass.HandleError( "ZenPond contained decoration tid " + inData.tid + " which is not in the decoration catalogue" );
+			return null;
+		}
 		JSONNode decoData = GetData( inData.tid );
 
 		GameObject prefab = BlankPrefab.Make( typeof( ZenPondDecorationClass ) );
