@@ -8,7 +8,7 @@ using UnityEngine.Events;
 
 /// <summary>
 /// Keeps the stack of screens: Push shows a screen over the current one, Back returns to the one
-/// below. The screen leaving is hidden when its transition completes.
+/// below. The screen leaving is hidden when the transition completes.
 /// </summary>
 public class ScreenNavigator : MonoBehaviour
 {
@@ -110,11 +110,16 @@ public class ScreenNavigator : MonoBehaviour
 		OnTransitionUpdate inUpdate = null;
 		OnTransitionComplete inComplete = null;
 
-		if (inOut != null)
+		// Only the screen that moves has a transition: a pushed screen comes in over the current one,
+		// and going back takes the top screen off the one below, which is shown as it was left.
+		if (inDirection == Direction.BACKWARD)
 		{
 			inOut.StartTransition(inDirection, ScreenPanelBaseClass.Mode.Remove, ref outUpdate, ref outComplete);
 		}
-		inIn.StartTransition(inDirection, ScreenPanelBaseClass.Mode.Add, ref inUpdate, ref inComplete);
+		else
+		{
+			inIn.StartTransition(inDirection, ScreenPanelBaseClass.Mode.Add, ref inUpdate, ref inComplete);
+		}
 		inIn.SetActive(true, ScreenPanelBaseClass.Mode.Add);
 
 		_finishTransition = () =>

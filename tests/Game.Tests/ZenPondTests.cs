@@ -330,6 +330,20 @@ public class ZenPondTests
 	}
 
 	[Fact]
+	public void TheShopOpenedFromThePondGoesBackThereWithThePickReadyToDrag()
+	{
+		ScreenZenPondClass screen = OpenPond();
+		Tap(screen, "_decorationShopButton");
+		ScreenShopDecorationClass shop = Nav.GetScreen<ScreenShopDecorationClass>();
+		Tap(Part(shop, "_listCollection").GetComponentsInChildren<ListItemDecorationClass>().First(), "_pickButton");
+		Assert.False(Nav.IsInStack(shop));
+
+		ZenPondDecorationClass picked = Decorations().First(d => d.Data == ZenPondClass.Obj.SelectedDecorationData);
+		EngineLoop.RunDrag(OnScreen(picked), OnScreen(picked) + new Vector3(0, -200, 0), 10);
+		Assert.True(picked.Data.y < -100);
+	}
+
+	[Fact]
 	public void PromotionOpensThePremiumCategory()
 	{
 		TestGame.Start();
