@@ -111,22 +111,15 @@ public class PondSessionTests
 	{
 		TestGame.Start();
 		PondSessionClass session = new PondSessionClass(null);
-		TextWriter console = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try
+		string log = TestGame.LogOf(() =>
 		{
 			session.OpenTreasure(1, 11, 0);
 			session.OpenTreasure(2, 22, 0);
-		}
-		finally
-		{
-			Console.SetError(console);
-		}
+		});
 
 		Assert.Equal(1, Body(session)["actions"].Count);
 		Assert.StartsWith("OPEN_TREASURE|1^11^0^", Body(session)["actions"][0].Value);
-		Assert.Contains("more than one OPEN_TREASURE", log.ToString());
+		Assert.Contains("more than one OPEN_TREASURE", log);
 	}
 
 	[Fact]

@@ -104,19 +104,8 @@ public class SpecialEventTests
 		JSONNode events = GameClass.Obj.PondData["eventPondColors"];
 		events.Add("short", JSONNode.Parse("[\"#FFFFFF\", \"#000000\"]"));
 		events.Add("bad", JSONNode.Parse("[\"#FFFFFF\", \"#000000\", \"#GG0000\", \"#000000\"]"));
-		TextWriter console = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try
-		{
-			SpecialEventManager.SetEvent("short");
-			Assert.Contains("eventPondColors but the json array is not correctly formatted", log.ToString());
-			SpecialEventManager.SetEvent("bad");
-		}
-		finally
-		{
-			Console.SetError(console);
-		}
+		Assert.Contains("eventPondColors but the json array is not correctly formatted", TestGame.LogOf(() => SpecialEventManager.SetEvent("short")));
+		SpecialEventManager.SetEvent("bad");
 		Widgets.Same(before, Widgets.Current(game.MainPondColourController));
 		Assert.Single(Camera.main.GetComponentsInChildren<PondEffect>(true));	// the bundles hold no effect for these
 	}
