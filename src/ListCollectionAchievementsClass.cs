@@ -53,7 +53,7 @@ public class ListCollectionAchievementsClass : ListCollectionBaseClass
 		/// <summary>For example "Clones: Clone a koi. (unlocked)"</summary>
 		public override string ToString()
 		{
-			return _name + ": " + _description + (_unlocked ? " (unlocked)" : string.Empty);
+			return _name + ": " + _description + (_unlocked ? " " + lib.locale.Loc.T("(unlocked)", "IDS_AWARD_UNLOCKED") : string.Empty);
 		}
 	}
 }
