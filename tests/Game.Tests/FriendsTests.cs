@@ -124,6 +124,24 @@ public class AddFriendsPopupTests
 	}
 
 	[Fact]
+	public void AfterARestoreTheFriendsOfTheRestoredGameAreNotOffered()
+	{
+		TestGame.Start();
+		Popup.TryToShowAddFriendsPopup();
+		EngineLoop.RunFor(0.5f);
+		AnswerAlert("YesButton");
+		Tap(Popup, "_closeButton");
+
+		GameClass.Obj.GetGamesFromLoggedInSocialIDs();
+		EngineLoop.RunFor(0.5f);
+		AnswerAlert("YesButton");
+		Popup.TryToShowAddFriendsPopup();
+		EngineLoop.RunFor(0.1f);
+
+		Assert.Equal(new[] { "Invite friends to play", "Tomas", "Noor", "Nora", "Ben" }, Rows());
+	}
+
+	[Fact]
 	public void WithoutTheFriendsPermissionNoFriendsAreListedAndTheStopAlertShows()
 	{
 		TestGame.Start();
