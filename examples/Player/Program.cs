@@ -203,7 +203,7 @@ public static class Program
 		Button button = inTransform.GetComponent<Button>();
 		if (button != null)
 		{
-			Console.WriteLine(inPath + ": [button" + (button.interactable ? "" : ", disabled") + "]");
+			Console.WriteLine(inPath + ": [button" + (button.enabled && button.interactable ? "" : ", disabled") + "]");
 		}
 		InputField input = inTransform.GetComponent<InputField>();
 		if (input != null)
