@@ -34,9 +34,8 @@ public class PopupAddFriendsClass : PopupBaseClass
     public override void Show()
     {
         base.Show();
-        // The friends of the game being played: a restore replaces the game's data.
+        // The friends of the game being played (a restore replaces the game's data); setting them rebuilds the rows.
         ((ListCollectionFriendsFilterByFriendsListClass)_listCollection.GetFilterByType(typeof(ListCollectionFriendsFilterByFriendsListClass))).FilterFriendsList = GameClass.Obj.GameData.FriendsProfiles;
-        _listCollection.UpdateFriendsList();
     }
 
     public override void StartHide()
