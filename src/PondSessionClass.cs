@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SimpleJSON;
 using lib.utils;
 
 /// <summary>
@@ -149,7 +150,23 @@ public class PondSessionClass : ModelClass<PondSessionClass>
 
     public override PondSessionClass fromJSON(string s)
 	{
-		PondSessionClass session = JsonUtility.FromJson<PondSessionClass>(s);
+		// Reads the body that toJSON writes under "class PondSessionClass"; the boosts come from the
+		// genetics, which a parsed session does not have.
+		JSONNode data = JSONNode.Parse(s)["class PondSessionClass"];
+		PondSessionClass session = new PondSessionClass(null);
+		session._clientStartTime = data["clientStart"].AsInt;
+		session._start = data["start"].AsInt;
+		session._end = data["end"].AsInt;
+		foreach (JSONNode food in data["food"].AsArray)
+		{
+			session._food.Add(new FoodClass(food["Type"].AsInt, food["Count"].AsInt));
+		}
+		foreach (JSONNode action in data["actions"].AsArray)
+		{
+			session._actions.Add(action.Value);
+		}
+		session._fishDataAtStartOfSession = data["fish"].Value;
+		session._countTowardsPortal = data["countTowardsPortal"].AsBool;
 
 		return session;
 	}
@@ -236,7 +253,8 @@ public class PondSessionClass : ModelClass<PondSessionClass>
 			OnPreyEaten(inType);
 		}
 
-        // With a null genetics this flag is always false, so the dereference below never runs.
+        // A session made with a null genetics has this flag false, so the dereference below does not
+        // run; one parsed by fromJSON keeps the flag it was sent with and is for sending, not feeding.
         if (_countTowardsPortal)//should only count gems untill the portal is open
         {
             int current, target;

@@ -81,6 +81,11 @@ public class PondSessionTests
 		Assert.True(body["countTowardsPortal"].AsBool);
 		Assert.InRange(body["aBoost"].AsInt, 1, 87);
 		Assert.Equal(0, body["sBoost"].AsInt);
+		JSONNode parsed = Body(session.fromJSON(session.toJSON()));
+		foreach (string key in new[] { "clientStart", "start", "end", "food", "actions", "fish", "countTowardsPortal" })
+		{
+			Assert.Equal(body[key].ToString(), parsed[key].ToString());
+		}
 	}
 
 	[Fact]
