@@ -87,10 +87,10 @@ public class PopupAccountLoginClass : PopupBaseClass {
         // the static and singleton events.
         GameServicesClass.ServiceConnectedEvent += GameServicesEventHandler;
         GameServicesClass.ServiceConnectionFailedEvent += GameServicesEventHandler;
-        GameServicesClass.ServiceDisconnectedEvent += GameServicesEventHandler;
+        GameServicesClass.ServiceDisconnectedEvent += DisconnectedEventHandler;
 
 
-        FacebookClass.Obj.FacebookDisconnected += FacebookEventHandler;
+        FacebookClass.Obj.FacebookDisconnected += DisconnectedEventHandler;
         FacebookClass.Obj.FacebookConnectionCancelled += FacebookEventHandler;
         FacebookClass.Obj.FacebookConnectionFailedGeneric += FacebookEventHandler;
         FacebookClass.Obj.FacebookConnectedHandler += FacebookEventHandler;
@@ -167,6 +167,12 @@ public class PopupAccountLoginClass : PopupBaseClass {
                 AlertManager.ShowAlertOk(Loc.T("Login failed.", "IDS_LOGIN_POPUP_FAILED"), null, AlertClass.Type.ALERT_ERROR);
             }
         }
+    }
+    private void DisconnectedEventHandler(object sender, System.EventArgs e)
+    {
+        // A sign-out is no failed login: the toggles follow it and no alert is shown.
+        _facebookToggle.IsOn = FacebookClass.Obj.Connected;
+        _gameServicesToggle.IsOn = GameServicesClass.Authenticated;
     }
     private void ClosePopup()
     {

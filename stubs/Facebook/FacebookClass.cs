@@ -66,15 +66,13 @@ public class FacebookClass : MonoBehaviour
 		Raise( FriendProfilesReceived );
 	}
 
-	/// <summary>
-	/// Signs out; FacebookDisconnected is kept for a session the service ends, not for this asked-for sign-out.
-	/// </summary>
 	public void Disconnect()
 	{
 		Connected = false;
 		UserId = null;
 		_permissions.Clear();
 		FriendsSocialDataList.Clear();
+		Raise( FacebookDisconnected );
 	}
 
 	public bool HasPermission( string inPermission )

@@ -30,13 +30,11 @@ public static class GameServicesClass
 		Raise( Authenticated ? ServiceConnectedEvent : ServiceConnectionFailedEvent );
 	}
 
-	/// <summary>
-	/// Signs out; ServiceDisconnectedEvent is kept for a session the service ends, not for this asked-for sign-out.
-	/// </summary>
 	public static void Disconnect()
 	{
 		Authenticated = false;
 		PlayerId = null;
+		Raise( ServiceDisconnectedEvent );
 	}
 
 	public static void ShowAchievements()
