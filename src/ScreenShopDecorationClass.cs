@@ -101,8 +101,9 @@ public class ScreenShopDecorationClass : ScreenPanelBaseClass
 			JSONNode decoData = ZenPondDecorationManagerClass.CheckForAdditionalArray( baseDecoData );
 
 			JSONArray tags = decoData["tag"].AsArray;
-			// The loop runs over the tags until one matches; an entry is added once.
-			for( int index = tags.Count - 1; index >= 0; index-- )
+			// The loop runs over the tags (once for an entry with none) until one matches; an entry
+			// is added once.
+			for( int index = Mathf.Max( tags.Count, 1 ) - 1; index >= 0; index-- )
 			{
 				bool addToList = false;
 

@@ -21,6 +21,7 @@ namespace UnityEngine
 		public static int FloorToInt(float inF) { return (int)Math.Floor(inF); }
 		public static int RoundToInt(float inF) { return (int)Math.Round(inF); }
 		public static float Max(float inA, float inB) { return inA > inB ? inA : inB; }
+		public static int Max(int inA, int inB) { return inA > inB ? inA : inB; }
 
 		public static float Clamp(float inValue, float inMin, float inMax)
 		{

@@ -307,11 +307,12 @@ public class ZenPondTests
 	public void DecorationShopListsEachCategoryAndPickingGoesToThePond()
 	{
 		TestGame.Start();
+		GameClass.Obj.ZenPondDecorationData[109] = SimpleJSON.JSONNode.Parse("{ \"name\": \"Koi Bell\", \"essencePrice\": 40 }");
 		ScreenShopDecorationClass shop = Nav.GetScreen<ScreenShopDecorationClass>();
 		Nav.Push(typeof(ScreenShopDecorationClass));
 		EngineLoop.RunFor(1f);
 		Assert.Equal(6, Part(shop, "_categoryToggleGroup").GetComponentsInChildren<Toggle>().Length);
-		Assert.Equal(new[] { "Mossy Rock 150 essence", "River Stones 80 essence", "Water Lily 60 essence", "Red Bridge 500 essence", "Stone Bridge 300 essence" }, ShopRows(shop));
+		Assert.Equal(new[] { "Mossy Rock 150 essence", "River Stones 80 essence", "Water Lily 60 essence", "Red Bridge 500 essence", "Stone Bridge 300 essence", "Koi Bell 40 essence" }, ShopRows(shop));
 
 		Part(shop, "Toggle2").GetComponent<Toggle>().isOn = true;
 		EngineLoop.RunFor(1f);
