@@ -165,7 +165,7 @@ public class ScreenZenPondClass : ScreenPanelBaseClass
             if( _hasInit && inMode == Mode.Remove )
             {
                 // gets serverTimestamp for decorations save
-                if( _currentParams.Uid == null )
+                if( _inUserPond )
 				{
                     ZenPondTouchHandlerClass.TrySaveDecorationEditsToServer(1);
                 }

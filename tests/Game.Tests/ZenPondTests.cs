@@ -132,7 +132,11 @@ public class ZenPondTests
 	[Fact]
 	public void PlacingAnOwnedDecorationIsConfirmedAndSavedOnLeaving()
 	{
-		ScreenZenPondClass screen = OpenPond(104);
+		TestGame.Start();
+		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
+		screen.SetContext(GameClass.Obj.GameData.PlayerProfile.Uid, 104, null, null);	// the own pond, by the player's uid
+		Nav.Push(typeof(ScreenZenPondClass));
+		EngineLoop.RunFor(1f);
 		Assert.Equal(new[] { 101, 104, 106 }, PondTids());
 		Assert.True(Shown(screen, "_confirmButton") && !Shown(screen, "_buyButton"));
 
