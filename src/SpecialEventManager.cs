@@ -18,10 +18,10 @@ public static class SpecialEventManager
 				// Particles start only if the player allows them and the main pond exists and is
 				// active.
 				_pondEffect.SetParticleEffectOnOff(ShouldShowPondEffectAndColoursInMainPond && PondClass.Obj != null && PondClass.Obj.gameObject.activeSelf);
-				// Later additions and removals of the main pond switch the effect and colours
-				// through OnMainPondAddedOrRemoved.
-				PondClass.OnMainPondAddedOrRemoved += OnMainPondAddedOrRemoved;
 			}
+			// Later additions and removals of the main pond switch the effect and colours
+			// through OnMainPondAddedOrRemoved.
+			PondClass.OnMainPondAddedOrRemoved += OnMainPondAddedOrRemoved;
 			
 			
 			// Event colours come from PondData as eventPondColors[eventName], an array of exactly
@@ -130,7 +130,7 @@ public static class SpecialEventManager
 			
 			if(_pondEffect != null)
 			{
-				_pondEffect.SetParticleEffectOnOff(value);
+				_pondEffect.SetParticleEffectOnOff(value && PondClass.Obj != null && PondClass.Obj.gameObject.activeSelf);
 			}
 			
 			if(_eventPondColours != null)

@@ -111,6 +111,26 @@ public class SpecialEventTests
 	}
 }
 
+/// <summary>Its own class: the main pond's event is static, and the sample player's winter would have its handler on it.</summary>
+public class SpecialEventWithoutEffectTests
+{
+	[Fact]
+	public void EventColoursWithoutAnEffectFollowTheMainPond()
+	{
+		string player = Path.Combine(Path.GetTempPath(), "halloween-" + Guid.NewGuid().ToString("N") + ".json");
+		File.WriteAllText(player, File.ReadAllText(Path.Combine(GameServerClass.StubsFolder, "GameServer", "player.json")).Replace("\"winter\"", "\"halloween\""));
+		Environment.SetEnvironmentVariable("GAME_PLAYER_DATA", player);
+		PondColourController pond = TestGame.Start().MainPondColourController;
+		Environment.SetEnvironmentVariable("GAME_PLAYER_DATA", null);
+		Color[] halloween = Widgets.Colours("[\"#FFA040\", \"#C8601C\", \"#5A2A0E\", \"#1E0E06\"]");
+		Widgets.Same(halloween, Widgets.Current(pond));
+		PondClass.Obj.gameObject.SetActive(false);
+		Widgets.Same(Widgets.Colours("[\"#7FD6E8\", \"#3A9FB8\", \"#1B5C75\", \"#0E2F3F\"]"), Widgets.Current(pond));
+		PondClass.Obj.gameObject.SetActive(true);
+		Widgets.Same(halloween, Widgets.Current(pond));
+	}
+}
+
 public class PondViewportTests
 {
 	static PondViewportClass Viewport()
