@@ -125,8 +125,8 @@ public class StarsManagerClass
                 _starsParticleSystem.SetParticles(_particleArray, _particleArray.Length);
 
                 // A second pass marks every slot as recycled, so particles born later fade in. It
-                // runs after SetParticles, so it changes only the local array until the next
-                // frame's push.
+                // runs after SetParticles, and the next frame reads the live particles back, so
+                // for those only the twinkle states carry over.
                 for(int i = 0; i < _starsParticleSystem.main.maxParticles; i++) //fade in new birthed particles
                 {
                     ResetStar(i, false, inDragonPositionX, inDragonPositionY);
@@ -134,6 +134,8 @@ public class StarsManagerClass
             }
             else
             {
+                // Read back each frame, so the particles emitted since the last one are kept.
+                _starsParticleSystem.GetParticles(_particleArray);
                 Vector3 pos;
                 float distanceToDragonX;
                 float distanceToDragonY;

@@ -378,6 +378,7 @@ public class WidgetsTests
 		stars.Initialise(system.gameObject, 100, 50);
 		stars.ShowStars();
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[40];
+		system.SetParticles(particles, 40);	// the system has emitted its stars
 		stars.FrameUpdate(0, 0, 0.1f);
 		stars.FrameUpdate(0, 0, 0.1f);
 		Assert.Equal(40, system.GetParticles(particles));
@@ -387,6 +388,11 @@ public class WidgetsTests
 			Assert.InRange(star.position.y, -40f, 40f);
 			Assert.InRange(star.startColor.a, 1, 254);	// fading in
 		}
+		particles[0].position = new Vector3(10, 10, 590.5f);	// as the system emits a star
+		system.SetParticles(particles, 40);
+		stars.FrameUpdate(0, 0, 0.1f);
+		system.GetParticles(particles);
+		Assert.Equal(10, particles[0].position.x);
 		stars.FrameUpdate(1000, 0, 0.1f);	// every star is now beyond 0.8 of a screen
 		system.GetParticles(particles);
 		Assert.All(particles, star => Assert.InRange(star.position.x, 920f, 1080f));
