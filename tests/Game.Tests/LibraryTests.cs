@@ -82,6 +82,10 @@ public class LocaleTests
 		Assert.Equal("Ann et Koi, Ann\n!", Loc.GrabTranslation(dictionary, "IDS_X", new[] { "Ann", "Koi" }));
 		Assert.NotNull(Loc.LastError);
 		Assert.Equal("?????", Loc.GrabTranslation(dictionary, "IDS_Y"));
+
+		LibEnv.Start("en_GB.UTF-8");
+		Loc.DetermineLanguage();
+		Assert.Equal("Ann has 3 koi", Loc.T("{0:name} has {1:count} koi", "IDS_NONE", "Ann", "3"));
 	}
 }
 

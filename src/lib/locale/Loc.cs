@@ -320,9 +320,8 @@ namespace lib.locale {
 		/// <param name="inStringIdOverride">In string identifier.</param>
 		/// <param name="inArgs">In arguments.</param>
 		public static string T(string inEnglish, string inStringIdOverride=null, params string[] inArgs) {
-			// English and unsupported languages get the English text back, so placeholders are not
-			// filled for them.
-			if(_language == "en" || Array.IndexOf(_supportedLanguages, _language) == -1) return inEnglish; 
+			// English and unsupported languages get the English text back, its placeholders filled.
+			if(_language == "en" || Array.IndexOf(_supportedLanguages, _language) == -1) return (inArgs != null && inArgs.Length > 0) ? CompleteMessage(inEnglish, inArgs) : inEnglish; 
 			return _T(inEnglish, inStringIdOverride, inArgs, null);
 		}
 	 
