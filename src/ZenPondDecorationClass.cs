@@ -219,8 +219,8 @@ public class ZenPondDecorationClass : EasyMonoBehaviour {
         if (_thirdRenderer != null && inSpriteArray[2] != null && inThirdLayer != null)
         {
             localPos = _thirdRenderer.transform.localPosition;
-            // The third layer's offset is taken from the second layer's z, not the parent's.
-            localPos.z = inThirdLayer.transform.position.z - inSecondLayer.transform.position.z;
+            // The third layer's offset is taken from the parent's z, as the second layer's is.
+            localPos.z = inThirdLayer.transform.position.z - transform.parent.position.z;
             _thirdRenderer.transform.localPosition = localPos;
         }
     }
