@@ -88,12 +88,16 @@ public class NORRATRACache
 		if (fileBytes != null)
 		{
 			// The 0x0 size is a placeholder, because LoadImage resizes the texture to the image.
-			// Undecodable bytes return null.
+			// Undecodable bytes return null, and the texture is destroyed.
 			Texture2D tex = new Texture2D(0, 0);
 			var success = tex.LoadImage(fileBytes);
 			if (success)
 			{
 				outTex = tex;
+			}
+			else
+			{
+				UnityEngine.Object.Destroy(tex);
 			}
 		}
 

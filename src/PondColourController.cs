@@ -177,8 +177,9 @@ public class PondColourController : MonoBehaviour
 					_material.SetColor(MAT_COLOR_DARK,   transitionColour); 
 					break;
 				case (int)ColourType.Background:
-					// Needs Camera.main; with no main camera this line throws.
-					Camera.main.backgroundColor = transitionColour; 
+					// Without a main camera there is no background to colour, as in GetCurrentColours.
+					if (Camera.main != null)
+						Camera.main.backgroundColor = transitionColour; 
 					break;
 				}
 			}

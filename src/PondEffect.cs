@@ -37,7 +37,7 @@ public class PondEffect : MonoBehaviour
     {
         // Parented to the camera at z = 400, so the effect follows the view rather than the pond.
         transform.SetParent(Camera.main.transform);
-        transform.position = new Vector3(0, 0, 400);
+        transform.localPosition = new Vector3(0, 0, 400);
     }
     #endregion
 

@@ -84,14 +84,18 @@ public class RewardsPanelClass : MonoBehaviour
 		_rewardDragon.GetComponentInChildren<Text>().color = oldColor;
 		_rewardPearl.GetComponentInChildren<Text>().color = oldColor;
 		
-		// The awaken and essence icons take the label colour with the new alpha, not the dragon
-		// image colour.
+		// The awaken and essence icons keep their image colour with the new alpha; their labels take
+		// the label colour.
 		if(_rewardAwaken != null){
-			_rewardAwaken.color = oldColor;
+			Color imageColor = _rewardAwaken.color;
+			imageColor.a = value;
+			_rewardAwaken.color = imageColor;
 			_rewardAwaken.GetComponentInChildren<Text>().color = oldColor;
 		}
 		if(_rewardEssence != null){
-			_rewardEssence.color = oldColor;
+			Color imageColor = _rewardEssence.color;
+			imageColor.a = value;
+			_rewardEssence.color = imageColor;
 			_rewardEssence.GetComponentInChildren<Text>().color = oldColor;
 		}
 	}

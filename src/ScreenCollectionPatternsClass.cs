@@ -134,7 +134,7 @@ public class ScreenCollectionPatternsClass : ScreenPanelListClass
 			}
 			else if((forwardPointerAlongList - _indexOfCollectionItemAtTopOfScreen)>=TARGET_NUM_OF_UI_ITEMS_ON_SCREEN)
 			{
-				populateForwardAlongList = !populateForwardAlongList;
+				populateForwardAlongList = false;
 			}
 			else
 			{

@@ -97,8 +97,8 @@ public class SnapScrollViewClass : EasyMonoBehaviour, IBeginDragHandler, IEndDra
 	public void AccelerateToIndex(int inIndex)
 	{
 		// Page i of N sits at -(i/(N-1))*width; with 5 pages over 800 wide, page 2 is at -400.
-		// ScrollCount of 1 divides by zero here.
-		float deceleratingToX = -((float)inIndex / (float)(_scrollCount - 1)) * _scrollWidth;
+		// A single page sits at 0.
+		float deceleratingToX = _scrollCount > 1 ? -((float)inIndex / (float)(_scrollCount - 1)) * _scrollWidth : 0;
 		_activeAccelerator = _cachedAccelerator;
 		_activeAccelerator.Setup(deceleratingToX, _easyScrollRect.x, _scrollrect.velocity.x, 4000.0f);
         // Stops the ScrollRect's own inertia so it does not fight the accelerator for the content
