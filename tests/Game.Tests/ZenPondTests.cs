@@ -18,10 +18,10 @@ public class ZenPondTests
 		return ArriveAtPond(inTid);
 	}
 
-	private static ScreenZenPondClass ArriveAtPond(int? inTid)
+	private static ScreenZenPondClass ArriveAtPond(int? inTid, string inUid = null)
 	{
 		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
-		screen.SetContext(null, inTid, null, null);
+		screen.SetContext(inUid, inTid, null, null);
 		Nav.Push(typeof(ScreenZenPondClass));
 		EngineLoop.RunFor(1f);
 		return screen;
@@ -133,10 +133,7 @@ public class ZenPondTests
 	public void PlacingAnOwnedDecorationIsConfirmedAndSavedOnLeaving()
 	{
 		TestGame.Start();
-		ScreenZenPondClass screen = Nav.GetScreen<ScreenZenPondClass>();
-		screen.SetContext(GameClass.Obj.GameData.PlayerProfile.Uid, 104, null, null);	// the own pond, by the player's uid
-		Nav.Push(typeof(ScreenZenPondClass));
-		EngineLoop.RunFor(1f);
+		ScreenZenPondClass screen = ArriveAtPond(104, GameClass.Obj.GameData.PlayerProfile.Uid);	// the own pond, by the player's uid
 		Assert.Equal(new[] { 101, 104, 106 }, PondTids());
 		Assert.True(Shown(screen, "_confirmButton") && !Shown(screen, "_buyButton"));
 
