@@ -103,14 +103,23 @@ public class PopupAddFriendsClass : PopupBaseClass
     private void FacebookConnectYesHandler()
     {
         FacebookClass.Obj.FriendProfilesReceived += FriendsReceivedHandler;
+        FacebookClass.Obj.FacebookConnectionCancelled += ConnectEndedHandler;
+        FacebookClass.Obj.FacebookConnectionFailedGeneric += ConnectEndedHandler;
         FacebookClass.Obj.Connect();
     }
 
     private void FriendsReceivedHandler(object sender, System.EventArgs e)
     {
-        // Unsubscribes first so the popup opens only once per connect request.
-        FacebookClass.Obj.FriendProfilesReceived -= FriendsReceivedHandler;
+        ConnectEndedHandler(sender, e);
         Show();
+    }
+
+    private void ConnectEndedHandler(object sender, System.EventArgs e)
+    {
+        // Unsubscribes so the popup opens only once per connect request, and not after a cancelled or failed one.
+        FacebookClass.Obj.FriendProfilesReceived -= FriendsReceivedHandler;
+        FacebookClass.Obj.FacebookConnectionCancelled -= ConnectEndedHandler;
+        FacebookClass.Obj.FacebookConnectionFailedGeneric -= ConnectEndedHandler;
     }
 
 }
