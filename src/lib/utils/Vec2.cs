@@ -178,8 +178,7 @@ namespace lib.utils
 				{
 					angle += Mathf.PI * 2f;
 				}
-				// 57.295776 is 180/PI, the number of degrees in one radian.
-				return angle * 57.295776f;
+				return angle * Mathf.Rad2Deg;
 			}
 		}
 
@@ -215,7 +214,7 @@ namespace lib.utils
 
 		public float AngleBetweenInDegrees( Vec2 otherVector )
 		{
-			return AngleBetween( otherVector ) * 57.295776f;
+			return AngleBetween( otherVector ) * Mathf.Rad2Deg;
 		}
 
 		/// <summary>
@@ -310,12 +309,12 @@ namespace lib.utils
 
 		public static float RadianToDegree( float inRad )
 		{
-			return inRad * 57.295776f;
+			return inRad * Mathf.Rad2Deg;
 		}
 
 		public static float DegreeToRadian( float inDegree )
 		{
-			return inDegree / 57.295776f;
+			return inDegree / Mathf.Rad2Deg;
 		}
 
 		/// <summary>
