@@ -27,7 +27,7 @@ public class StatBarClass : MonoBehaviour {
 			{
 				// Step width comes from the bar's full layout width on first use, so Maximum must
 				// be set before Value.
-				_capWidthPerInt = CapBar.rect.width / 10;
+				_capWidthPerInt = CapBar.rect.width / MAXVALUE;
 			}
 			if(_valueWidthPerInt == 0)
 			{
@@ -45,7 +45,7 @@ public class StatBarClass : MonoBehaviour {
 		set {
 			// Reduces to (Maximum - value) steps of inset, so a value of 5 under a maximum of 7
 			// leaves 2 steps uncovered.
-			ValueBar.offsetMax = (10 - value - (MAXVALUE - Maximum)) * _capWidthPerInt * Vector2.left; 
+			ValueBar.offsetMax = (MAXVALUE - value - (MAXVALUE - Maximum)) * _capWidthPerInt * Vector2.left; 
 			if(_valueImage == null)
 			{
 				_valueImage = ValueBar.GetComponent<Image>();
