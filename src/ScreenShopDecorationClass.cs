@@ -79,8 +79,8 @@ public class ScreenShopDecorationClass : ScreenPanelBaseClass
 
 		if( !string.IsNullOrEmpty( _promotionId ) )
 		{
-			// Index 1 is PREMIUM; a promotion always opens the premium category.
-			showCategoryIndex = 1;
+			// A promotion always opens the premium category.
+			showCategoryIndex = (int)DecoCategory.PREMIUM;
 		}
 
 		_categoryToggleGroup.ShowCategory( showCategoryIndex );
@@ -196,9 +196,9 @@ public class ScreenShopDecorationClass : ScreenPanelBaseClass
 		bool showEmptyCategoryText = numDatas == 0;
 		if( showEmptyCategoryText )
 		{
-			// An empty premium category (index 1) shows the IAP message, because the store may not
+			// An empty premium category shows the IAP message, because the store may not
 			// be open yet.
-			_emptyCategoryText.text = inCurrentToggleIndex == 1 ?
+			_emptyCategoryText.text = inCurrentToggleIndex == (int)DecoCategory.PREMIUM ?
 				lib.locale.Loc.T( "In App Purchase data not available. Please try again in a few minutes.", "IDS_IAP_DATA_NOT_AVAILABLE_MESSAGE" ) :
 				lib.locale.Loc.T( "No items available", "IDS_NO_ITEMS_AVAILABLE" );
 		}
