@@ -180,11 +180,11 @@ public class ScreenCollectionPatternsClass : ScreenPanelListClass
 				
 				// These masks pick the low 4 bits, then the high 4 bits, of each 8-bit base colour
 				// group.
-				int normalCollectionCount = Common.NumberOfSetBits(mask & 252645135); // AND'ed to select only the common bits.
+				int normalCollectionCount = Common.NumberOfSetBits(mask & 0x0F0F0F0Fu); // AND'ed to select only the common bits.
 				int normalCollectionTotal = GeneticsClass.NUMBER_BASE_COLOR * 4;
 				bool normalComplete = normalCollectionCount == normalCollectionTotal;
 				
-				int rareCollectionCount = Common.NumberOfSetBits(mask & 4042322160); // AND'ed to select only the rare bits.
+				int rareCollectionCount = Common.NumberOfSetBits(mask & 0xF0F0F0F0u); // AND'ed to select only the rare bits.
 				int rareCollectionTotal = GeneticsClass.NUMBER_BASE_COLOR * (GeneticsClass.NUMBER_SPOT_COLOR - 4);
 				bool rareComplete = rareCollectionCount == rareCollectionTotal;
 				
