@@ -32,7 +32,7 @@ public class ScreenCollectionColoursClass : ScreenPanelListClass
 		{
 			// The context is read before base.SetActive so the header and item count are ready for
 			// the refresh.
-			PopuplateUsingContext ();
+			PopulateUsingContext ();
 			
 			if (_headerProperties != null)
 			{
@@ -108,7 +108,7 @@ public class ScreenCollectionColoursClass : ScreenPanelListClass
 		ListCollection.AddItem (newItem);
 	}
 	
-	private void PopuplateUsingContext ()
+	private void PopulateUsingContext ()
 	{
 		ListItemDataPatternClass context = _context as ListItemDataPatternClass;
 		if (context != null)

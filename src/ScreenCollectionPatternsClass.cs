@@ -173,10 +173,10 @@ public class ScreenCollectionPatternsClass : ScreenPanelListClass
 			if(mask != 0)
 			{
 				bool normalRecentlyCompleted = (inGameData.CollectionsRecentlyCompleted.IndexOf (index * 2) >= 0);
-				bool rareReecentlyCompleted = (inGameData.CollectionsRecentlyCompleted.IndexOf (index * 2 + 1) >= 0);
+				bool rareRecentlyCompleted = (inGameData.CollectionsRecentlyCompleted.IndexOf (index * 2 + 1) >= 0);
 				
 				ListItemDataPatternClass normalData = new ListItemDataPatternClass(index, mask, false, normalRecentlyCompleted);
-				ListItemDataPatternClass rareData   = new ListItemDataPatternClass(index, mask, true, rareReecentlyCompleted);
+				ListItemDataPatternClass rareData   = new ListItemDataPatternClass(index, mask, true, rareRecentlyCompleted);
 				
 				// These masks pick the low 4 bits, then the high 4 bits, of each 8-bit base colour
 				// group.

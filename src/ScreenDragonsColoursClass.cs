@@ -103,7 +103,7 @@ public class ScreenDragonsColoursClass : ScreenPanelListClass
 			list.anchoredPosition3D = Vector3.zero;
 
 			_snapScroll.RunTimeReset();
-			PopuplateUsingContext();
+			PopulateUsingContext();
 
 			if (_headerProperties != null)
 			{
@@ -201,12 +201,12 @@ public class ScreenDragonsColoursClass : ScreenPanelListClass
 			// The pattern mask holds one bit per ColourIndex, so colourIndex has to stay below 32.
 			bool colourUnlocked = (_patternMask & (1 << colourIndex)) != 0;
 
-			bool awakend = GameClass.Obj.GameData.HasKoiPatternBeenAscendedToDragonBefore(_patternIndex, baseColorIndex, spotColorIndex);
+			bool awakened = GameClass.Obj.GameData.HasKoiPatternBeenAscendedToDragonBefore(_patternIndex, baseColorIndex, spotColorIndex);
 
 			var statusToSave = ListItemDataColourClass.CollectionStatus.NONE;
 
 			// Awakened takes precedence over merely unlocked.
-			if (awakend)
+			if (awakened)
 			{
 				statusToSave = ListItemDataColourClass.CollectionStatus.DRAGON_COLLECTED;
 			}
@@ -314,7 +314,7 @@ public class ScreenDragonsColoursClass : ScreenPanelListClass
 		}
 	}
 
-	private void PopuplateUsingContext()
+	private void PopulateUsingContext()
 	{
 		_headerTitle = FishNamesClass.PatternName(_patternIndex);
 

@@ -106,7 +106,7 @@ public class StarsManagerClass
         _particleArray[inStarIndex].startColor = (Color32)_tempColor;
     }
 
-    public void FrameUpdate(float inDragonPositionX, float inDragonPositionY, float inElaspedSeconds)
+    public void FrameUpdate(float inDragonPositionX, float inDragonPositionY, float inElapsedSeconds)
     {
         if(_showStars)
         {
@@ -161,7 +161,7 @@ public class StarsManagerClass
                             // The state falls from 2 toward 0. Alpha is |state - 1|, so it goes 1
                             // to 0 and back to 1. Deeper stars, with z up to 1, twinkle up to
                             // three times faster.
-                            _twinkleState[i] -= inElaspedSeconds*(0.5f+z)*0.5f;
+                            _twinkleState[i] -= inElapsedSeconds*(0.5f+z)*0.5f;
                             if(_twinkleState[i] < 0)
                             {
                                 _twinkleState[i] = 0;

@@ -167,7 +167,7 @@ public class WWWCacheLoader : MonoBehaviour
 
 		if (success)
 		{
-			bool downloadFromFromServer = true;
+			bool downloadFromServer = true;
 			if (NORRATRACache.IsFileCached(inFilename))
 			{
 				byte[] existingFileBytes = NORRATRACache.GetFileFromCache(inFilename);
@@ -177,7 +177,7 @@ public class WWWCacheLoader : MonoBehaviour
 				string cachedFileHash = ComputeHash(existingFileBytes);
 				if (cachedFileHash == serverHash)
 				{
-					downloadFromFromServer = false;
+					downloadFromServer = false;
 
 					// On a cache hit the callback runs before this method returns. Downloads call
 					// back later from the coroutine.
@@ -189,17 +189,17 @@ public class WWWCacheLoader : MonoBehaviour
 				}
 			}
 
-			if (downloadFromFromServer)
+			if (downloadFromServer)
 			{
 				Obj.StartCoroutine(DownloadFileFromServerAndCacheIt(inFilename, url, serverHash, inMaxAttempts, inSecondsPerAttemptTimeout, inSecondsTotalTimeout, inOnBytesComplete));
 			}
 		}
 		else
 		{
-			string inMsg = "Failed to retrieve cache info for file " + inFilename;
+			string msg = "Failed to retrieve cache info for file " + inFilename;
 			if (inOnBytesComplete != null)
 			{
-				inOnBytesComplete(inFilename, null, FileLoadOutcome.ERROR_FAILED_TO_RETRIEVE_URL_AND_HASH, inMsg);
+				inOnBytesComplete(inFilename, null, FileLoadOutcome.ERROR_FAILED_TO_RETRIEVE_URL_AND_HASH, msg);
 			}
 		}
 	}
