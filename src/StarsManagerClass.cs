@@ -29,8 +29,8 @@ public class StarsManagerClass
     private float _maxDistanceFromDragonY;
     private float _screenWidth;
     private float _screenHeight;
-    private float _halfScreenWidth;
-    private float _halfScreenHeight;
+    private float _sightDistanceX;
+    private float _sightDistanceY;
     private bool _initialisedStarPositionsOnFirstFrame;
     private bool _showStars;
 
@@ -44,10 +44,9 @@ public class StarsManagerClass
         ParticleSystemRenderer renderer = _starsParticleSystem.GetComponent<ParticleSystemRenderer>();
         renderer.material.mainTexture = AssetBundleManager
             .LoadAsset<Texture>("zkassets", "BubbleParticle");
-        // These hold the full screen size, not half, so the "in sight" test below covers the same
-        // band as the recycle limit of 0.8 screen.
-        _halfScreenWidth = _screenWidth;
-        _halfScreenHeight = _screenHeight;
+        // A star within a full screen size of the dragon on both axes is in sight.
+        _sightDistanceX = _screenWidth;
+        _sightDistanceY = _screenHeight;
 
         _maxDistanceFromDragonX = _screenWidth*NO_SPAWN_ZONE_THRESHOLD;
         _maxDistanceFromDragonY = _screenHeight*NO_SPAWN_ZONE_THRESHOLD;
@@ -79,11 +78,10 @@ public class StarsManagerClass
         // A single random sample sets depth offset, size and alpha together, so deeper stars are
         // also larger and more opaque.
         float sample = Random.value;
-        float rotation = Random.Range(-NO_SPAWN_ZONE_THRESHOLD, NO_SPAWN_ZONE_THRESHOLD);
-        float randRot = Random.Range(-NO_SPAWN_ZONE_THRESHOLD, NO_SPAWN_ZONE_THRESHOLD);
-        // rotation and randRot are only random offsets of up to 0.8 screen on each axis.
-        _particleArray[inStarIndex].position = (new Vector3(rotation * _screenWidth + inDragonPosX,
-                        randRot * _screenHeight + inDragonPosY,
+        float offsetX = Random.Range(-NO_SPAWN_ZONE_THRESHOLD, NO_SPAWN_ZONE_THRESHOLD);
+        float offsetY = Random.Range(-NO_SPAWN_ZONE_THRESHOLD, NO_SPAWN_ZONE_THRESHOLD);
+        _particleArray[inStarIndex].position = (new Vector3(offsetX * _screenWidth + inDragonPosX,
+                        offsetY * _screenHeight + inDragonPosY,
                         sample + STAR_Z_OFFSET));
 
         _particleArray[inStarIndex].startSize = STAR_MAX_SIZE * Mathf.Lerp(SCALE_MIN, SCALE_MAX, sample);
@@ -152,8 +150,8 @@ public class StarsManagerClass
                     {
                         ResetStar(i, false, inDragonPositionX, inDragonPositionY);
                     }
-                    else if(distanceToDragonX <= _halfScreenWidth  
-                        && distanceToDragonY <= _halfScreenHeight)  //if particle is in sight
+                    else if(distanceToDragonX <= _sightDistanceX  
+                        && distanceToDragonY <= _sightDistanceY)  //if particle is in sight
                     {
                         z = _particleArray[i].position.z - STAR_Z_OFFSET;
                         if(_twinkleState[i] > 0)
