@@ -176,7 +176,7 @@ public class PondSessionClass : ModelClass<PondSessionClass>
 		string retval = "[";
 		bool   isFirst = true;
 		
-		foreach (string foodString in _actions)
+		foreach (string action in _actions)
 		{
 			if (!isFirst)
 			{
@@ -184,7 +184,7 @@ public class PondSessionClass : ModelClass<PondSessionClass>
 			}
 			
 			// Actions are quoted as they are, so they must contain no quotes or backslashes.
-			retval += "\"" + foodString + "\"";
+			retval += "\"" + action + "\"";
 			
 			isFirst = false;
 		}
