@@ -17,7 +17,7 @@ public class Attribute
 	{
 		// Maps Value linearly onto inMin..inMax assuming a 0..10 scale regardless of base and cap;
 		// e.g. value 5 with 2..8 gives 5.
-		return (((float)_value)/ (float)10.0f)*(inMax-inMin)+inMin;
+		return (((float)_value)/ 10.0f)*(inMax-inMin)+inMin;
 	}
 	public int Base
 	{

@@ -42,11 +42,11 @@ public class RewardsObjectClass : MonoBehaviour
 		
 		if(inRarity == DailyRewardsRarity.SPECIAL){
 			_rewardPeriodTypeLabel.text = lib.locale.Loc.T("Special","IDS_SPECIAL_LABEL");
-			_rewardBannerImage.sprite = AssetBundles.AssetBundleManager.LoadSprite("zkassets",  "shop-BlueBanner");;
+			_rewardBannerImage.sprite = AssetBundles.AssetBundleManager.LoadSprite("zkassets",  "shop-BlueBanner");
 		}
 		else if(inRarity == DailyRewardsRarity.MYSTERY){
 			_rewardPeriodTypeLabel.text = lib.locale.Loc.T("Mystery","IDS_MYSTERY_LABEL");
-			_rewardBannerImage.sprite = AssetBundles.AssetBundleManager.LoadSprite("zkassets",  "shop-OrangeBanner");;
+			_rewardBannerImage.sprite = AssetBundles.AssetBundleManager.LoadSprite("zkassets",  "shop-OrangeBanner");
 		}
 	}
 }

@@ -110,7 +110,7 @@ public class ScreenCollectionColoursClass : ScreenPanelListClass
 	
 	private void PopulateUsingContext ()
 	{
-		ListItemDataPatternClass context = _context as ListItemDataPatternClass;
+		ListItemDataPatternClass context = _context;
 		if (context != null)
 		{
 			// Create header title

@@ -259,7 +259,7 @@ public class ScreenZenPondClass : ScreenPanelBaseClass
     private void UpdateDecorationEditingPanel()
     {
         // The selected type becomes the current Tid, which the buy and confirm handlers use.
-        _currentParams.Tid = (int)_myPond.SelectedDecorationData.tid;
+        _currentParams.Tid = _myPond.SelectedDecorationData.tid;
         _selectedDecorationOwned = GameClass.Obj.GameData.HasMoreDecorationOfType( (int)_currentParams.Tid );
 
         // Possibility that selected decoration is already placed and confirmed in pond
@@ -380,8 +380,8 @@ public class ScreenZenPondClass : ScreenPanelBaseClass
         // the panel.
         ZenPondDecorationDataClass storedDecoData = _myPond.SelectedDecorationData;
 
-        if( ZenPondDecorationManagerClass.IsSinglePurchase( (int)storedDecoData.tid ) ||
-            ZenPondDecorationManagerClass.GetDecoType( (int)storedDecoData.tid ) == ZPDecoType.NON_PURCHASABLE )
+        if( ZenPondDecorationManagerClass.IsSinglePurchase( storedDecoData.tid ) ||
+            ZenPondDecorationManagerClass.GetDecoType( storedDecoData.tid ) == ZPDecoType.NON_PURCHASABLE )
         {
             AlertManager.ShowAlertOk( lib.locale.Loc.T("This is a non-purchasable decoration.\nYou cannot buy more.", "IDS_CANNOT_BUY_MORE"), lib.locale.Loc.T( "Non-purchasable decoration", "IDS_NON_PURCHASABLE_DECORATION" ), AlertClass.Type.ALERT_STOP );
         }
@@ -397,8 +397,6 @@ public class ScreenZenPondClass : ScreenPanelBaseClass
 
     public void ConfirmButtonTriggeredHandler()
     {
-        GameDataClass gameData = GameClass.Obj.GameData;
-
         // The pond is told whether saving to game data worked.
         bool placementSaveToGameSuccessful = ZenPondDecorationManagerClass.SavePlacedDecorationToGameData( _myPond.SelectedDecorationData );
 
@@ -445,7 +443,7 @@ public class ScreenZenPondClass : ScreenPanelBaseClass
         if( essencePrice.HasValue )
         {
             // Transaction string example: Tid 12 at 300 gives "|12|300|essence".
-            bool buyDecoAttempt = GameShopClass.BuyEssenceItem( "DCO", "|" + _currentParams.Tid + "|" + essencePrice.Value + "|essence", essencePrice.Value, ( int )decoId );
+            bool buyDecoAttempt = GameShopClass.BuyEssenceItem( "DCO", "|" + _currentParams.Tid + "|" + essencePrice.Value + "|essence", essencePrice.Value, decoId );
 
 			// Ownership goes up before the placement is saved, and the pond is confirmed only when
 			// the purchase succeeds.

@@ -500,7 +500,7 @@ public class ZenPondClass : MonoBehaviour
         if (!string.IsNullOrEmpty(uniqueGroup))
         {
             // Frees the group so a new decoration of it can be placed without conflict.
-            bool doesExist = _uniqueInGroupDecorations.Remove(uniqueGroup);
+            _uniqueInGroupDecorations.Remove(uniqueGroup);
         }
         _zenPondDecorationManager.RemoveDecoration(currentDecoration);
         _touchHandler.StopEditing();
